@@ -1,0 +1,17 @@
+using System;
+using System.Text;
+
+namespace SolviTec.AAA
+{
+    public class CryptoUtils
+    {
+        public static string Hash(string input)
+        {
+            string hashStr = null;
+            System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
+            md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(input));
+            hashStr = System.BitConverter.ToString(md5.Hash).Replace("-", "");
+            return hashStr;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using SolviTec.AAA;
+using System;
+using System.IO;
+
+namespace SolviTec.FileIO {
+    public class FileUtils {
+
+        #region Datoteke
+        /// <summary>
+        /// Builds the name under the configured data path.
+        /// </summary>
+        public static string incrementFileName(string filename, DateTime date) {
+            string path = Preferences.dataPath;
+            return incrementFileName(path, filename, date);
+        }
+
+        /// <summary>
+        /// Returns a full path named "name station yyyyMMdd HHmmss.ext" that does not exist yet.
+        /// Returns null if anything throws, for example with an empty path.
+        /// </summary>
+        public static string incrementFileName(string path, string filename, DateTime date) {
+            int index = 0;
+            int i = 0;
+            string path1 = null;
+            string ext = "";
+            string name = "";
+            string newFileName;
+
+            AppCredentials mc = Authorization.credentials;
+            try {
+                //sprecavanje greski kod pravljenja putanje
+                if (path.Substring(path.Length - 1) != "\\") {
+                    // Ensures a backslash separator between the folder and the file name.
+                    path = path + "\\";
+                }
+
+                index = filename.LastIndexOf('.');
+                // Requires index > 0, so a name starting with its only dot, such as ".cfg", is
+                // treated as having no extension.
+                if (index > 0) {
+                    ext = filename.Substring(index);
+                    name = filename.Substring(0, index);
+                } else {
+                    name = filename;
+                }
+                // The date goes through the format placeholder. Path and name are concatenated
+                // into the format string itself, so braces in them would break formatting and
+                // return null.
+                name = string.Format(path + BasicUtils.FileSystemUtils.cleanupFileName(name) + " " + AppCredentials.stationID.ToString() + " {0:yyyyMMdd HHmmss}", date);
+                newFileName = name + ext;
+                if (System.IO.File.Exists(newFileName)) {
+                    //dok  ime na
+                    //datoteka postoi, 
+                    while (System.IO.File.Exists(newFileName)) {
+                        // Counter suffixes start at (0) and increase until a free name is found.
+                        // The check and a later file creation are not atomic.
+                        newFileName = name + "(" + i++ + ")" + ext;
+                    }
+                } // else: slobodno je ovo ime
+                path1 = newFileName;
+            } catch (Exception) {
+                path1 = null;
+            }
+            return path1;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ComponentModel;
+using System.Data.Entity.Core.Objects;
+
+namespace SolviTec.LogStateReports
+{
+    public class CekerStanjeManager : RadniciStanjeManager
+    {
+        #region FIELDS
+        private Int32? countp = null;
+
+        private SQLRowVersion dasVp = null;
+
+        private SQLRowVersion dpsVp = null;
+
+        private SQLRowVersion dpmVp = null;
+        #endregion
+
+        #region P_CLASS
+        #endregion
+
+        #region CONSTRUCTORS 
+
+        public CekerStanjeManager()
+        {
+        }
+        #endregion
+
+        #region OFRIDE METHODS
+        /// <summary>
+        /// With refreshOnly the existing rows are kept and matched by stnID, so only the parts
+        /// whose row versions changed are rewritten; otherwise the list is rebuilt from scratch.
+        /// </summary>
+        public override void LoadData(SELVAROEntities model, bool refreshOnly)
+        {
+            if (!refreshOnly)
+            {
+                _listaRadnika.Clear();
+            }
+
+            try
+            {
+                // Each returned row is one station, carrying the version of its station, user and
+                // module records.
+                var podaci = model.SELVARO_REP_StaniceStanjeSummary((short)1, (short)1);
+
+                foreach (var podatak in podaci)
+                {
+                    RadnikData radniciLista = null;
+
+                    // ako je refresh pretrazuje samo one koji su izabrani
+                    if (refreshOnly)
+                    {
+                        radniciLista = _listaRadnika.Where(i => (int?)i.stnID == podatak.stnID).FirstOrDefault();
+                    }
+                    // A station not found in the list, or any station on a full load, gets a new
+                    // entry.
+                    if (radniciLista == null) {
+                        radniciLista = new RadnikData();
+                        _listaRadnika.Add(radniciLista);
+                    }
+
+                    // stanica
+                    if (radniciLista.DasV != (SQLRowVersion)podatak.das_version)
+                    {
+                        radniciLista.NazivStanice = podatak.nazivStanice;
+                        radniciLista.stnID = podatak.stnID;
+                        radniciLista.stnACTlogID = podatak.stnACTlogID;
+                        radniciLista.DasV = (SQLRowVersion)podatak.das_version;
+                    }
+
+                    // korisnik na stanici
+                    if (podatak.stkLogID != null && radniciLista.DpsV != (SQLRowVersion)podatak.dps_version)
+                    {
+                        radniciLista.stkLogID = podatak.stkLogID;
+                        radniciLista.Korisnik = podatak.uName;
+                        radniciLista.UID = podatak.uID;
+                        radniciLista.DpsV = (SQLRowVersion)podatak.dps_version;
+                    }
+                    else if (podatak.dps_version == null)
+                    {
+                        radniciLista.stnACTlogID = null;
+                        radniciLista.Korisnik = null;
+                        radniciLista.UID = null;
+                        radniciLista.DpsV = null;
+                    }
+
+                    // modul
+                    if (podatak.stmodLogID != null && radniciLista.DpmV != (SQLRowVersion)podatak.dpm_version)
+                    {
+                        radniciLista.stmodLogID = podatak.stmodLogID;
+                        radniciLista.logApModID = podatak.logApModID;
+                        radniciLista.NazivModula = podatak.nazivModula;
+                        radniciLista.DpmV = (SQLRowVersion)podatak.dpm_version;
+                    }
+                    else if (podatak.stmodLogID == null)
+                    {
+                        radniciLista.stmodLogID = null;
+                        radniciLista.logApModID = null;
+                        radniciLista.NazivModula = null;
+                        radniciLista.DpmV = null;
+                    }
+
+                    // dok
+                    processDokChanges(radniciLista, model, refreshOnly);
+                }
+
+                // Line states are loaded in bulk only on a full load; refreshes rely on the line
+                // checks in processLineChanges.
+                if (!refreshOnly) loadAllLineStates(model);
+                
+            } catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// Reloads a station's open documents when needed. On refresh, the highest document version
+        /// stored in the database for the module session is compared with the highest one held
+        /// locally, and nothing is reloaded if they match.
+        /// </summary>
+        protected override void processDokChanges(RadnikData pd, SELVAROEntities model, bool refreshOnly) {
+            // ako je samo osvezavanje, proverava promenu dokumenata u svim izabranim
+            bool DokChanged = true;
+            if (refreshOnly) {
+                byte[] queryResult = model.SELVARO_REP_DPD_version_by_stmodlogID(pd.stmodLogID).FirstOrDefault();
+                // A version that is not 8 bytes is treated as missing (null).
+                SQLRowVersion DosStanjeMaxVersion_model = (queryResult != null && queryResult.Length == 8) ? (SQLRowVersion)queryResult : null;
+                SQLRowVersion DosStanjeMaxVersion = (pd.Dokumenti != null) ? pd.Dokumenti.Where(i => i.DpdV != null).Max(i => i.DpdV) : null;
+                DokChanged = (DosStanjeMaxVersion_model != DosStanjeMaxVersion);
+            }
+            if (DokChanged) {
+                // IZDAVANJE
+                if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE)
+                {
+                    ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Izdavanje((short)DnevnikModulaStanja.STANJE.OTVOREN, pd.stmodLogID);
+
+                    BindingList < PikerPristupDokumentu > PikerPristupDokumenti = new BindingList<PikerPristupDokumentu>();
+                    foreach (var row in queryResult)
+                    {
+                        PikerPristupDokumentu PikerPrD = new PikerPristupDokumentu() {
+                            DokLogID = row.dokLogID,
+                            DokID = row.dokID,
+                            DpdV = (SQLRowVersion)row.version,
+                            vreme = row.vreme,
+                            stModLogID = row.stmodLogID,
+                            parentID = row.parentID,
+                            BrojDokumenta = row.brojDokumenta
+                        };
+                        PikerPristupDokumenti.Add(PikerPrD);
+                        // The list and title are reassigned on every row, so after the loop they
+                        // hold every row read.
+                        pd.Dokumenti = PikerPristupDokumenti;
+                        pd.DokTitle = String.Join(",", (from PikerPrD2 in pd.Dokumenti select PikerPrD2.BrojDokumenta).ToArray());
+                    }
+                    // With no open documents, Dokumenti and DokTitle become null rather than
+                    // empty, which the null checks in processLineChanges rely on.
+                    if (PikerPristupDokumenti.Count == 0) { PikerPristupDokumenti = null; pd.Dokumenti = null; pd.DokTitle = null; }
+                }
+                // PRIJEM
+                else if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
+                {
+                    ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Prijem((short)DnevnikModulaStanja.STANJE.OTVOREN, pd.stmodLogID);
+
+                    BindingList<PikerPristupDokumentu> PikerPrD = new BindingList<PikerPristupDokumentu>();
+                    foreach (var row in queryResult)
+                    {
+                        PikerPristupDokumentu PConz = new PikerPristupDokumentu()
+                        {
+                            DokLogID = row.dokLogID,
+                            DokID = row.dokID,
+                            DpdV = (SQLRowVersion)row.version,
+                            vreme = row.vreme,
+                            stModLogID = row.stmodLogID,
+                            parentID = row.parentID,
+                            BrojDokumenta = row.brojDokumenta,
+                            BrojGrupeDokumenata = row.brojGrupeDokumenata,
+                            IdGrupeDokumenata = row.priDobID
+                        };
+                        PikerPrD.Add(PConz);
+                        pd.Dokumenti = PikerPrD;
+                        // For receipt, the title lists distinct document group numbers, not
+                        // individual document numbers.
+                        pd.DokTitle = String.Join(",", (from PikerPrD2 in pd.Dokumenti select PikerPrD2.BrojGrupeDokumenata).Distinct().ToArray());
+                    }
+                    if (PikerPrD.Count == 0) { PikerPrD = null; pd.Dokumenti = null; pd.DokTitle = null; }
+                }
+                else
+                {
+                    pd.Dokumenti = null;
+                    pd.DokTitle = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Recomputes progress for one station from the lines of its documents; a station with no
+        /// documents has all line data cleared and always counts as changed.
+        /// </summary>
+        protected override bool processLineChanges(RadnikData pd, SELVAROEntities model)
+        {
+            // Progress is stored as a percentage; for example, 30 separated of 120 requested gives
+            // 0.25 * 100 = 25.
+            int vw = 100;
+
+            bool changed = false;
+
+            if (pd.Dokumenti != null) {
+                var ids = ((from d in pd.Dokumenti where d.DokLogID != null select (int)d.DokLogID).ToArray());
+                String CSV = String.Join<int>(",", ids);
+                // izdavanje
+                if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE)
+                {
+                    ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Izdavanje((String)CSV);
+                    SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result firstRow = queryResult.FirstOrDefault();
+                    // The progress fields are updated only when the summary row has both a
+                    // separated quantity and a first-change time. trazeno is not checked, so a
+                    // null value makes Preostalo null.
+                    if (firstRow != null && firstRow.odvojeno != null && firstRow.minvr != null)
+                    {
+                        pd.PoslednjaPromenaLinija = firstRow.maxvr;
+                        pd.PrvaPromenaLinija = firstRow.minvr;
+                        pd.Preostalo = ((firstRow.odvojeno / firstRow.trazeno) * vw);
+                        pd.LinijeV = (SQLRowVersion)firstRow.verzija;
+                        pd.LinijeCount = firstRow.broj;
+                        changed = true;
+                    }
+                }
+
+                // prijem
+                if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
+                {
+                    ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Prijem((String)CSV, pd.stnID);
+                    // The TOTAL query gives overall received against needed for the documents; the
+                    // SUM query is scoped to this station, so SubPreostalo is this station's share
+                    // against the largest received amount.
+                    ObjectResult<SELVARO_REP_DML_Cekeri_TOTAL_Prijem_Result> queryResult2 = model.SELVARO_REP_DML_Cekeri_TOTAL_Prijem(CSV);
+                    SELVARO_REP_DML_Cekeri_SUM_Prijem_Result firstRow = queryResult.FirstOrDefault();
+                    if (firstRow != null)
+                    {
+                        SELVARO_REP_DML_Cekeri_TOTAL_Prijem_Result total = queryResult2.FirstOrDefault();
+                        decimal? odvojeno = total.primljeno, maxp = total.maxpr, potrebno = total.potrebno;
+
+                        pd.PoslednjaPromenaLinija = firstRow.maxvreme;
+                        pd.PrvaPromenaLinija = firstRow.minvreme;
+                        // Zero or missing quantities give 0% rather than dividing by zero.
+                        if (odvojeno != null && potrebno != null && odvojeno > 0 && potrebno > 0) pd.Preostalo = ((odvojeno / potrebno) * vw); else pd.Preostalo = 0;
+                        if (firstRow.primljeno != null && maxp != null && firstRow.primljeno > 0 && maxp > 0) pd.SubPreostalo = ((firstRow.primljeno / maxp) * vw); else pd.SubPreostalo = 0;
+                        pd.LinijeV = (SQLRowVersion)firstRow.version;
+                        changed = true;
+                    }
+                }
+            } else
+            {                
+                pd.PoslednjaPromenaLinija = null;
+                pd.PrvaPromenaLinija = null;
+                pd.Preostalo = null;
+                pd.SubPreostalo = null;
+                pd.LinijeV = null;
+                pd.LinijeCount = null;
+                changed = true;
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// Cheap change check. It compares the latest station, user and module versions and the
+        /// list count with the values saved after the last refresh, and refreshes the list only
+        /// when something differs.
+        /// </summary>
+        protected override bool processRadnikListChanges(SELVAROEntities model)
+        {
+            bool changed = false;
+
+            ObjectResult<SELVARO_REP_PromeneListeStanica_Result> queryResult = model.SELVARO_REP_PromeneListeStanica();
+            SELVARO_REP_PromeneListeStanica_Result row0 = queryResult.FirstOrDefault();
+            if (row0 != null) {
+                SQLRowVersion dasVm = (SQLRowVersion)row0.dasV;
+                SQLRowVersion dpsVm = (SQLRowVersion)row0.dpsV;
+                SQLRowVersion dpmVm = (SQLRowVersion)row0.dpmV;
+                // The count is read before LoadData, so newly added stations differ on the next
+                // check and trigger a further refresh.
+                Int32? badd = _listaRadnika.Count();
+                Int32? count_model = badd;
+                if (!((count_model == countp) &&
+                    (dasVm == dasVp) &&
+                    (dpsVm == dpsVp) &&
+                    (dpmVm == dpmVp)
+                    )) {
+                // potrebno je osvezavanje
+                    LoadData(model, true);
+                    changed = true;
+
+                    // The saved versions are updated only after a successful refresh, so a failed
+                    // refresh is tried again next time.
+                    dasVp = dasVm;
+                    dpsVp = dpsVm;
+                    dpmVp = dpmVm;
+                    countp = badd;
+                }
+            }
+
+            return changed;
+        }
+
+        /// <summary>
+        /// For each station it refreshes documents, then queues the station for line recomputation
+        /// when the newest line version passes the last one seen, or when its documents disappeared
+        /// after it had lines.
+        /// </summary>
+        protected override bool processLineChanges(SELVAROEntities model)
+        {
+            bool changed = false;
+
+            // proverava promenu dokumenata u svim izabranim
+            List<RadnikData> changed_linije = new List<RadnikData>();
+            foreach (RadnikData pd in _listaRadnika)
+            {
+                processDokChanges(pd, model, true);
+
+                if (pd.Dokumenti != null)
+                {
+                    int[] dok_ids = ((from d in pd.Dokumenti where d.DokLogID != null select (int)d.DokLogID)).Distinct().ToArray();
+                    if (dok_ids != null && dok_ids.Length > 0)
+                    {
+                        var queryResult = model.SELVARO_REP_DML_MAXv(String.Join<int>(",", dok_ids));
+                        var DMMaxV = (SQLRowVersion)queryResult.FirstOrDefault();
+                        if (DMMaxV != null && DMMaxV > pd.LinijeV)
+                        {
+                            changed_linije.Add(pd);
+                            // Receipt progress uses totals shared across stations, so a change on
+                            // one receipt station requeues every receipt station.
+                            if (pd.logApModID != null && pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
+                            {
+                                changed_linije.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM));
+                            }
+                        }
+                    }
+                } else
+                {
+                    // postavljena je vrednost za prethodne promene
+                    if (pd.LinijeCount != null && pd.LinijeCount > 0) {
+                        changed_linije.Add(pd);
+                        if (pd.logApModID != null && pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
+                        {
+                            changed_linije.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM));
+                        }
+                    }
+                }
+            }
+
+            // izbacuje duple vrednosti ako postoje
+            changed_linije = changed_linije.GroupBy(i => i.stnID).Select(i => i.First()).ToList();
+
+            foreach (RadnikData pd in changed_linije)
+            {
+                // Only the last station's result is returned, so earlier changes can be reported
+                // as no change.
+                changed = processLineChanges(pd, model);
+            }
+            changed_linije.Clear();
+            changed_linije = null;
+
+            return changed;
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace SolviTec
+{
+   /// <summary>
+   /// Holds one document access row for receiving, plus the document group number and priDobID.
+   /// </summary>
+   public class SELVARO_REP_DPD_Cekeri_SUM_Prijem_Result
+   {
+      public int dokLogID { get; set; }
+      public int dokID { get; set; }
+      public byte[] version { get; set; }
+      public DateTime vreme { get; set; }
+      public int stmodLogID { get; set; }
+      /// <summary>
+      /// Null when the entry has no parent entry.
+      /// </summary>
+      public Nullable<int> parentID { get; set; }
+      public string brojDokumenta { get; set; }
+      public string brojGrupeDokumenata { get; set; }
+      public int priDobID { get; set; }
+   }
+}
