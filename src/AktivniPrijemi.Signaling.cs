@@ -12,7 +12,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Transactions;
-using static SolviTec.Retdata.DTData.PrijemiKomplet;
 using static SolviTec.Retdata.Rezultat;
 
 namespace SolviTec

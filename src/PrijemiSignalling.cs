@@ -13,6 +13,16 @@ namespace SolviTec
         public int? dokLogID { get; set; }
 
         /// <summary>
+        /// Statuses of a receipt in the Statusi table, as StatusiEnum.ESTATPRI names them.
+        /// </summary>
+        public enum statuses : byte
+        {
+            obrada = StatusiEnum.ESTATPRI.Aktivan,
+            ostavljeno = StatusiEnum.ESTATPRI.Suspendovan,
+            završeno = StatusiEnum.ESTATPRI.Zatvoren
+        }
+
+        /// <summary>
         /// Collections start empty, so a new receipt can take exchange rows, station links and
         /// basket items straight away.
         /// </summary>

@@ -34,6 +34,9 @@ namespace SolviTec.Annotations
         [NotNull] public Type BaseType { get; private set; }
     }
     // ReSharper disable once CheckNamespace
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field)]
+    public sealed class NotNullAttribute : Attribute { }
+    // ReSharper disable once CheckNamespace
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class InstantHandleAttribute : Attribute { }
     // ReSharper disable once CheckNamespace

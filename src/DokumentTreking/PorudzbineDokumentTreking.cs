@@ -34,6 +34,61 @@ namespace SolviTec.DokumentTreking
                 loadListe();
         }
 
+        public override void loadListe()
+        {
+            using (SELVAROEntities db = ModelFactory.getSELVAROModel())
+            {
+                db.Configuration.AutoDetectChangesEnabled = false;
+                db.Configuration.LazyLoadingEnabled = false;
+                db.Configuration.ProxyCreationEnabled = false;
+
+                // The stamps are taken before the rows, so a change made in between is seen by the
+                // next checkDocDataChanged.
+                ObjectParameter P_PSversion = new ObjectParameter("PSversion", typeof(byte[]));
+                ObjectParameter P_PLversion = new ObjectParameter("PLversion", typeof(byte[]));
+                ObjectParameter P_Kversion = new ObjectParameter("Kversion", typeof(byte[]));
+                ObjectParameter P_Sversion = new ObjectParameter("Sversion", typeof(byte[]));
+                db.SELVARO_P_GetPorudzbineLockVersion(P_PLversion, P_PSversion, P_Kversion, P_Sversion);
+                PLversion = (P_PLversion.Value != DBNull.Value) ? (SQLRowVersion)(byte[])P_PLversion.Value : null;
+                PSversion = (P_PSversion.Value != DBNull.Value) ? (SQLRowVersion)(byte[])P_PSversion.Value : null;
+                Kversion = (P_Kversion.Value != DBNull.Value) ? (SQLRowVersion)(byte[])P_Kversion.Value : null;
+                Sversion = (P_Sversion.Value != DBNull.Value) ? (SQLRowVersion)(byte[])P_Sversion.Value : null;
+
+                // All locked orders go to SviDokumenti, those locked at this station also to
+                // MojiDokumenti. With SamoAktivne, only orders whose stID is 1, 2 or 3.
+                var jlist = from vw in db.SELVARO_VW_PorudzbineLocks
+                            join st in db.Statusi
+                                on vw.stID equals st.stID
+                            where !_samoaktivne || (vw.stID < 4 && vw.stID > 0)
+                            orderby vw.brojPorudzbine
+                            select new DokumentListData()
+                            {
+                                IDDokumenta = vw.pID,
+                                brojDokumenta = vw.brojPorudzbine,
+                                uID = vw.uID,
+                                imeKorisnika = vw.imeKorisnika,
+                                stnID = vw.stnID,
+                                imeStanice = vw.nazivStanice,
+                                stID = vw.stID,
+                                status = st.status,
+                                PLversion = vw.PLversion,
+                                PSversion = vw.PSversion,
+                                Kversion = vw.Kversion,
+                                Sversion = vw.Sversion
+                            };
+
+                _mojiDokumenti.Clear();
+                _sviDokumenti.Clear();
+                foreach (var d in jlist)
+                {
+                    _sviDokumenti.Add(d);
+                    if (d.stnID == stnID)
+                        _mojiDokumenti.Add(d);
+                }
+                OnNoviPodaci();
+            }
+        }
+
         public override int getMyCount()
         {
             int count = 0;

@@ -175,6 +175,32 @@ namespace SolviTec.KorpeTreking
             }
             return;
         }
+
+        public override int getMyCount()
+        {
+            int count = 0;
+
+            if (_pIDs != null && _pIDs.Length > 0)
+            {
+                using (SELVAROEntities db = ModelFactory.getSELVAROModel())
+                {
+                    db.Configuration.AutoDetectChangesEnabled = false;
+                    db.Configuration.LazyLoadingEnabled = false;
+                    db.Configuration.ProxyCreationEnabled = false;
+                    // Counts the distinct baskets of the tracked orders. With SamoAktivne, only
+                    // orders whose stID is 1, 2 or 3 count.
+                    var jlist = (from vw in db.SELVARO_VW_PorudzbineKorpeLinijeView
+                                 where _pIDs.Contains(vw.pID)
+                                     && (!_samoaktivne || (vw.stID < 4 && vw.stID > 0))
+                                 select vw.kpID).Distinct();
+
+                    if (jlist.Any())
+                        count = jlist.Count();
+                }
+            }
+
+            return count;
+        }
         #endregion
         #region Private Methods
         /// <summary>

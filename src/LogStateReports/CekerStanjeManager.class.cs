@@ -136,7 +136,7 @@ namespace SolviTec.LogStateReports
                 // IZDAVANJE
                 if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE)
                 {
-                    ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Izdavanje((short)DnevnikModulaStanja.STANJE.OTVOREN, pd.stmodLogID);
+                    ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Izdavanje((short)DnevnikTipoviAktivnosti.TIPAKTIVNOSTI.OTVOREN, pd.stmodLogID);
 
                     BindingList < PikerPristupDokumentu > PikerPristupDokumenti = new BindingList<PikerPristupDokumentu>();
                     foreach (var row in queryResult)
@@ -163,7 +163,7 @@ namespace SolviTec.LogStateReports
                 // PRIJEM
                 else if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
                 {
-                    ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Prijem((short)DnevnikModulaStanja.STANJE.OTVOREN, pd.stmodLogID);
+                    ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Prijem((short)DnevnikTipoviAktivnosti.TIPAKTIVNOSTI.OTVOREN, pd.stmodLogID);
 
                     BindingList<PikerPristupDokumentu> PikerPrD = new BindingList<PikerPristupDokumentu>();
                     foreach (var row in queryResult)

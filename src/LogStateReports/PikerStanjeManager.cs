@@ -1,5 +1,4 @@
 using SolviTec.AAA;
-using SolviTec.LogStateReports.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

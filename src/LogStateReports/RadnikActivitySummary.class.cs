@@ -99,6 +99,19 @@ namespace SolviTec.LogStateReports
         #region METHODS
         public abstract void LoadData();
 
+        /// <summary>
+        /// Totals of the loaded rows: distinct documents per module, quantity, mass, summed
+        /// durations and users.
+        /// </summary>
+        protected void IzracunajUkupno()
+        {
+            BrojDokumenata = this.Where(i => i.DokID != null).Select(i => new { i.LogApModID, i.DokID }).Distinct().Count();
+            UkupnaKolicina = this.Sum(i => i.Vrednost ?? 0);
+            UkupnaMasa = this.Sum(i => i.UkupnaMasa ?? 0);
+            UkupnoTrajanje = new TimeSpan(this.Sum(i => (i.Trajanje ?? TimeSpan.Zero).Ticks));
+            Korisnici = this.Select(i => i.UName).Distinct().ToArray();
+        }
+
         protected void OnPropertyChanged(string propertyName)
         {
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));

@@ -4,11 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using SolviTec.DataFactories;
 using System.Linq.Expressions;
-using Common_AlatkeIProzori.BasicUtils;
-using BasicUtils.UpdateMonitoring;
 using System.Data.Entity;
 using System.Data.SqlClient;
-using static BasicUtils.SqlUtilities;
 using BasicUtils;
 
 namespace SolviTec.Popis
@@ -132,9 +129,9 @@ namespace SolviTec.Popis
                Popisi pOld = model.Popisi.Find(popID);
                if (pOld != null)
                {
-                  // Only counts whose status is below Zakljucan may be renamed. If no row has this
+                  // Only counts whose status is below Zatvoren may be renamed. If no row has this
                   // ID, nothing happens.
-                  if (pOld.stID < (byte)StatusiEnum.ESTATPOP.Zakljucan)
+                  if (pOld.stID < (byte)StatusiEnum.ESTAPOP.Zatvoren)
                   {
                      pOld.naziv = naziv;
                      pOld.lokacija = lokacija;
@@ -179,8 +176,8 @@ namespace SolviTec.Popis
                Popisi p = model.Popisi.Find(popID);
                if (p != null)
                {
-                  // Only counts below Zakljucan may be deleted.
-                  if (p.stID < (byte)StatusiEnum.ESTATPOP.Zakljucan)
+                  // Only counts below Zatvoren may be deleted.
+                  if (p.stID < (byte)StatusiEnum.ESTAPOP.Zatvoren)
                   {
                      model.Popisi.Remove(p);
                      model.SaveChanges();
@@ -213,12 +210,12 @@ namespace SolviTec.Popis
 
                try
                {
-                  // The stored procedure runs first. The local status becomes Zakljucan and is
+                  // The stored procedure runs first. The local status becomes Zatvoren and is
                   // saved only if the procedure returns without an exception.
                   model.SELVARO_P_S_ZakljuciPopis_NAV(selpop.popis.popID);
 
                   // update local table Popisi
-                  selpop.popis.stID = (byte)StatusiEnum.ESTATPOP.Zakljucan;
+                  selpop.popis.stID = (byte)StatusiEnum.ESTAPOP.Zatvoren;
                   model.SaveChanges();
                }
                catch (Exception exc)
@@ -262,10 +259,10 @@ namespace SolviTec.Popis
 
                         PopisiAgregat popagg = listaPopisa.Where(i => i.popis.popID == popID).FirstOrDefault();
 
-                        // Counts already in the list at status Ceka or above are removed. IDs not
-                        // in the list are fetched and appended. Counts in the list below Ceka are
+                        // Counts already in the list at status Zatvoren or above are removed. IDs not
+                        // in the list are fetched and appended. Counts in the list below Zatvoren are
                         // kept as they are, and their line figures are not recalculated here.
-                        if(popagg != null && popagg.popis.stID >= (byte)StatusiEnum.ESTATPOP.Ceka)
+                        if(popagg != null && popagg.popis.stID >= (byte)StatusiEnum.ESTAPOP.Zatvoren)
                         {
                            // rekalkulacija statusa za dešavanja nad ovakvim objektima nema smisla, dakle ovaj agregat se remove-uje
                            listaPopisa.Remove(popagg);
@@ -382,11 +379,11 @@ namespace SolviTec.Popis
             // Tipicna.
             if (pl.adresa == pl.stdAdresa)
             {
-               pl.adrStatus = (byte)StatusiEnum.ESTATADR.Tipicna;
+               pl.adrStatus = (byte)StatusiEnum.ESTATADR.Primarna;
             }
             else if (pl.adresa == pl.stdAdresa2)
             {
-               pl.adrStatus = (byte)StatusiEnum.ESTATADR.Alternativna;
+               pl.adrStatus = (byte)StatusiEnum.ESTATADR.Sekundarna;
             }
             else
             {
@@ -533,11 +530,11 @@ namespace SolviTec.Popis
                _currentPopis.linije.Add(lpop);
                if (lpop.adresa == lpop.stdAdresa)
                {
-                  lpop.adrStatus = (byte)StatusiEnum.ESTATADR.Tipicna;
+                  lpop.adrStatus = (byte)StatusiEnum.ESTATADR.Primarna;
                }
                else if (lpop.adresa == lpop.stdAdresa2)
                {
-                  lpop.adrStatus = (byte)StatusiEnum.ESTATADR.Alternativna;
+                  lpop.adrStatus = (byte)StatusiEnum.ESTATADR.Sekundarna;
                }
                else
                {

@@ -576,8 +576,7 @@ namespace SolviTec.Porudzbine
             if (allLinesDict != null)
             {
                 allLinesDict.Clear();
-                // The dictionary is set to null here and is never recreated in the shown code; the
-                // poll looks lines up in it by paID.
+                // syncOrders makes it anew; the poll looks lines up in it by paID.
                 allLinesDict = null;
             }
         }
@@ -594,6 +593,84 @@ namespace SolviTec.Porudzbine
             {
                 throw ex;
             }
+        }
+        public String[] syncOrders(String[] keys)
+        {
+            aer.WaitOne();
+            List<String> ret = new List<String>();
+            try
+            {
+                if (keys != null && keys.Length > 0)
+                {
+                    // The orders with these numbers in states 1 to 3 are set to 2 and their
+                    // activation is logged; a save conflict reloads them and tries again.
+                    List<PorudzbineSignalling> qry = model.PorudzbineSignalling.Where(ord => keys.Contains(ord.brojPorudzbine) && ord.stID >= 1 && ord.stID < 4).ToList();
+                    Boolean retry = false;
+                    Int32 tries = 3;
+                    do
+                    {
+                        retry = false;
+                        foreach (PorudzbineSignalling ps in qry)
+                        {
+                            ObjectParameter dokLogID = new ObjectParameter("dokLogID", typeof(int));
+                            ps.stID = 2; // 2 - Aktivna
+                            model.SELVARO_P_ZavediPristupDokumentuAktivaciju(SolviTec.AAA.Authorization.credentials.stmodLogID, ps.pID, dokLogID);
+                            if (dokLogID.Value != DBNull.Value)
+                            {
+                                ps.dokLogID = (Int32)dokLogID.Value;
+                            }
+                            if (!porudzbine.ContainsKey(ps.pID))
+                            {
+                                porudzbine.Add(ps.pID, ps);
+                                ret.Add(ps.brojPorudzbine);
+                            }
+                        }
+                        try
+                        {
+                            model.SaveChanges();
+                        }
+                        catch (DbUpdateConcurrencyException dbEntriesException)
+                        {
+                            foreach (var entry in dbEntriesException.Entries)
+                            {
+                                entry.Reload();
+                            }
+                            if (tries-- > 0) retry = true;
+                        }
+                    } while (retry);
+
+                    // The lines of all loaded orders are built again, each with its article, unit
+                    // and the baskets of its task.
+                    allLines.Clear();
+                    allLinesDict = new Dictionary<Int32, LinijaPorudzbineKomplet>();
+                    foreach (PorudzbineSignalling ps in porudzbine.Values)
+                    {
+                        foreach (PorudzbineRazmena pr in ps.PorudzbineRazmena.OrderBy(i => i.brReda))
+                        {
+                            LinijaPorudzbineKomplet lpk = new LinijaPorudzbineKomplet
+                            {
+                                porudzbinaSig = ps,
+                                porudzbinaRed = pr,
+                                artikal = pr.Artikli,
+                                jedm = pr.JediniceMere,
+                                PZKorpe = pr.PorudzbineZadaciLinije != null ? pr.PorudzbineZadaciLinije.PorudzbineZadaciLinijeKorpe.ToList() : new List<PorudzbineZadaciLinijeKorpe>()
+                            };
+                            allLines.Add(lpk);
+                            allLinesDict.Add(pr.paID, lpk);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            finally
+            {
+                aer.Set();
+            }
+
+            return ret.ToArray();
         }
         public void detachOrder(PorudzbineSignalling ps)
         {

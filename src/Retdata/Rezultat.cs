@@ -24,6 +24,17 @@ namespace SolviTec.Retdata
             nedovoljnoukorpi = 8,
             nijeSelektovanaPaleta = 9,
             greskaNaPaleti = 10,
+            sistemskaGreska = 11,
+            nemaDokumenta = nepostoji,
+            previšeSkenirano = visak,
+            prekoracenaKolicina = visak,
+            faliledAtomicity = greskaKolicine,
+            nemaArtikla = nijepronadjen,
+            artikalNePripadaAktivnojPorudzbini = nijepronadjen,
+            artikalNePripadaKorpi = nemaukorpi,
+            neDovoljnoArtikalaUKorpi = nedovoljnoukorpi,
+            potrebnaPaleta = nijeSelektovanaPaleta,
+            nemaStanjaPaleta = greskaNaPaleti,
             /// <summary>
             /// Success sits at 255, so new failure codes can go anywhere from 11 to 254 without
             /// touching it.
@@ -74,6 +85,10 @@ namespace SolviTec.Retdata
             this.entity = Entity;
             // Replaces the dictionary already made by this(); the result is still empty.
             this.descriptors = new Dictionary<int, string>();
+        }
+
+        public Rezultat(statusiRezultata Stat, string Msg) : this(Stat, Msg, (object)null)
+        {
         }
 
         public Rezultat(statusiRezultata Stat, string Msg, Dictionary<int, string> Descriptors) : this()

@@ -2,7 +2,6 @@ using System;
 using SolviTec.DataFactories;
 using System.Data.SqlClient;
 
-using SolviTec.Stampa;
 
 namespace SolviTec.Ulaganje
 {

@@ -135,14 +135,14 @@ namespace SolviTec.Zadaci
             MSlot[] tr = null;
             if( _slotovi!=null && _slotovi.Count>0)
             {
-                // nista in either filter means no filtering on that property. With no slots the
+                // nedefinisan in either filter means no filtering on that property. With no slots the
                 // result is null rather than an empty array.
                 IEnumerable < MSlot> ie = _slotovi.Values;
-                if (tip != MSlot.MSLOTTIP.nista)
+                if (tip != MSlot.MSLOTTIP.nedefinisan)
                 {
                     ie = ie.Where(i => i.Tip == tip);
                 }
-                if (alokacija != MSlot.MPODELA.nista)
+                if (alokacija != MSlot.MPODELA.nedefinisan)
                 {
                     ie = ie.Where(i => i.Alokacija == alokacija);
                 }
@@ -448,6 +448,48 @@ namespace SolviTec.Zadaci
                 throw new Exception("Došlo je do greške prilikom pribavljanja liste aktivnih porudzbina.", e);
             }
             return tr;
+        }
+
+        /// <summary>
+        /// Puni i vraca listu svih aktivnih porudzbina sa agregatima i grupom, po pID-u
+        /// </summary>
+        public BindingList<PorudzbineZadaciAgregat> pribaviListuPorudzbina()
+        {
+            try
+            {
+                IQueryable<PorudzbineZadaciAgregat> pquery =
+                    from pr in model.PorudzbineRazmena
+                    where
+                        pr.trazeno > 0
+                        && (pr.PorudzbineSignalling.stID < 4)
+                    group pr by pr.pID into grpp
+                    orderby grpp.Key
+                    select new PorudzbineZadaciAgregat()
+                    {
+                        porudzbina = grpp.FirstOrDefault().PorudzbineSignalling,
+                        minStatus = grpp.Min(i => (Byte?)i.PorudzbineZadaciLinije.zstID),
+                        maxStatus = grpp.Max(i => (Byte?)i.PorudzbineZadaciLinije.zstID),
+                        minZversion = grpp.Min(i => i.PorudzbineZadaciLinije.version),
+                        maxZversion = grpp.Max(i => i.PorudzbineZadaciLinije.version),
+                        imaZadataka = grpp.Any(i => i.PorudzbineZadaciLinije != null),
+                        imaNedodeljenih = grpp.All(i => i.PorudzbineZadaciLinije != null),
+                        linija = grpp.Count(),
+                        pikova = grpp.Sum(i => Math.Ceiling(i.trazeno / (decimal)i.Artikli.faktorp)),
+                        ukMasa = grpp.Sum(i => i.Artikli.netoMasa * i.trazeno),
+                        pgrupaID = grpp.FirstOrDefault().PorudzbineSignalling.PorudzbineHederi.pgrupaID,
+                        grupa = grpp.FirstOrDefault().PorudzbineSignalling.PorudzbineHederi.PorudzbineGrupe.naziv
+                    };
+                currentList.Clear();
+                foreach (PorudzbineZadaciAgregat pza in pquery)
+                {
+                    currentList.Add(pza);
+                }
+            }
+            catch (Exception e)
+            {
+                throw new Exception("Došlo je do greške prilikom pribavljanja liste aktivnih porudzbina.", e);
+            }
+            return currentList;
         }
 
         public void dodeliNaIzvrsenje()

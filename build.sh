@@ -1,0 +1,22 @@
+#!/usr/bin/env bash
+# Builds SolviTec.dll with its stubs and tests; "./build.sh test" also runs the tests under Mono.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build SolviTec.slnx -c Debug -nologo -v q
+[ "${1:-}" = "test" ] || exit 0
+
+export MONO_IOMAP=all
+runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
+log=$(mktemp)
+set +e
+mono "$runner" tests/SolviTec.Tests/bin/Debug/net48/SolviTec.Tests.dll -noappdomain -parallel none | tee "$log"
+status=${PIPESTATUS[0]}
+set -e
+summary=$(grep -E 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' "$log" | tail -1)
+total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+rm -f "$log"
+echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"
+[ "$status" -eq 0 ] && [ $((failed + errors)) -eq 0 ] && [ "${total:-0}" -gt 0 ]

@@ -1,0 +1,10 @@
+namespace SolviTec
+{
+    /// <summary>
+    /// Privilege a user logs in with.
+    /// </summary>
+    public partial class KorisniciPrivilegije
+    {
+        public byte privID { get; set; }
+    }
+}

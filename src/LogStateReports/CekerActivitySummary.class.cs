@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using SolviTec.DataFactories;
+
+namespace SolviTec.LogStateReports
+{
+    /// <summary>
+    /// Activity summary of the checkers, from SELVARO_REP_SUM_Cekeri.
+    /// </summary>
+    public class CekerActivitySummary : RadnikActivitySummary
+    {
+        #region METHODS
+        /// <summary>
+        /// Reloads the rows for the current filters (a null filter means all) and the totals.
+        /// </summary>
+        public override void LoadData()
+        {
+            using (var model = ModelFactory.getSELVAROModel())
+            {
+                var rez = model.SELVARO_REP_SUM_Cekeri(_filter_uID, _filter_startDate, _filter_endDate, _logApModID).ToList();
+
+                Clear();
+                foreach (var r in rez)
+                {
+                    Add(new RadnikActivitySummaryData
+                    {
+                        UID = r.uID,
+                        UName = r.uName,
+                        LogApModID = r.logApModID,
+                        DokID = r.dokID,
+                        Dokument = r.dokument,
+                        Vrednost = r.vrednost,
+                        UkupnaMasa = r.ukupnaMasa,
+                        MinVreme = r.minvreme,
+                        MaxVreme = r.maxvreme,
+                        MaxVersion = r.maxversion
+                    });
+                }
+            }
+            IzracunajUkupno();
+        }
+        #endregion
+    }
+}
