@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using SolviTec.DataFactories;
 
@@ -17,27 +16,20 @@ namespace SolviTec.LogStateReports
         {
             using (var model = ModelFactory.getSELVAROModel())
             {
-                var rez = model.SELVARO_REP_SUM_Pikeri(_filter_uID, _filter_startDate, _filter_endDate, _logApModID).ToList();
-
-                Clear();
-                foreach (var r in rez)
+                Napuni(model.SELVARO_REP_SUM_Pikeri(_filter_uID, _filter_startDate, _filter_endDate, _logApModID).Select(r => new RadnikActivitySummaryData
                 {
-                    Add(new RadnikActivitySummaryData
-                    {
-                        UID = r.uID,
-                        UName = r.uName,
-                        LogApModID = r.logApModID,
-                        DokID = r.dokID,
-                        Dokument = r.dokument,
-                        Vrednost = r.vrednost,
-                        UkupnaMasa = r.ukupnaMasa,
-                        MinVreme = r.minvreme,
-                        MaxVreme = r.maxvreme,
-                        MaxVersion = r.maxversion
-                    });
-                }
+                    UID = r.uID,
+                    UName = r.uName,
+                    LogApModID = r.logApModID,
+                    DokID = r.dokID,
+                    Dokument = r.dokument,
+                    Vrednost = r.vrednost,
+                    UkupnaMasa = r.ukupnaMasa,
+                    MinVreme = r.minvreme,
+                    MaxVreme = r.maxvreme,
+                    MaxVersion = r.maxversion
+                }).ToList());
             }
-            IzracunajUkupno();
         }
         #endregion
     }

@@ -100,11 +100,13 @@ namespace SolviTec.LogStateReports
         public abstract void LoadData();
 
         /// <summary>
-        /// Totals of the loaded rows: distinct documents per module, quantity, mass, summed
-        /// durations and users.
+        /// Replaces the rows with the loaded ones and computes their totals: distinct documents
+        /// per module, quantity, mass, summed durations and users.
         /// </summary>
-        protected void IzracunajUkupno()
+        protected void Napuni(System.Collections.Generic.IEnumerable<RadnikActivitySummaryData> redovi)
         {
+            Clear();
+            foreach (var r in redovi) Add(r);
             BrojDokumenata = this.Where(i => i.DokID != null).Select(i => new { i.LogApModID, i.DokID }).Distinct().Count();
             UkupnaKolicina = this.Sum(i => i.Vrednost ?? 0);
             UkupnaMasa = this.Sum(i => i.UkupnaMasa ?? 0);
