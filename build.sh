@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
 # Builds SolviTec.dll with its stubs and tests; "./build.sh test" also runs the tests under Mono,
-# with the SQL Server stand-in (stubs/sqlserver.sh) started before and stopped after.
+# with the SQL Server stand-in (stubs/sqlserver.sh, with the fixture tests/fixture.sql) started before and stopped after.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build SolviTec.slnx -c Debug -nologo -v q
 [ "${1:-}" = "test" ] || exit 0
 trap 'stubs/sqlserver.sh stop' EXIT
-stubs/sqlserver.sh start
+stubs/sqlserver.sh start tests/fixture.sql
 
 export MONO_IOMAP=all
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe

@@ -234,7 +234,7 @@ namespace SolviTec.Popis
                                 List<Int32> tmpIDs = new List<int>();
                                 while (reader.Read())
                                 {
-                                    tmpIDs.Add(reader.GetInt32(0));
+                                    tmpIDs.Add(Convert.ToInt32(reader.GetValue(0)));
                                 }
                                 retVal = tmpIDs.ToArray();
                                 tmpIDs.Clear();

@@ -240,7 +240,7 @@ namespace SolviTec.Ulaganje
 
                                 while (reader.Read())
                                 {
-                                    eff.Add(reader.GetInt32(0));
+                                    eff.Add(Convert.ToInt32(reader.GetValue(0)));
                                 }
                                 output = eff.ToArray();
                                 eff.Clear();
