@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # SQL Server stand-in for the tests (not part of the library). "start": a PostgreSQL 15 cluster of its
-# own in $SQLSERVER_DIR, the database and its login role, prelude.sql, db/*.sql and then the files given
+# own in $SQLSERVER_DIR, the database and its login role, prelude.sql, db/*.sql, the ERP stand-in erp.sql and then the files given
 # after "start" (the tests' fixture) loaded in order, and the TDS stand-in (stubs/SqlServerStandIn) on 127.0.0.1,$SQLSERVER_PORT; "stop" ends both.
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -33,7 +33,7 @@ CREATE ROLE :"user" LOGIN PASSWORD :'pass';
 CREATE DATABASE :"db" OWNER :"user";
 ALTER DATABASE :"db" SET search_path = dbo, public;
 SQL
-    for f in "$root/stubs/SqlServerStandIn/prelude.sql" $(ls "$root"/db/*.sql 2>/dev/null | LC_ALL=C sort) "$@"; do
+    for f in "$root/stubs/SqlServerStandIn/prelude.sql" $(ls "$root"/db/*.sql 2>/dev/null | LC_ALL=C sort) "$root/stubs/erp.sql" "$@"; do
         psql_ -d "$SQLSERVER_DB" -c "SET ROLE \"$SQLSERVER_USER\"" -f - <"$f" || { echo "sqlserver.sh: loading $f failed" >&2; exit 1; }
     done
     SQLSERVER_PG="Host=$dir/sock;Port=$SQLSERVER_PGPORT" SQLSERVER_PORT=$SQLSERVER_PORT \

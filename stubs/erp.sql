@@ -1,0 +1,2 @@
+-- ERP stand-in (Dynamics NAV's tables; not part of the library): the tables and rows that SELVARO's procedures
+-- read from the ERP and write back to it, with no logic of the ERP's own. Loaded by stubs/sqlserver.sh after db/.
