@@ -1,14 +1,19 @@
 #!/usr/bin/env bash
-# Builds SolviTec.dll with its stubs and tests; "./build.sh test" also runs the tests under Mono,
+# Builds SolviTec.dll with its stubs, example and tests; "./build.sh example" runs the example (examples/Primer)
+# under Mono, "./build.sh test" the tests,
 # with the SQL Server stand-in (stubs/sqlserver.sh, with the fixture tests/fixture.sql) started before and stopped after.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build SolviTec.slnx -c Debug -nologo -v q
-[ "${1:-}" = "test" ] || exit 0
+case "${1:-}" in test|example) ;; *) exit 0 ;; esac
 trap 'stubs/sqlserver.sh stop' EXIT
-stubs/sqlserver.sh start tests/fixture.sql
-
 export MONO_IOMAP=all
+if [ "$1" = example ]; then
+    stubs/sqlserver.sh start
+    mono examples/Primer/bin/Debug/net48/Primer.exe
+    exit
+fi
+stubs/sqlserver.sh start tests/fixture.sql
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 log=$(mktemp)
 set +e
