@@ -249,6 +249,7 @@ namespace SolviTec
                                 }
                                 catch (Exception ex)
                                 {
+                                    model.Entry(prk.prijemRed).Reload();
                                     result = new Rezultat(statusiRezultata.nemaStanjaPaleta, BasicUtils.ExceptionProcessing.ExtractMessage(ex), null);
                                     return result;
                                 }
@@ -311,7 +312,7 @@ namespace SolviTec
                         var pritm = this.PaleteArtikli[prk.art.artID];
                         // Sum over an empty set is null in the database query, hence the null
                         // check below.
-                        var skinuto = model.PaleteSkidanja.Where(i => i.plArtID == pritm.plArtID).Sum(i => i.skinuto);
+                        var skinuto = model.PaleteSkidanja.Where(i => i.plArtID == pritm.plArtID).Sum(i => (decimal?)i.skinuto);
                         if (skinuto == null || skinuto == 0)
                         {
                             if (prk.primljenoDelta > pritm.potrebno)
@@ -438,6 +439,7 @@ namespace SolviTec
                                                         {
                                                             // Returning here still runs the finally block, so
                                                             // the lock is released.
+                                                            model.Entry(res.prijemRed).Reload();
                                                             return new Rezultat(statusiRezultata.nemaStanjaPaleta, BasicUtils.ExceptionProcessing.ExtractMessage(ex), res);
                                                         }
                                                     }
@@ -763,7 +765,7 @@ namespace SolviTec
                         do
                         {
                             retry = false;
-                            foreach (var it in q12)
+                            foreach (var it in q12.ToList())
                             {
                                 ObjectParameter ord = new ObjectParameter("dokLogID", typeof(int));
                                 it.stID = (int)PrijemiSignalling.statuses.obrada;
@@ -803,6 +805,9 @@ namespace SolviTec
                                 // Lines are cleared only after a successful save, so they are
                                 // rebuilt from the newly loaded documents.
                                 allLines.Clear();
+                                foreach (var prs in prijemi.Values)
+                                    foreach (var pr in prs.PrijemiRazmena.OrderBy(i => i.brReda))
+                                        allLines.Add(new PrijemKomplet { prisig = prs, prijemRed = pr, art = pr.Artikli, jed = pr.JediniceMere });
                             }
                             catch (DbUpdateConcurrencyException dbuex)
                             {

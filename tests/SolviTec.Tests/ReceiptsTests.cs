@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using SolviTec.AAA;
+using SolviTec.CrossReference;
+using SolviTec.DataFactories;
+using SolviTec.Prijem;
+using Xunit;
+using static SolviTec.Retdata.Rezultat;
+
+namespace SolviTec.Tests
+{
+    // Jobs 19 and 20: the receipts of a supplier delivery of the fixture scanned by article number and barcode, and the barcode lookup.
+    [Collection("Settings")]
+    public class ReceiptsTests
+    {
+        public ReceiptsTests() { Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.PRIJEM); }
+
+        // "receipt/article: received" of the lines of these receipts, and the statuses of the receipts, as the database holds them.
+        private static string[] Primljeno(params string[] brojevi)
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+                return ctx.PrijemiRazmena.Where(r => brojevi.Contains(r.PrijemiSignalling.brojPrijema)).OrderBy(r => r.PrijemiSignalling.brojPrijema).ThenBy(r => r.brReda).ToList()
+                    .Select(r => r.PrijemiSignalling.brojPrijema + "/" + r.Artikli.artikal + ": " + r.primljeno.ToString("0.##") + " st" + r.PrijemiSignalling.stID).ToArray();
+        }
+
+        [Fact]
+        public void DeliveryIsScannedOntoItsReceiptsAndPalletLeftAndFinished()
+        {
+            var ap = new AktivniPrijemi();
+            var acr = new PrijemiACR();
+            Assert.Equal(new[] { "I12-PR-1", "I12-PR-2" }, ap.loadOrders("I12-ISP-A").OrderBy(b => b).ToArray());
+            Assert.True(ap.postojePalete);
+            Assert.Equal(4, ap.Linije.Count);
+            acr.loadBarcodeCache(ap.getAktivneIDovePrijema().ToArray());
+
+            ap.ucitajPaletu("I12-L1", "I12-P1");
+            int plID = ap.Paleta.plID;
+            Assert.Equal(statusiRezultata.sveOK, ap.ubaciArtikalByArtNo("I12-X").status);
+            var rez = ap.ubaciArtikal(acr.getArtikalID("8600012000028").Value, 8);
+            Assert.Equal(new object[] { statusiRezultata.sveOK, 8m, true }, new object[] { rez.status, rez.kolicina, rez.overrideFaktoraPorudzbine });
+            rez = ap.ubaciArtikalByArtNo("I12-X");
+            Assert.Equal("I12-PR-2", ((PrijemKomplet)rez.entity).prisig.brojPrijema);
+            var y = ap.getLinesFormArtNo("I12-Y").Single();
+            Assert.Equal(statusiRezultata.sveOK, ap.azurirajArtikal(y, 3).status);
+            ap.zatvoriPaletu();
+            ap.ucitajPaletu(plID);
+            Assert.Equal(statusiRezultata.sveOK, ap.azurirajArtikal(y, -1).status);
+            ap.zatvoriPaletu();
+            ap.osveziPodatkeLinije(y);
+            Assert.Equal(2m, y.prijemRed.primljeno);
+
+            Assert.Equal(new[] { "I12-PR-1/I12-Y: 2", "I12-PR-2/I12-X: 4", "I12-PR-2/I12-Z: 3" },
+                ap.listaNedostajucih().Select(n => n.brojPrijema + "/" + n.artikal + ": " + n.nedostaje.Value.ToString("0.##")).OrderBy(s => s).ToArray());
+            ap.closeOrders();
+            Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st3", "I12-PR-1/I12-Y: 2 st3", "I12-PR-2/I12-Z: 0 st3", "I12-PR-2/I12-X: 2 st3" }, Primljeno("I12-PR-1", "I12-PR-2"));
+
+            Assert.Equal(2, ap.loadOrders("I12-ISP-A").Length);
+            ap.zakljuciListe();
+            ap.Dispose();
+            Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st4", "I12-PR-1/I12-Y: 2 st4", "I12-PR-2/I12-Z: 0 st4", "I12-PR-2/I12-X: 2 st4" }, Primljeno("I12-PR-1", "I12-PR-2"));
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                Assert.Equal(new[] { 2m, 8m, 2m, 3m, -1m }, ctx.PaleteSkidanja.Where(s => s.PaleteArtikli.plID == plID).OrderBy(s => s.plOdvID).Select(s => s.skinuto).ToArray());
+                int stmodLogID = Authorization.credentials.stmodLogID.Value;
+                Assert.Equal(new short[] { 4, 4, 4, 4, 8, 8, 9, 9 }, ctx.DnevnikPristupaDokumentima.Where(d => d.stmodLogID == stmodLogID).Select(d => d.logActID).OrderBy(a => a).ToArray());
+            }
+        }
+
+        [Fact]
+        public void ScansThePalletOrTheLineCannotTakeAreRefusedAndNothingIsBooked()
+        {
+            var ap = new AktivniPrijemi();
+            ap.loadOrders("I12-ISP-B");
+            var x = ap.getLinesFormArtNo("I12-X").Single();
+            Assert.Equal(statusiRezultata.potrebnaPaleta, ap.ubaciArtikalByArtNo("I12-X", 1).status);
+            Assert.Equal(statusiRezultata.potrebnaPaleta, ap.azurirajArtikal(x, 1).status);
+            Assert.Contains("Ni jedna", Assert.Throws<Exception>(() => ap.zatvoriPaletu()).Message);
+            Assert.Contains("plID", Assert.Throws<Exception>(() => ap.ucitajPaletu(null)).Message);
+            Assert.Contains("nije pronađena", Assert.Throws<Exception>(() => ap.ucitajPaletu(-1)).Message);
+            Assert.Contains("I12-L2:NEMA", Assert.Throws<Exception>(() => ap.ucitajPaletu("I12-L2", "NEMA")).Message);
+            ap.ucitajPaletu("I12-L2", "I12-P2");
+            Assert.Contains("već aktivna", Assert.Throws<Exception>(() => ap.ucitajPaletu("I12-L2", "I12-P2")).Message);
+
+            Assert.Equal(statusiRezultata.nemaArtikla, ap.ubaciArtikalByArtNo("NEMA-I12").status);
+            Assert.Equal(statusiRezultata.previšeSkenirano, ap.ubaciArtikalByArtNo("I12-X", 3).status);
+            Assert.Contains("stanja na paleti: 1", ap.ubaciArtikalByArtNo("I12-X", 2).poruka);
+            var w = ap.ubaciArtikalByArtNo("I12-W");
+            Assert.Equal(new object[] { statusiRezultata.faliledAtomicity, "Količina nije mogla biti utvrđena." }, new object[] { w.status, w.poruka });
+            w = ap.ubaciArtikalByArtNo("I12-W", 1);
+            Assert.Equal(statusiRezultata.nemaStanjaPaleta, w.status);
+            Assert.Contains("nije pronađen na paleti I12-L2:I12-P2", w.poruka);
+            Assert.Contains("stanja na paleti: 1", ap.azurirajArtikal(x, 2).poruka);
+            Assert.Contains("manja od nule", ap.azurirajArtikal(x, -1).poruka);
+            Assert.Contains("veća od potrebne", ap.azurirajArtikal(x, 3).poruka);
+            ap.closeOrders();
+            Assert.Equal(new[] { "I12-PR-3/I12-X: 0 st3", "I12-PR-3/I12-W: 0 st3" }, Primljeno("I12-PR-3"));
+            using (var ctx = ModelFactory.getSELVAROModel())
+                Assert.False(ctx.PaleteSkidanja.Any(s => s.PaleteArtikli.Palete.palletReference == "I12-P2"));
+        }
+    }
+}
