@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using SolviTec.AAA;
 using SolviTec.CrossReference;
@@ -96,6 +97,50 @@ namespace SolviTec.Tests
             Assert.Equal(new[] { "I12-PR-3/I12-X: 0 st3", "I12-PR-3/I12-W: 0 st3" }, Primljeno("I12-PR-3"));
             using (var ctx = ModelFactory.getSELVAROModel())
                 Assert.False(ctx.PaleteSkidanja.Any(s => s.PaleteArtikli.Palete.palletReference == "I12-P2"));
+        }
+
+        [Fact]
+        public void BarcodesAreFoundInTheCacheAndInTheDatabase()
+        {
+            int x, w, pID; short kom, kut; int[] prIDs;
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                x = ctx.Artikli.Single(a => a.artikal == "I12-X").artID;
+                w = ctx.Artikli.Single(a => a.artikal == "I12-W").artID;
+                kom = ctx.JediniceMere.Single(j => j.sifraJM == "KOM-I12").jmID;
+                kut = ctx.JediniceMere.Single(j => j.sifraJM == "KUT-I12").jmID;
+                pID = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "I12-POR-1").pID;
+                prIDs = ctx.PrijemiSignalling.Where(s => s.brojPrijema == "I12-PR-1" || s.brojPrijema == "I12-PR-2").Select(s => s.prID).ToArray();
+            }
+            var acr = new PrijemiACR();
+            acr.loadBarcodeCache(prIDs);
+            Assert.Equal(4, acr.BarkodCache.Count);
+            Assert.Equal(x, acr.getArtikalID("8600012000028"));
+            Assert.Equal(kut, acr.getBarcodeRef("8600012000028").jmID);
+            Assert.Null(acr.getArtikalID("8600012000059"));
+            var bref = acr.getBarcodeRef("8600012000059");
+            Assert.Equal(new object[] { true, w, kom }, new object[] { bref.gotBarkod, bref.artID, bref.jmID });
+            bref = acr.getBarcodeRef("0000000000000");
+            Assert.Equal(new object[] { false, 0, "0000000000000" }, new object[] { bref.gotBarkod, bref.artID, bref.barkod });
+            Assert.Equal(new[] { "8600012000011:" + kom, "8600012000028:" + kut }, acr.findBarcodeForArtID(x).Select(b => b.barkod + ":" + b.jmID).ToArray());
+            Assert.Null(acr.findBarcodeForArtID(-1));
+            acr.clearBarcodeCache();
+            Assert.Null(acr.getArtikalID("8600012000028"));
+            Assert.Equal(x, acr.getBarcodeRef("8600012000028").artID);
+
+            var pacr = new PorudzbineACR();
+            pacr.loadBarcodeCache(new[] { pID });
+            Assert.Equal(w, pacr.getArtikalID("8600012000059"));
+            Assert.Single(pacr.BarkodCache);
+
+            // The same two procedures through the model's imports.
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var artID = new ObjectParameter("artID", typeof(int));
+                ctx.SELVARO_P_FindBarcode("8600012000059", new ObjectParameter("barkodID", typeof(int)), new ObjectParameter("jmID", typeof(short)), artID);
+                Assert.Equal(w, artID.Value);
+                Assert.Equal(new[] { kom, kut }, ctx.SELVARO_P_FindBarcodesByArtID(x).Select(b => b.jmID).ToArray());
+            }
         }
     }
 }
