@@ -44,7 +44,7 @@ namespace SolviTec.LogStateReports
             {
                 // Each returned row is one station, carrying the version of its station, user and
                 // module records.
-                var podaci = model.SELVARO_REP_StaniceStanjeSummary((short)1, (short)1);
+                var podaci = model.SELVARO_REP_StaniceStanjeSummary((short)1, (short)1).ToList();
 
                 foreach (var podatak in podaci)
                 {
@@ -81,7 +81,7 @@ namespace SolviTec.LogStateReports
                     }
                     else if (podatak.dps_version == null)
                     {
-                        radniciLista.stnACTlogID = null;
+                        radniciLista.stkLogID = null;
                         radniciLista.Korisnik = null;
                         radniciLista.UID = null;
                         radniciLista.DpsV = null;
@@ -237,8 +237,8 @@ namespace SolviTec.LogStateReports
                     // The TOTAL query gives overall received against needed for the documents; the
                     // SUM query is scoped to this station, so SubPreostalo is this station's share
                     // against the largest received amount.
-                    ObjectResult<SELVARO_REP_DML_Cekeri_TOTAL_Prijem_Result> queryResult2 = model.SELVARO_REP_DML_Cekeri_TOTAL_Prijem(CSV);
                     SELVARO_REP_DML_Cekeri_SUM_Prijem_Result firstRow = queryResult.FirstOrDefault();
+                    ObjectResult<SELVARO_REP_DML_Cekeri_TOTAL_Prijem_Result> queryResult2 = model.SELVARO_REP_DML_Cekeri_TOTAL_Prijem(CSV);
                     if (firstRow != null)
                     {
                         SELVARO_REP_DML_Cekeri_TOTAL_Prijem_Result total = queryResult2.FirstOrDefault();

@@ -33,7 +33,7 @@ namespace SolviTec.LogStateReports
             else
                 lista = new List<RadnikData>();
             try {
-                var m1 = model.SELVARO_REP_StaniceStanjeSummary((short)2, (short)2);
+                var m1 = model.SELVARO_REP_StaniceStanjeSummary((short)2, (short)2).ToList();
 
                 foreach (var podatak in m1) {
                     RadnikData p = null;
@@ -216,8 +216,8 @@ namespace SolviTec.LogStateReports
                     }
                 } else if (pd.logApModID == 4) {
                     var ulagRes = model.SELVARO_REP_DML_Pikeri_SUM_Ulaganje(dokLogIDsList, pd.stnID);
-                    var totRes = model.SELVARO_REP_DML_Pikeri_TOTAL_Prijem(dokLogIDsList);
                     var linRes = ulagRes.FirstOrDefault();
+                    var totRes = model.SELVARO_REP_DML_Pikeri_TOTAL_Prijem(dokLogIDsList);
                     if (linRes != null) {
                         decimal? pickirano = null;
                         decimal? trazeno = null;
@@ -250,8 +250,8 @@ namespace SolviTec.LogStateReports
                     }
                 } else if (pd.logApModID == 5) {
                     var popRes = model.SELVARO_REP_DML_Pikeri_SUM_Popis(dokLogIDsList, pd.stnID);
-                    var totRes = model.SELVARO_REP_DML_Pikeri_TOTAL_Popis(dokLogIDsList);
                     var linRes = popRes.FirstOrDefault();
+                    var totRes = model.SELVARO_REP_DML_Pikeri_TOTAL_Popis(dokLogIDsList);
                     if (linRes != null) {
                         decimal? pickirano = null;
                         decimal? trazeno = null;

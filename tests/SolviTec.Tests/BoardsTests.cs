@@ -1,0 +1,117 @@
+using System;
+using System.Data.Entity.Core.Objects;
+using System.Linq;
+using System.Threading;
+using SolviTec.AAA;
+using SolviTec.DataFactories;
+using SolviTec.LogStateReports;
+using Xunit;
+
+namespace SolviTec.Tests
+{
+    // Job 21: the live worker boards, on the sessions of the fixture's
+    // section "Issue 13" (checker at I13-K, pickers' terminals I13-T1..3 on 2026-03-10) and on sessions opened here.
+    [Collection("Settings")]
+    public class BoardsTests
+    {
+        public BoardsTests() { Sesija.Reset(); }
+
+        private static RadnikData Stanica(RadniciStanjeManager tabla, string naziv) => tabla.ListaRadnika.Single(r => r.NazivStanice == naziv);
+
+        private static void Cekaj(AutoResetEvent novo) => Assert.True(novo.WaitOne(20000), "noviPodaci did not come");
+
+        // A line change as the orders' code makes it: the line saved, then the change logged on the open document.
+        private static void Promeni(int? dokLogID, string brojPorudzbine, int brReda, decimal delta, bool pikirano)
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var red = ctx.PorudzbineRazmena.Single(r => r.PorudzbineSignalling.brojPorudzbine == brojPorudzbine && r.brReda == brReda);
+                decimal vrednost;
+                if (pikirano)
+                {
+                    var z = ctx.PorudzbineZadaciLinije.Find(red.paID);
+                    vrednost = z.pikirano += delta;
+                }
+                else
+                    vrednost = red.odvojeno += delta;
+                ctx.SaveChanges();
+                ctx.SELVARO_P_ZavediPromenuVrednostiLinije(dokLogID, 10, red.paID, vrednost, delta, null, null, null, new ObjectParameter("redmodLogID", typeof(int)));
+            }
+        }
+
+        [Fact]
+        public void CheckersBoardListsStationsAndFollowsLinesDocumentsAndLogoutOnRefresh()
+        {
+            Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE);
+            int pID;
+            var dokLogID = new ObjectParameter("dokLogID", typeof(int));
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                pID = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "I13-P1").pID;
+                ctx.SELVARO_P_ZavediPristupDokumentuAktivaciju(Authorization.credentials.stmodLogID, pID, dokLogID);
+            }
+
+            using (var tabla = new CekerStanjeManager())
+            using (var novo = new AutoResetEvent(false))
+            {
+                tabla.LoadData();
+                var moja = tabla.ListaRadnika.Single(r => r.stnID == AppCredentials.stationID);
+                Assert.Equal(new object[] { "Marko Magacioner", "IZDAVANJE", "I13-P1", null },
+                    new object[] { moja.Korisnik, moja.NazivModula, moja.DokTitle, moja.Preostalo });
+                var prijem = Stanica(tabla, "I13-K");
+                Assert.Equal(new object[] { "Marko Magacioner", "PRIJEM", "I13-ISP1", 33.33m, 100m },
+                    new object[] { prijem.Korisnik, prijem.NazivModula, prijem.DokTitle, Math.Round(prijem.Preostalo.Value, 2), prijem.SubPreostalo });
+
+                tabla.noviPodaci += (s, e) => novo.Set();
+                tabla.startRefresh();
+                Cekaj(novo);
+
+                Promeni((int)dokLogID.Value, "I13-P1", 1, 5m, false);
+                Cekaj(novo);
+                Assert.Equal(25m, moja.Preostalo);
+                Assert.Equal(2, moja.LinijeCount);
+
+                using (var ctx = ModelFactory.getSELVAROModel())
+                    ctx.SELVARO_P_ZavediPristupDokumentuPotvrdu((int)dokLogID.Value, new ObjectParameter("logoutOK", typeof(bool)), new ObjectParameter("dokID", typeof(int)));
+                Cekaj(novo);
+                Assert.Equal(new object[] { null, null, null }, new object[] { moja.DokTitle, moja.Dokumenti, moja.Preostalo });
+
+                int stnACTlogID = AppCredentials.stnACTlogID.Value;
+                Assert.True(Authorization.TryLogout());
+                Cekaj(novo);
+                tabla.stopRefresh();
+                Assert.Equal(new object[] { null, null, null, null, stnACTlogID },
+                    new object[] { moja.Korisnik, moja.stkLogID, moja.UID, moja.NazivModula, moja.stnACTlogID });
+                Assert.Equal("Marko Magacioner", prijem.Korisnik);
+            }
+        }
+
+        [Fact]
+        public void PickersBoardShowsEachModulesProgressAndALineChangeOnRefresh()
+        {
+            using (var tabla = new PikerStanjeManager())
+            {
+                tabla.LoadData();
+                RadnikData t1 = Stanica(tabla, "I13-T1"), t2 = Stanica(tabla, "I13-T2"), t3 = Stanica(tabla, "I13-T3");
+                Assert.Equal(new object[] { "Petra Pikerka", "ODVAJANJE", "I13-P2", 75m, 2 },
+                    new object[] { t1.Korisnik, t1.NazivModula, t1.DokTitle, t1.Preostalo, t1.LinijeCount });
+                Assert.Equal(new object[] { "ULAGANJE", "I13-ISP1", 100m, 100m, new DateTime(2026, 3, 10, 9, 0, 0) },
+                    new object[] { t2.NazivModula, t2.DokTitle, t2.Preostalo, t2.SubPreostalo, t2.PoslednjaPromenaLinija });
+                Assert.Equal(new object[] { "POPIS", "I13 popis", 100m, null, 1 },
+                    new object[] { t3.NazivModula, t3.DokTitle, t3.Preostalo, t3.SubPreostalo, t3.LinijeCount });
+
+                int dogadjaji = 0;
+                tabla.noviPodaci += (s, e) => dogadjaji++;
+                tabla.refreshData();
+                tabla.refreshData();
+                Assert.Equal(1, dogadjaji);
+
+                Promeni(t1.Dokumenti.Single().DokLogID, "I13-P2", 1, 2m, true);
+                tabla.refreshData();
+                Assert.Equal(2, dogadjaji);
+                Assert.Equal(11m / 12m * 100, t1.Preostalo);
+                Assert.Equal(DateTime.Today, t1.PoslednjaPromenaLinija.Value.Date);
+            }
+        }
+    }
+}
