@@ -1,4 +1,4 @@
--- Worker boards (job 21): they read the logs of
+-- Worker boards and activity summaries (jobs 21, 22; the pickers' task reports of job 27): they read the logs of
 -- db/10_sessions.sql. An opening row is open while no row points at it through parentID. A document is an order in
 -- IZDAVANJE (1) and ODVAJANJE (3), a receipt in PRIJEM (2) and ULAGANJE (4), a count in POPIS (5); a logged line
 -- (redID) is an order line (paID) in 1 and 3, a receipt line (praID) in 2, a put-away entry (przaID) in 4 and a count
@@ -191,4 +191,79 @@ BEGIN
     OPEN rs FOR SELECT sum(z."kolicina") AS "popisano", (SELECT max(p.kolicina) FROM dbo.rep_promene_po_stanici("dokLogIDs", 5::smallint) p) AS "maxpopisano",
         count(*)::int AS "broj"
     FROM dbo."PopisiLinijeZadaci" z WHERE z."popID" IN (SELECT dbo.rep_dokumenti("dokLogIDs"));
+END $$;
+
+-- the number of a document and the article of a logged line, by module
+CREATE FUNCTION dbo.rep_broj_dokumenta(modul smallint, dok int) RETURNS varchar LANGUAGE sql STABLE AS $$
+    SELECT CASE WHEN modul IN (1, 3) THEN (SELECT s."brojPorudzbine" FROM dbo."PorudzbineSignalling" s WHERE s."pID" = dok)
+                WHEN modul IN (2, 4) THEN (SELECT s."brojPrijema" FROM dbo."PrijemiSignalling" s WHERE s."prID" = dok)
+                WHEN modul = 5 THEN (SELECT p."naziv" FROM dbo."Popisi" p WHERE p."popID" = dok) END $$;
+
+CREATE FUNCTION dbo.rep_artikal_linije(modul smallint, red int) RETURNS int LANGUAGE sql STABLE AS $$
+    SELECT CASE WHEN modul IN (1, 3) THEN (SELECT r."artID" FROM dbo."PorudzbineRazmena" r WHERE r."paID" = red)
+                WHEN modul = 2 THEN (SELECT r."artID" FROM dbo."PrijemiRazmena" r WHERE r."praID" = red)
+                WHEN modul = 4 THEN (SELECT r."artID" FROM dbo."PrijemiZadaciLinije" z JOIN dbo."PrijemiRazmena" r ON r."praID" = z."praID" WHERE z."przaID" = red)
+                WHEN modul = 5 THEN (SELECT z."artID" FROM dbo."PopisiLinijeZadaci" z WHERE z."popaID" = red) END $$;
+
+-- Activity summary: per user of the privilege (1 checkers, 2 pickers), module and document, the logged quantity and its
+-- mass, the first and last change and its newest version; a null filter is no filter, the dates are whole days and
+-- take the line changes (a document with none by its opening).
+CREATE FUNCTION dbo.rep_sum_radnika(p_privID smallint, p_uID smallint, p_start timestamp, p_end timestamp, p_modul smallint)
+RETURNS TABLE ("uID" smallint, "uName" varchar, "logApModID" smallint, "dokID" int, "dokument" varchar, "vrednost" numeric,
+    "minvreme" timestamp, "maxvreme" timestamp, "maxversion" bytea, "ukupnaMasa" numeric) LANGUAGE sql STABLE AS $$
+    SELECT u."uID", k."ime", m."logApModID", d."dokID", dbo.rep_broj_dokumenta(m."logApModID", d."dokID"), sum(l."deltavrednost"),
+        min(l."vreme"), max(l."vreme"), max(l."version"), sum(l."deltavrednost" * a."netoMasa")
+    FROM dbo."DnevnikPristupaSistemu" u
+    JOIN dbo."Korisnici" k ON k."uID" = u."uID"
+    JOIN dbo."DnevnikPristupaModulima" m ON m."stkLogID" = u."stkLogID" AND m."logActID" = 3
+    JOIN dbo."DnevnikPristupaDokumentima" d ON d."stmodLogID" = m."stmodLogID" AND d."logActID" = 4
+    LEFT JOIN dbo."DnevnikModifikacijeLinija" l ON l."dokLogID" = d."dokLogID"
+    LEFT JOIN dbo."Artikli" a ON a."artID" = dbo.rep_artikal_linije(m."logApModID", l."redID")
+    WHERE u."logActID" = 2 AND u."privID" = p_privID AND (p_uID IS NULL OR u."uID" = p_uID) AND (p_modul IS NULL OR m."logApModID" = p_modul)
+      AND (p_start IS NULL OR coalesce(l."vreme", d."vreme") >= p_start::date)
+      AND (p_end IS NULL OR coalesce(l."vreme", d."vreme") < p_end::date + 1)
+    GROUP BY u."uID", k."ime", m."logApModID", d."dokID"
+    ORDER BY k."ime", m."logApModID", d."dokID" $$;
+
+CREATE PROCEDURE dbo."SELVARO_REP_SUM_Cekeri"("uID" smallint, "startDate" timestamp, "endDate" timestamp, "logApModID" smallint,
+    INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT * FROM dbo.rep_sum_radnika(1::smallint, "uID", "startDate", "endDate", "logApModID");
+END $$;
+
+CREATE PROCEDURE dbo."SELVARO_REP_SUM_Pikeri"("uID" smallint, "startDate" timestamp, "endDate" timestamp, "logApModID" smallint,
+    INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT * FROM dbo.rep_sum_radnika(2::smallint, "uID", "startDate", "endDate", "logApModID");
+END $$;
+
+-- Pickers' tasks (job 27): the counts assigned to stations, and per order and station its picking entries (first start,
+-- picked, requested, picked mass, articles, lines); "active" is a document still to be done (new, active, suspended),
+-- the dates whole days of its start, a null filter no filter.
+CREATE PROCEDURE dbo."SELVARO_REP_zadaci_Pikeri_PopisiStanice"("samoAktivni" boolean, "startDate" timestamp, "endDate" timestamp,
+    INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT ps."popID", ps."stnID", ps."dodeljen", ps."nepAdrese", ps."version", p."popID" AS "popID1", p."naziv", p."lokacija",
+        p."stID" AS "stID::tinyint", p."tzapoceto", p."tzavrseno", p."version" AS "version1", s."stnID" AS "stnID1", s."computerName",
+        s."nazivStanice", s."IDSTN", s."sttpID" AS "sttpID::tinyint", s."version" AS "version2"
+    FROM dbo."PopisiStanice" ps JOIN dbo."Popisi" p ON p."popID" = ps."popID" JOIN dbo."Stanice" s ON s."stnID" = ps."stnID"
+    WHERE (NOT coalesce("samoAktivni", false) OR p."stID" IN (1, 2, 3))
+      AND ("startDate" IS NULL OR p."tzapoceto" >= "startDate"::date) AND ("endDate" IS NULL OR p."tzapoceto" < "endDate"::date + 1)
+    ORDER BY p."tzapoceto", ps."popID", ps."stnID";
+END $$;
+
+CREATE PROCEDURE dbo."SELVARO_REP_zadaci_Pikeri_PorudzbineStanice"("samoAktivni" boolean, "stnID" smallint, "startDate" timestamp,
+    "endDate" timestamp, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT z."pID", z."stnID", z."TZapoceto", z."odvojeno", z."trazeno", z."masa", z."brojArtikala", z."linija", s."pID" AS "pID1",
+        s."brojPorudzbine", s."tzapoceto" AS "tzapoceto1", s."tpreuzeto", s."stID" AS "stID::tinyint", s."version"
+    FROM (SELECT r."pID", l."stnID", min(l."tlzapoceta") AS "TZapoceto", sum(l."pikirano") AS "odvojeno", sum(r."trazeno") AS "trazeno",
+              sum(l."pikirano" * a."netoMasa") AS "masa", count(DISTINCT r."artID")::int AS "brojArtikala", count(*)::int AS "linija"
+          FROM dbo."PorudzbineZadaciLinije" l JOIN dbo."PorudzbineRazmena" r ON r."paID" = l."paID" JOIN dbo."Artikli" a ON a."artID" = r."artID"
+          WHERE "SELVARO_REP_zadaci_Pikeri_PorudzbineStanice"."stnID" IS NULL OR l."stnID" = "SELVARO_REP_zadaci_Pikeri_PorudzbineStanice"."stnID"
+          GROUP BY r."pID", l."stnID") z
+    JOIN dbo."PorudzbineSignalling" s ON s."pID" = z."pID"
+    WHERE (NOT coalesce("samoAktivni", false) OR s."stID" IN (1, 2, 3))
+      AND ("startDate" IS NULL OR s."tzapoceto" >= "startDate"::date) AND ("endDate" IS NULL OR s."tzapoceto" < "endDate"::date + 1)
+    ORDER BY s."tzapoceto", z."pID", z."stnID";
 END $$;

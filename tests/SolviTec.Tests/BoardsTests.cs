@@ -9,11 +9,14 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 21: the live worker boards, on the sessions of the fixture's
-    // section "Issue 13" (checker at I13-K, pickers' terminals I13-T1..3 on 2026-03-10) and on sessions opened here.
+    // Jobs 21 and 22 (and the pickers' task reports of job 27): the live worker boards and the activity summaries, on the
+    // sessions of the fixture's section "Issue 13" (checker at I13-K, pickers' terminals I13-T1..3 on 2026-03-10) and on
+    // sessions opened here.
     [Collection("Settings")]
     public class BoardsTests
     {
+        private static readonly DateTime Dan = new DateTime(2026, 3, 10);
+
         public BoardsTests() { Sesija.Reset(); }
 
         private static RadnikData Stanica(RadniciStanjeManager tabla, string naziv) => tabla.ListaRadnika.Single(r => r.NazivStanice == naziv);
@@ -111,6 +114,55 @@ namespace SolviTec.Tests
                 Assert.Equal(2, dogadjaji);
                 Assert.Equal(11m / 12m * 100, t1.Preostalo);
                 Assert.Equal(DateTime.Today, t1.PoslednjaPromenaLinija.Value.Date);
+            }
+        }
+
+        [Fact]
+        public void SummariesGiveEachWorkersTotalsWithinTheFilters()
+        {
+            var pikeri = new PikerActivitySummary { Filter_StartDate = Dan, Filter_EndDate = Dan };
+            pikeri.LoadData();
+            Assert.Equal(new[] { "I13-P2", "I13-R1", "I13 popis" }, pikeri.Select(r => r.Dokument).ToArray());
+            Assert.Equal(new object[] { 3m, 20m, 14.5m, TimeSpan.FromMinutes(10), "Petra Pikerka" },
+                new object[] { pikeri.BrojDokumenata, pikeri.UkupnaKolicina, pikeri.UkupnaMasa, pikeri.UkupnoTrajanje, pikeri.KorisniciSTR });
+
+            pikeri.Filter_VrstaModula = DnevnikTipoviModula.TIPOVIMODULA.POPIS;
+            pikeri.LoadData();
+            Assert.Equal(new object[] { 1m, 7m, 3.5m }, new object[] { pikeri.BrojDokumenata, pikeri.UkupnaKolicina, pikeri.UkupnaMasa });
+
+            pikeri.Filter_VrstaModula = DnevnikTipoviModula.TIPOVIMODULA.SVI;
+            pikeri.Filter_StartDate = Dan.AddDays(1);
+            pikeri.Filter_EndDate = null;
+            pikeri.LoadData();
+            Assert.DoesNotContain(pikeri, r => r.Dokument == "I13 popis");
+
+            short magacioner;
+            using (var ctx = ModelFactory.getSELVAROModel())
+                magacioner = ctx.Korisnici.Single(k => k.login == "magacioner").uID;
+            var cekeri = new CekerActivitySummary { Filter_UID = magacioner, Filter_StartDate = Dan, Filter_EndDate = Dan };
+            cekeri.LoadData();
+            var red = cekeri.Single();
+            Assert.Equal(new object[] { (short)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM, "I13-R1", 10m, 8m, TimeSpan.FromMinutes(20) },
+                new object[] { red.LogApModID, red.Dokument, red.Vrednost, red.UkupnaMasa, red.Trajanje });
+            cekeri.Filter_VrstaModula = DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE;
+            cekeri.LoadData();
+            Assert.Empty(cekeri);
+            Assert.Equal(0m, cekeri.UkupnaKolicina);
+        }
+
+        [Fact]
+        public void PickersTaskReportsListTheStationsCountsAndOrders()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                short t1 = ctx.Stanice.Single(s => s.computerName == "I13-T1").stnID, t2 = ctx.Stanice.Single(s => s.computerName == "I13-T2").stnID;
+                var popis = ctx.SELVARO_REP_zadaci_Pikeri_PopisiStanice(true, Dan, Dan).Single(p => p.naziv == "I13 popis");
+                Assert.Equal("I13-T3", popis.nazivStanice);
+
+                var porudzbina = ctx.SELVARO_REP_zadaci_Pikeri_PorudzbineStanice(true, t1, null, null).Single();
+                Assert.Equal(new object[] { "I13-P2", t1, 12m, 2, 2 },
+                    new object[] { porudzbina.brojPorudzbine, porudzbina.stnID, porudzbina.trazeno, porudzbina.linija, porudzbina.brojArtikala });
+                Assert.Empty(ctx.SELVARO_REP_zadaci_Pikeri_PorudzbineStanice(true, t2, null, null));
             }
         }
     }
