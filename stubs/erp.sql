@@ -1,2 +1,30 @@
 -- ERP stand-in (Dynamics NAV's tables; not part of the library): the tables and rows that SELVARO's procedures
 -- read from the ERP and write back to it, with no logic of the ERP's own. Loaded by stubs/sqlserver.sh after db/.
+
+-- Issue 14 (ERP import and sync): the ERP's master data (items, their units and cross references/barcodes,
+-- vendors, countries, manufacturers, customers, languages), its sales orders and purchase receipts with lines,
+-- and the count lines it hands to SELVARO, under the ERP's field names as the procedures of db/80_erp.sql read them.
+CREATE TABLE dbo."NAV_Item" ("No_" varchar(20) PRIMARY KEY, "Description" varchar(100), "Base_Unit_of_Measure" varchar(10),
+    "Vendor_No_" varchar(20), "Shelf_No_" varchar(20), "Shelf_No_2" varchar(20), "Net_Weight" numeric(18,3),
+    "Units_per_Parcel" numeric(18,6), "Manufacturer_Code" varchar(20), "Country_Region_of_Origin_Code" varchar(10));
+CREATE TABLE dbo."NAV_Item_Unit_of_Measure" ("Item_No_" varchar(20), "Code" varchar(10), "Qty_per_Unit_of_Measure" numeric(18,6),
+    PRIMARY KEY ("Item_No_", "Code"));
+CREATE TABLE dbo."NAV_Item_Cross_Reference" ("Item_No_" varchar(20), "Unit_of_Measure" varchar(10), "Cross_Reference_No_" varchar(50),
+    PRIMARY KEY ("Item_No_", "Unit_of_Measure", "Cross_Reference_No_"));
+CREATE TABLE dbo."NAV_Vendor" ("No_" varchar(20) PRIMARY KEY, "Name" varchar(100), "Country_Region_Code" varchar(10));
+CREATE TABLE dbo."NAV_Country_Region" ("Code" varchar(10) PRIMARY KEY, "Name" varchar(100));
+CREATE TABLE dbo."NAV_Manufacturer" ("Code" varchar(20) PRIMARY KEY, "Description" varchar(100));
+CREATE TABLE dbo."NAV_Language" ("Code" varchar(10) PRIMARY KEY, "Name" varchar(100));
+CREATE TABLE dbo."NAV_Customer" ("No_" varchar(20) PRIMARY KEY, "Name" varchar(100), "Language_Code" varchar(10));
+INSERT INTO dbo."NAV_Country_Region" VALUES ('DE', 'Nemačka'), ('RS', 'Srbija');
+INSERT INTO dbo."NAV_Language" VALUES ('SRP', 'Srpski'), ('DEU', 'Nemački');
+INSERT INTO dbo."NAV_Manufacturer" VALUES ('BOSCH', 'Robert Bosch GmbH'), ('MAKITA', 'Makita Corp.');
+INSERT INTO dbo."NAV_Vendor" VALUES ('V-100', 'Alati d.o.o.', 'RS'), ('V-200', 'Werkzeug GmbH', 'DE');
+INSERT INTO dbo."NAV_Customer" VALUES ('K-1', 'Prodavnica Centar', 'SRP'), ('K-2', 'Baumarkt Nord', 'DEU');
+INSERT INTO dbo."NAV_Item" VALUES
+    ('ERP-1', 'Bušilica 500W', 'KOM', 'V-200', 'A-01-01', 'A-01-02', 1.800, 4, 'BOSCH', 'DE'),
+    ('ERP-2', 'Burgije set', 'KOM', 'V-100', 'B-02-01', NULL, 0.350, 10, 'MAKITA', 'RS'),
+    ('ERP-3', 'Brusilica ugaona', 'KOM', 'V-100', 'C-03-01', NULL, 2.100, 2, 'MAKITA', NULL);
+INSERT INTO dbo."NAV_Item_Unit_of_Measure" VALUES ('ERP-1', 'KOM', 1), ('ERP-1', 'KUT', 4), ('ERP-2', 'KOM', 1), ('ERP-3', 'KOM', 1), ('ERP-3', 'PAK', 6);
+INSERT INTO dbo."NAV_Item_Cross_Reference" VALUES ('ERP-1', 'KOM', '8600000000011'), ('ERP-1', 'KUT', '8600000000028'),
+    ('ERP-2', 'KOM', '8600000000035'), ('ERP-3', 'KOM', '8600000000042');
