@@ -1,5 +1,7 @@
 -- ERP import and sync (job 25): master data, orders, receipts and counts that the ERP link brings in from the ERP
 -- (Dynamics NAV; its tables: stubs/erp.sql, dbo."NAV_*") and their signals back (vNAV_* views of db/03_views.sql).
+-- Signals of orders and receipts: INSERT makes the document (status 0 while the link writes header and lines),
+-- START hands it to the warehouse (1 Nov), the warehouse closes it (4), FINISHED marks it taken over by the ERP (5).
 -- An unknown number or id and a duplicate are refused with an error.
 
 -- SELVARO's rows for the ERP's codes: found by code, made when missing, renamed when the ERP's name changed.
@@ -334,4 +336,126 @@ BEGIN
       AND NOT EXISTS (SELECT 1 FROM dbo."MaticniPodaciSignalling" m WHERE m."no" = i."No_" AND m."tprocessed" IS NULL);
     CALL dbo."SELVARO_UTIL_MANUAL_ART_SYNC"(_rows);
     CALL dbo."SELVARO_SyncP_BarKodovi"(n);
+END $$;
+
+-- Orders (PorudzbineSignalling, PorudzbineHederi, PorudzbineRazmena)
+CREATE FUNCTION dbo.erp_porudzbina(p_pID int) RETURNS smallint LANGUAGE plpgsql AS $$
+DECLARE st smallint;
+BEGIN
+    SELECT s."stID" INTO st FROM dbo."PorudzbineSignalling" s WHERE s."pID" = p_pID;
+    IF st IS NULL THEN RAISE EXCEPTION 'Porudžbina % ne postoji', p_pID; END IF;
+    RETURN st;
+END $$;
+
+-- Lines of an order (or one line) with their tasks and baskets.
+CREATE FUNCTION dbo.erp_brisi_linije_porudzbine(p_pID int, p_paID int) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE n int;
+BEGIN
+    DELETE FROM dbo."PorudzbineZadaciLinijeKorpe" k USING dbo."PorudzbineRazmena" r
+    WHERE k."paID" = r."paID" AND (r."pID" = p_pID OR r."paID" = p_paID);
+    DELETE FROM dbo."PorudzbineZadaciLinije" z USING dbo."PorudzbineRazmena" r WHERE z."paID" = r."paID" AND (r."pID" = p_pID OR r."paID" = p_paID);
+    DELETE FROM dbo."PorudzbineRazmena" r WHERE r."pID" = p_pID OR r."paID" = p_paID;
+    GET DIAGNOSTICS n = ROW_COUNT;
+    RETURN n;
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaSignal_INSERT"("brojPorudzbine" varchar, INOUT "pID" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    IF EXISTS (SELECT 1 FROM dbo."PorudzbineSignalling" s WHERE s."brojPorudzbine" = "PorudzbinaSignal_INSERT"."brojPorudzbine" AND s."stID" < 5) THEN
+        RAISE EXCEPTION 'Porudžbina % već postoji', "brojPorudzbine";
+    END IF;
+    INSERT INTO dbo."PorudzbineSignalling" ("brojPorudzbine", "tzapoceto", "stID") VALUES ("brojPorudzbine", LOCALTIMESTAMP, 0)
+    RETURNING dbo."PorudzbineSignalling"."pID" INTO "pID";
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaSignal_START"("pID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    IF dbo.erp_porudzbina("pID") <> 0 THEN RAISE EXCEPTION 'Porudžbina % je već predata magacinu', "pID"; END IF;
+    UPDATE dbo."PorudzbineSignalling" s SET "stID" = 1, "tzapoceto" = LOCALTIMESTAMP WHERE s."pID" = "PorudzbinaSignal_START"."pID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaSignal_FINISHED"("pID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    IF dbo.erp_porudzbina("pID") <> 4 THEN RAISE EXCEPTION 'Porudžbina % nije zatvorena', "pID"; END IF;
+    UPDATE dbo."PorudzbineSignalling" s SET "stID" = 5, "tpreuzeto" = LOCALTIMESTAMP WHERE s."pID" = "PorudzbinaSignal_FINISHED"."pID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+-- An order no station works on is taken back with its header, lines, locks and baskets' rows.
+CREATE PROCEDURE dbo."PorudzbinaSignal_DELETE"("pID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    IF dbo.erp_porudzbina("pID") = 2 THEN RAISE EXCEPTION 'Porudžbina % je u obradi', "pID"; END IF;
+    PERFORM dbo.erp_brisi_linije_porudzbine("pID", NULL);
+    DELETE FROM dbo."KorpeArtikli" k WHERE k."pID" = "pID";
+    DELETE FROM dbo."PorudzbineLocks" l WHERE l."pID" = "pID";
+    DELETE FROM dbo."PorudzbineHederi" h WHERE h."pID" = "pID";
+    DELETE FROM dbo."PorudzbineSignalling" s WHERE s."pID" = "pID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaHeder_INSERT"("pID" int, "Sell_to_Name" varchar DEFAULT NULL, "Sell_to_Customer_No_" varchar DEFAULT NULL,
+    "Ship_to_Name" varchar DEFAULT NULL, "Ship_to_Name_2" varchar DEFAULT NULL, "Ship_to_Address" varchar DEFAULT NULL,
+    "Ship_to_Address_2" varchar DEFAULT NULL, "Ship_to_City" varchar DEFAULT NULL, "Ship_to_Post_Code" varchar DEFAULT NULL,
+    "Posting_Date" timestamp DEFAULT NULL, "Customer_Posting_Group" varchar DEFAULT NULL, "T_Delivery_Period" timestamp DEFAULT NULL,
+    "Language_Code" varchar DEFAULT NULL, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    PERFORM dbo.erp_porudzbina("pID");
+    IF EXISTS (SELECT 1 FROM dbo."PorudzbineHederi" h WHERE h."pID" = "PorudzbinaHeder_INSERT"."pID") THEN
+        RAISE EXCEPTION 'Zaglavlje porudžbine % već postoji', "pID";
+    END IF;
+    INSERT INTO dbo."PorudzbineHederi" ("pID", "imeKupca", "brojKupca", "imepr", "imepr2", "adresapr", "adresapr2", "gradpr", "pbrojpr",
+        "datumknj", "grupaknj", "trok", "kodJezika")
+    VALUES ("pID", "Sell_to_Name", "Sell_to_Customer_No_", "Ship_to_Name", "Ship_to_Name_2", "Ship_to_Address", "Ship_to_Address_2",
+        "Ship_to_City", "Ship_to_Post_Code", "Posting_Date", "Customer_Posting_Group", "T_Delivery_Period", "Language_Code");
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaHeder_UPDATE"("pID" int, "Sell_to_Name" varchar DEFAULT NULL, "Sell_to_Customer_No_" varchar DEFAULT NULL,
+    "Ship_to_Name" varchar DEFAULT NULL, "Ship_to_Name_2" varchar DEFAULT NULL, "Ship_to_Address" varchar DEFAULT NULL,
+    "Ship_to_Address_2" varchar DEFAULT NULL, "Ship_to_City" varchar DEFAULT NULL, "Ship_to_Post_Code" varchar DEFAULT NULL,
+    "Posting_Date" timestamp DEFAULT NULL, "Customer_Posting_Group" varchar DEFAULT NULL, "T_Delivery_Period" timestamp DEFAULT NULL,
+    "Language_Code" varchar DEFAULT NULL, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE dbo."PorudzbineHederi" h SET "imeKupca" = "Sell_to_Name", "brojKupca" = "Sell_to_Customer_No_", "imepr" = "Ship_to_Name",
+        "imepr2" = "Ship_to_Name_2", "adresapr" = "Ship_to_Address", "adresapr2" = "Ship_to_Address_2", "gradpr" = "Ship_to_City",
+        "pbrojpr" = "Ship_to_Post_Code", "datumknj" = "Posting_Date", "grupaknj" = "Customer_Posting_Group", "trok" = "T_Delivery_Period",
+        "kodJezika" = "Language_Code"
+    WHERE h."pID" = "PorudzbinaHeder_UPDATE"."pID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+    IF _rows = 0 THEN RAISE EXCEPTION 'Zaglavlje porudžbine % ne postoji', "pID"; END IF;
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaHeder_DELETE"("pID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    DELETE FROM dbo."PorudzbineHederi" h WHERE h."pID" = "PorudzbinaHeder_DELETE"."pID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+    IF _rows = 0 THEN RAISE EXCEPTION 'Zaglavlje porudžbine % ne postoji', "pID"; END IF;
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaHeder_SELECT"("pID" int, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT v.* FROM dbo."vNAV_PorudzbineHederi" v WHERE v."pID" = "PorudzbinaHeder_SELECT"."pID";
+END $$;
+
+-- A line: the article by its number, the unit by its code (none: the article's base unit), the line number once per order.
+CREATE PROCEDURE dbo."PorudzbinaLinija_INSERT"("pID" int, "Line_No_" int, "No_" varchar, "Qty_to_Ship" numeric, "Unit_of_Measure_Code" varchar,
+    INOUT "paID" int DEFAULT NULL, INOUT "artID" int DEFAULT NULL, INOUT "jmID" smallint DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    PERFORM dbo.erp_porudzbina("pID");
+    IF EXISTS (SELECT 1 FROM dbo."PorudzbineRazmena" r WHERE r."pID" = "pID" AND r."brReda" = "Line_No_") THEN
+        RAISE EXCEPTION 'Red % porudžbine % već postoji', "Line_No_", "pID";
+    END IF;
+    "artID" := dbo.erp_artid("No_");
+    "jmID" := coalesce(dbo.erp_jm("Unit_of_Measure_Code"), (SELECT a."bjmID" FROM dbo."Artikli" a WHERE a."artID" = "artID"));
+    INSERT INTO dbo."PorudzbineRazmena" ("pID", "brReda", "artID", "jmID", "trazeno", "odvojeno", "barkodStanje", "odstampano", "tlastchange")
+    VALUES ("pID", "Line_No_", "artID", "jmID", "Qty_to_Ship", 0, 0, 0, LOCALTIMESTAMP) RETURNING dbo."PorudzbineRazmena"."paID" INTO "paID";
+END $$;
+
+CREATE PROCEDURE dbo."PorudzbinaLinija_DELETE"("paID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    _rows := dbo.erp_brisi_linije_porudzbine(NULL, "paID");
+    IF _rows = 0 THEN RAISE EXCEPTION 'Red porudžbine % ne postoji', "paID"; END IF;
 END $$;

@@ -28,3 +28,15 @@ INSERT INTO dbo."NAV_Item" VALUES
 INSERT INTO dbo."NAV_Item_Unit_of_Measure" VALUES ('ERP-1', 'KOM', 1), ('ERP-1', 'KUT', 4), ('ERP-2', 'KOM', 1), ('ERP-3', 'KOM', 1), ('ERP-3', 'PAK', 6);
 INSERT INTO dbo."NAV_Item_Cross_Reference" VALUES ('ERP-1', 'KOM', '8600000000011'), ('ERP-1', 'KUT', '8600000000028'),
     ('ERP-2', 'KOM', '8600000000035'), ('ERP-3', 'KOM', '8600000000042');
+-- sales orders with lines
+CREATE TABLE dbo."NAV_Sales_Header" ("No_" varchar(20) PRIMARY KEY, "Sell_to_Name" varchar(100), "Sell_to_Customer_No_" varchar(20),
+    "Ship_to_Name" varchar(100), "Ship_to_Name_2" varchar(100), "Ship_to_Address" varchar(100), "Ship_to_Address_2" varchar(100),
+    "Ship_to_City" varchar(100), "Ship_to_Post_Code" varchar(20), "Posting_Date" dbo.datetime, "Customer_Posting_Group" varchar(20),
+    "T_Delivery_Period" dbo.datetime, "Language_Code" varchar(10));
+CREATE TABLE dbo."NAV_Sales_Line" ("Document_No_" varchar(20), "Line_No_" int, "No_" varchar(20), "Qty_to_Ship" numeric(18,3),
+    "Unit_of_Measure_Code" varchar(10), PRIMARY KEY ("Document_No_", "Line_No_"));
+INSERT INTO dbo."NAV_Sales_Header" VALUES
+    ('SO-ERP-1', 'Prodavnica Centar', 'K-1', 'Prodavnica Centar', NULL, 'Glavna 1', NULL, 'Beograd', '11000', '2026-12-14', 'DOM', '2026-12-16', 'SRP'),
+    ('SO-ERP-2', 'Baumarkt Nord', 'K-2', 'Baumarkt Nord', 'Lager 3', 'Hafenstr. 5', NULL, 'Hamburg', '20457', '2026-12-14', 'INO', '2026-12-18', 'DEU');
+INSERT INTO dbo."NAV_Sales_Line" VALUES ('SO-ERP-1', 10000, 'ERP-1', 2, 'KOM'), ('SO-ERP-1', 20000, 'ERP-2', 5, 'KOM'),
+    ('SO-ERP-2', 10000, 'ERP-1', 1, 'KUT');

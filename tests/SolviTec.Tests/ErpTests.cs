@@ -2,6 +2,7 @@ using System;
 using System.Data.Entity.Core.Objects;
 using System.Linq;
 using SolviTec.DataFactories;
+using SolviTec.Porudzbine;
 using Xunit;
 
 namespace SolviTec.Tests
@@ -11,6 +12,20 @@ namespace SolviTec.Tests
     public class ErpTests
     {
         public ErpTests() { Sesija.Reset(); }
+
+        // A document line as the ERP holds it.
+        private class NavRed
+        {
+            public int Line_No_ { get; set; }
+            public string No_ { get; set; }
+            public decimal Qty { get; set; }
+            public string Unit_of_Measure_Code { get; set; }
+        }
+
+        private class NavPorudzbina : PorudzbinaHeder_SELECT_Result
+        {
+            public string Language_Code { get; set; }
+        }
 
         // The message of the SQL error a call ends in.
         private static string Greska(Action poziv)
@@ -28,6 +43,29 @@ namespace SolviTec.Tests
             ctx.MaticniPodaciSignal_INSERT("ERP-1");
             ctx.MaticniPodaciSignal_INSERT("ERP-2");
             ctx.SELVARO_UTIL_MANUAL_ART_SYNC();
+        }
+
+        private static NavRed[] Redovi(SELVAROEntities ctx, string tabela, string kolicina, string broj)
+        {
+            return ctx.Database.SqlQuery<NavRed>("SELECT [Line_No_], [No_], [" + kolicina + "] AS [Qty], [Unit_of_Measure_Code] FROM [" + tabela +
+                "] WHERE [Document_No_] = @p0 ORDER BY [Line_No_]", broj).ToArray();
+        }
+
+        // The ERP link brings a sales order in: signal, header, customer, lines, then hands it to the warehouse.
+        private static int Porudzbina(SELVAROEntities ctx, string broj)
+        {
+            var h = ctx.Database.SqlQuery<NavPorudzbina>("SELECT 0 AS [pID], * FROM [NAV_Sales_Header] WHERE [No_] = @p0", broj).Single();
+            var pID = Izlaz<int>("pID");
+            ctx.PorudzbinaSignal_INSERT(broj, pID);
+            int id = (int)pID.Value;
+            ctx.SELVARO_SyncP_Jezici(h.Language_Code);
+            ctx.SELVARO_SyncP_Kupci(h.Sell_to_Customer_No_);
+            Assert.Equal(1, ctx.PorudzbinaHeder_INSERT(id, h.Sell_to_Name, h.Sell_to_Customer_No_, h.Ship_to_Name, h.Ship_to_Name_2, h.Ship_to_Address,
+                h.Ship_to_Address_2, h.Ship_to_City, h.Ship_to_Post_Code, h.Posting_Date, h.Customer_Posting_Group, h.T_Delivery_Period, h.Language_Code));
+            foreach (var r in Redovi(ctx, "NAV_Sales_Line", "Qty_to_Ship", broj))
+                ctx.PorudzbinaLinija_INSERT(id, r.Line_No_, r.No_, r.Qty, r.Unit_of_Measure_Code, Izlaz<int>("paID"), Izlaz<int>("artID"), Izlaz<short>("jmID"));
+            Assert.Equal(1, ctx.PorudzbinaSignal_START(id));
+            return id;
         }
 
         [Fact]
@@ -129,6 +167,55 @@ namespace SolviTec.Tests
                 Assert.True(ctx.SELVARO_SyncP_BarKodovi() >= 3);
                 Assert.Contains("već postoji", Greska(() => ctx.SELVARO_SyncP_ArtikliINSERT(Izlaz<int>("artID"), "RUCNI-1", null, null, null, null, null, null, null, null, null)));
                 Assert.Contains("ne postoji", Greska(() => ctx.SELVARO_SyncP_ArtikalUPDATE(-1, "X", null, null, null, null, null, null, null, null, null)));
+            }
+        }
+
+        [Fact]
+        public void TwoOrdersAreBroughtInOpenedBySeparationAndTakenOverByTheErp()
+        {
+            int p1, p2;
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                UveziArtikle(ctx);
+                p1 = Porudzbina(ctx, "SO-ERP-1");
+                p2 = Porudzbina(ctx, "SO-ERP-2");
+                var h = ctx.PorudzbinaHeder_SELECT(p2).Single();
+                Assert.Equal(new[] { "SO-ERP-2", "Baumarkt Nord", "Lager 3", "Hamburg" }, new[] { h.No_, h.Sell_to_Name, h.Ship_to_Name_2, h.Ship_to_City });
+                Assert.Equal("DEU", ctx.KodoviJezika.Find(ctx.Kupci.Single(k => k.brojKupca == "K-2").kodJID).kodJezika);
+
+                Assert.Contains("već postoji", Greska(() => ctx.PorudzbinaSignal_INSERT("SO-ERP-1", Izlaz<int>("pID"))));
+                Assert.Contains("već postoji", Greska(() => ctx.PorudzbinaLinija_INSERT(p1, 10000, "ERP-1", 1, "KOM", Izlaz<int>("paID"), Izlaz<int>("artID"), Izlaz<short>("jmID"))));
+                Assert.Contains("ne postoji", Greska(() => ctx.PorudzbinaLinija_INSERT(p1, 30000, "NEMA-9", 1, "KOM", Izlaz<int>("paID"), Izlaz<int>("artID"), Izlaz<short>("jmID"))));
+                Assert.Contains("ne postoji", Greska(() => ctx.PorudzbinaHeder_INSERT(-1, "X", null, null, null, null, null, null, null, null, null, null, null)));
+                Assert.Contains("ne postoji", Greska(() => ctx.PorudzbinaSignal_START(-1)));
+                Assert.Contains("nije zatvorena", Greska(() => ctx.PorudzbinaSignal_FINISHED(p1)));
+            }
+
+            Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE);
+            using (var ap = new AktivnePorudzbine())
+            {
+                Assert.Equal(new[] { "SO-ERP-1", "SO-ERP-2" }, ap.loadOrders(new[] { "SO-ERP-1", "SO-ERP-2" }).OrderBy(b => b).ToArray());
+                Assert.Equal(new[] { "ERP-1/KOM/2", "ERP-2/KOM/5", "ERP-1/KUT/1" },
+                    ap.Linije.OrderBy(l => l.porudzbinaSig.brojPorudzbine).Select(l => l.artikal.artikal + "/" + l.jedm.sifraJM + "/" + (int)l.porudzbinaRed.trazeno).ToArray());
+                ap.zakljuciListu(p1);
+                ap.closeOrders();
+            }
+
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                Assert.Equal(1, ctx.PorudzbinaSignal_FINISHED(p1));
+                var s = ctx.vNAV_PorudzbineStatusi.Single(v => v.pID == p1);
+                Assert.Equal(5, s.Status_ID);
+                Assert.NotNull(s.Time_Complete);
+
+                // The ERP changes the second order, takes a line back and then the whole order.
+                ctx.PorudzbinaHeder_UPDATE(p2, "Baumarkt Nord", "K-2", "Baumarkt Nord", null, "Weserstr. 1", null, "Bremen", "28195", null, "INO", null, "DEU");
+                Assert.Equal("Bremen", ctx.PorudzbinaHeder_SELECT(p2).Single().Ship_to_City);
+                Assert.Equal(1, ctx.PorudzbinaLinija_DELETE(ctx.PorudzbineRazmena.Single(r => r.pID == p2).paID));
+                Assert.Equal(1, ctx.PorudzbinaHeder_DELETE(p2));
+                Assert.Equal(1, ctx.PorudzbinaSignal_DELETE(p2));
+                Assert.False(ctx.PorudzbineSignalling.Any(x => x.pID == p2));
+                Assert.Contains("ne postoji", Greska(() => ctx.PorudzbinaHeder_UPDATE(p2, null, null, null, null, null, null, null, null, null, null, null, null)));
             }
         }
     }
