@@ -459,3 +459,168 @@ BEGIN
     _rows := dbo.erp_brisi_linije_porudzbine(NULL, "paID");
     IF _rows = 0 THEN RAISE EXCEPTION 'Red porudžbine % ne postoji', "paID"; END IF;
 END $$;
+
+-- Receipts (PrijemiSignalling, PrijemiHederi with the supplier's delivery PrijemiIsporukeDob, PrijemiRazmena)
+CREATE FUNCTION dbo.erp_prijem(p_prID int) RETURNS smallint LANGUAGE plpgsql AS $$
+DECLARE st smallint;
+BEGIN
+    SELECT s."stID" INTO st FROM dbo."PrijemiSignalling" s WHERE s."prID" = p_prID;
+    IF st IS NULL THEN RAISE EXCEPTION 'Prijem % ne postoji', p_prID; END IF;
+    RETURN st;
+END $$;
+
+CREATE FUNCTION dbo.erp_isporuka(p_broj varchar) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE id int;
+BEGIN
+    IF p_broj IS NULL THEN RETURN NULL; END IF;
+    SELECT d."priDobID" INTO id FROM dbo."PrijemiIsporukeDob" d WHERE d."brojIsporukeDob" = p_broj ORDER BY d."priDobID" LIMIT 1;
+    IF id IS NULL THEN INSERT INTO dbo."PrijemiIsporukeDob" ("brojIsporukeDob", "vreme") VALUES (p_broj, LOCALTIMESTAMP) RETURNING "priDobID" INTO id; END IF;
+    RETURN id;
+END $$;
+
+CREATE FUNCTION dbo.erp_brisi_linije_prijema(p_prID int, p_praID int) RETURNS int LANGUAGE plpgsql AS $$
+DECLARE n int;
+BEGIN
+    DELETE FROM dbo."PrijemiDeklaracije" d USING dbo."PrijemiRazmena" r WHERE d."praID" = r."praID" AND (r."prID" = p_prID OR r."praID" = p_praID);
+    DELETE FROM dbo."PrijemiZadaciLinije" z USING dbo."PrijemiRazmena" r WHERE z."praID" = r."praID" AND (r."prID" = p_prID OR r."praID" = p_praID);
+    DELETE FROM dbo."PrijemiRazmena" r WHERE r."prID" = p_prID OR r."praID" = p_praID;
+    GET DIAGNOSTICS n = ROW_COUNT;
+    RETURN n;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemSignal_INSERT"("brojPrijema" varchar, INOUT "prID" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    IF EXISTS (SELECT 1 FROM dbo."PrijemiSignalling" s WHERE s."brojPrijema" = "PrijemSignal_INSERT"."brojPrijema" AND s."stID" < 5) THEN
+        RAISE EXCEPTION 'Prijem % već postoji', "brojPrijema";
+    END IF;
+    INSERT INTO dbo."PrijemiSignalling" ("brojPrijema", "tzapoceto", "stID") VALUES ("brojPrijema", LOCALTIMESTAMP, 0)
+    RETURNING dbo."PrijemiSignalling"."prID" INTO "prID";
+END $$;
+
+CREATE PROCEDURE dbo."PrijemSignal_START"("prID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    IF dbo.erp_prijem("prID") <> 0 THEN RAISE EXCEPTION 'Prijem % je već predat magacinu', "prID"; END IF;
+    UPDATE dbo."PrijemiSignalling" s SET "stID" = 1, "tzapoceto" = LOCALTIMESTAMP WHERE s."prID" = "PrijemSignal_START"."prID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemSignal_FINISHED"("prID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    IF dbo.erp_prijem("prID") <> 4 THEN RAISE EXCEPTION 'Prijem % nije zatvoren', "prID"; END IF;
+    UPDATE dbo."PrijemiSignalling" s SET "stID" = 5, "tpreuzeto" = LOCALTIMESTAMP WHERE s."prID" = "PrijemSignal_FINISHED"."prID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+-- The ERP's correction of a receipt's number and status.
+CREATE PROCEDURE dbo."PrijemSignal_UPDATE"("prID" int, "brojPrijema" varchar, "stID" dbo.tinyint, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    PERFORM dbo.erp_prijem("prID");
+    UPDATE dbo."PrijemiSignalling" s SET "brojPrijema" = coalesce("brojPrijema", s."brojPrijema"), "stID" = coalesce("stID", s."stID"),
+        "tpreuzeto" = CASE WHEN "stID" = 5 THEN LOCALTIMESTAMP ELSE s."tpreuzeto" END
+    WHERE s."prID" = "prID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemSignal_DELETE"("prID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    IF dbo.erp_prijem("prID") = 2 THEN RAISE EXCEPTION 'Prijem % je u obradi', "prID"; END IF;
+    PERFORM dbo.erp_brisi_linije_prijema("prID", NULL);
+    DELETE FROM dbo."KorpeArtikli" k WHERE k."prID" = "prID";
+    DELETE FROM dbo."PrijemiStanice" t WHERE t."prID" = "prID";
+    DELETE FROM dbo."PrijemiLocks" l WHERE l."prID" = "prID";
+    DELETE FROM dbo."PrijemiHederi" h WHERE h."prID" = "prID";
+    DELETE FROM dbo."PrijemiSignalling" s WHERE s."prID" = "prID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemSignal_SELECT"("prID" int, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT v.* FROM dbo."vNAV_PrijemiStatusi" v WHERE v."prID" = "PrijemSignal_SELECT"."prID";
+END $$;
+
+CREATE PROCEDURE dbo."PrijemSignal_SELECTbyNo"("No" varchar, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT v.* FROM dbo."vNAV_PrijemiStatusi" v WHERE v."No_" = "No" ORDER BY v."prID";
+END $$;
+
+CREATE PROCEDURE dbo."PrijemHeder_INSERT"("prID" int, "Buy_from_Vendor_Name" varchar DEFAULT NULL, "Buy_from_Vendor_No_" varchar DEFAULT NULL,
+    "Vendor_Shipment_No_" varchar DEFAULT NULL, "Posting_Date" timestamp DEFAULT NULL, "Vendor_Posting_Group" varchar DEFAULT NULL,
+    INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    PERFORM dbo.erp_prijem("prID");
+    IF EXISTS (SELECT 1 FROM dbo."PrijemiHederi" h WHERE h."prID" = "PrijemHeder_INSERT"."prID") THEN
+        RAISE EXCEPTION 'Zaglavlje prijema % već postoji', "prID";
+    END IF;
+    INSERT INTO dbo."PrijemiHederi" ("prID", "imeDobavljaca", "brojDobavljaca", "brojIsporukeDob", "datumknj", "grupaknj", "priDobID")
+    VALUES ("prID", "Buy_from_Vendor_Name", "Buy_from_Vendor_No_", "Vendor_Shipment_No_", "Posting_Date", "Vendor_Posting_Group",
+        dbo.erp_isporuka("Vendor_Shipment_No_"));
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemHeder_UPDATE"("prID" int, "Buy_from_Vendor_Name" varchar DEFAULT NULL, "Buy_from_Vendor_No_" varchar DEFAULT NULL,
+    "Vendor_Shipment_No_" varchar DEFAULT NULL, "Posting_Date" timestamp DEFAULT NULL, "Vendor_Posting_Group" varchar DEFAULT NULL,
+    INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE dbo."PrijemiHederi" h SET "imeDobavljaca" = "Buy_from_Vendor_Name", "brojDobavljaca" = "Buy_from_Vendor_No_",
+        "brojIsporukeDob" = "Vendor_Shipment_No_", "datumknj" = "Posting_Date", "grupaknj" = "Vendor_Posting_Group",
+        "priDobID" = dbo.erp_isporuka("Vendor_Shipment_No_")
+    WHERE h."prID" = "PrijemHeder_UPDATE"."prID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+    IF _rows = 0 THEN RAISE EXCEPTION 'Zaglavlje prijema % ne postoji', "prID"; END IF;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemHeder_DELETE"("prID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    DELETE FROM dbo."PrijemiHederi" h WHERE h."prID" = "PrijemHeder_DELETE"."prID";
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+    IF _rows = 0 THEN RAISE EXCEPTION 'Zaglavlje prijema % ne postoji', "prID"; END IF;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemHeder_SELECT"("prID" int, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT v.* FROM dbo."vNAV_PrijemHederi" v WHERE v."prID" = "PrijemHeder_SELECT"."prID";
+END $$;
+
+CREATE PROCEDURE dbo."PrijemLinija_INSERT"("prID" int, "Line_No_" int, "No_" varchar, "Qty_to_Receive" numeric, "Unit_of_Measure_Code" varchar,
+    INOUT "praID" int DEFAULT NULL, INOUT "artID" int DEFAULT NULL, INOUT "jmID" smallint DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    PERFORM dbo.erp_prijem("prID");
+    IF EXISTS (SELECT 1 FROM dbo."PrijemiRazmena" r WHERE r."prID" = "prID" AND r."brReda" = "Line_No_") THEN
+        RAISE EXCEPTION 'Red % prijema % već postoji', "Line_No_", "prID";
+    END IF;
+    "artID" := dbo.erp_artid("No_");
+    "jmID" := coalesce(dbo.erp_jm("Unit_of_Measure_Code"), (SELECT a."bjmID" FROM dbo."Artikli" a WHERE a."artID" = "artID"));
+    INSERT INTO dbo."PrijemiRazmena" ("prID", "brReda", "artID", "jmID", "potrebno", "primljeno", "odstampano", "tlastchange")
+    VALUES ("prID", "Line_No_", "artID", "jmID", "Qty_to_Receive", 0, 0, LOCALTIMESTAMP) RETURNING dbo."PrijemiRazmena"."praID" INTO "praID";
+END $$;
+
+CREATE PROCEDURE dbo."PrijemLinija_UPDATE"("praID" int, "prID" int, "Line_No_" int, "No_" varchar, "Qty_to_Receive" numeric,
+    "Unit_of_Measure_Code" varchar, INOUT "artID" int DEFAULT NULL, INOUT "jmID" smallint DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    "artID" := dbo.erp_artid("No_");
+    "jmID" := coalesce(dbo.erp_jm("Unit_of_Measure_Code"), (SELECT a."bjmID" FROM dbo."Artikli" a WHERE a."artID" = "artID"));
+    UPDATE dbo."PrijemiRazmena" r SET "brReda" = "Line_No_", "artID" = "artID", "jmID" = "jmID", "potrebno" = "Qty_to_Receive",
+        "tlastchange" = LOCALTIMESTAMP
+    WHERE r."praID" = "praID" AND r."prID" = "prID";
+    IF NOT FOUND THEN RAISE EXCEPTION 'Red % prijema % ne postoji', "praID", "prID"; END IF;
+END $$;
+
+CREATE PROCEDURE dbo."PrijemLinija_DELETE"("praID" int, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    _rows := dbo.erp_brisi_linije_prijema(NULL, "praID");
+    IF _rows = 0 THEN RAISE EXCEPTION 'Red prijema % ne postoji', "praID"; END IF;
+END $$;
+
+-- Supplier deliveries no receipt, pallet or direct separation points at any more.
+CREATE PROCEDURE dbo."CleanupPrijemiIsporukeDob"(INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    DELETE FROM dbo."PrijemiIsporukeDob" d
+    WHERE NOT EXISTS (SELECT 1 FROM dbo."PrijemiHederi" h WHERE h."priDobID" = d."priDobID")
+      AND NOT EXISTS (SELECT 1 FROM dbo."Palete" p WHERE p."priDobID" = d."priDobID")
+      AND NOT EXISTS (SELECT 1 FROM dbo."DirektnoOdvajanje" o WHERE o."priDobID" = d."priDobID");
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;

@@ -763,7 +763,7 @@ namespace SolviTec
                         do
                         {
                             retry = false;
-                            foreach (var it in q12)
+                            foreach (var it in q12.ToList())
                             {
                                 ObjectParameter ord = new ObjectParameter("dokLogID", typeof(int));
                                 it.stID = (int)PrijemiSignalling.statuses.obrada;

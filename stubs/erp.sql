@@ -40,3 +40,10 @@ INSERT INTO dbo."NAV_Sales_Header" VALUES
     ('SO-ERP-2', 'Baumarkt Nord', 'K-2', 'Baumarkt Nord', 'Lager 3', 'Hafenstr. 5', NULL, 'Hamburg', '20457', '2026-12-14', 'INO', '2026-12-18', 'DEU');
 INSERT INTO dbo."NAV_Sales_Line" VALUES ('SO-ERP-1', 10000, 'ERP-1', 2, 'KOM'), ('SO-ERP-1', 20000, 'ERP-2', 5, 'KOM'),
     ('SO-ERP-2', 10000, 'ERP-1', 1, 'KUT');
+-- purchase receipts with lines
+CREATE TABLE dbo."NAV_Purchase_Header" ("No_" varchar(20) PRIMARY KEY, "Buy_from_Vendor_Name" varchar(100), "Buy_from_Vendor_No_" varchar(20),
+    "Vendor_Shipment_No_" varchar(35), "Posting_Date" dbo.datetime, "Vendor_Posting_Group" varchar(20));
+CREATE TABLE dbo."NAV_Purchase_Line" ("Document_No_" varchar(20), "Line_No_" int, "No_" varchar(20), "Qty_to_Receive" numeric(18,3),
+    "Unit_of_Measure_Code" varchar(10), PRIMARY KEY ("Document_No_", "Line_No_"));
+INSERT INTO dbo."NAV_Purchase_Header" VALUES ('PR-ERP-1', 'Werkzeug GmbH', 'V-200', 'LS-4711', '2026-12-14', 'INO');
+INSERT INTO dbo."NAV_Purchase_Line" VALUES ('PR-ERP-1', 10000, 'ERP-1', 8, 'KOM'), ('PR-ERP-1', 20000, 'ERP-2', 20, 'KOM');

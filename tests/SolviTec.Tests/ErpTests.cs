@@ -3,6 +3,7 @@ using System.Data.Entity.Core.Objects;
 using System.Linq;
 using SolviTec.DataFactories;
 using SolviTec.Porudzbine;
+using SolviTec.Prijem;
 using Xunit;
 
 namespace SolviTec.Tests
@@ -216,6 +217,64 @@ namespace SolviTec.Tests
                 Assert.Equal(1, ctx.PorudzbinaSignal_DELETE(p2));
                 Assert.False(ctx.PorudzbineSignalling.Any(x => x.pID == p2));
                 Assert.Contains("ne postoji", Greska(() => ctx.PorudzbinaHeder_UPDATE(p2, null, null, null, null, null, null, null, null, null, null, null, null)));
+            }
+        }
+
+        [Fact]
+        public void ReceiptIsBroughtInOpenedByItsDeliveryAndTakenOverByTheErp()
+        {
+            int prID;
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                UveziArtikle(ctx);
+                var h = ctx.Database.SqlQuery<PrijemHeder_SELECT_Result>("SELECT 0 AS [prID], * FROM [NAV_Purchase_Header] WHERE [No_] = 'PR-ERP-1'").Single();
+                var id = Izlaz<int>("prID");
+                ctx.PrijemSignal_INSERT(h.No_, id);
+                prID = (int)id.Value;
+                ctx.PrijemHeder_INSERT(prID, h.Buy_from_Vendor_Name, h.Buy_from_Vendor_No_, h.Vendor_Shipment_No_, h.Posting_Date, h.Vendor_Posting_Group);
+                foreach (var r in Redovi(ctx, "NAV_Purchase_Line", "Qty_to_Receive", h.No_))
+                    ctx.PrijemLinija_INSERT(prID, r.Line_No_, r.No_, r.Qty, r.Unit_of_Measure_Code, Izlaz<int>("praID"), Izlaz<int>("artID"), Izlaz<short>("jmID"));
+                ctx.PrijemSignal_START(prID);
+
+                int praID = ctx.PrijemiRazmena.Single(r => r.prID == prID && r.brReda == 20000).praID;
+                ctx.PrijemLinija_UPDATE(praID, prID, 20000, "ERP-2", 25, "KOM", Izlaz<int>("artID"), Izlaz<short>("jmID"));
+                Assert.Equal(25, ctx.vNAV_PrijemiLinije.Single(l => l.praID == praID).Qty__to_Receive);
+                Assert.Equal("LS-4711", ctx.PrijemHeder_SELECT(prID).Single().Vendor_Shipment_No_);
+                Assert.Equal(1, ctx.PrijemSignal_SELECTbyNo("PR-ERP-1").Single().Status_ID);
+                Assert.Contains("već postoji", Greska(() => ctx.PrijemSignal_INSERT("PR-ERP-1", Izlaz<int>("prID"))));
+                Assert.Contains("ne postoji", Greska(() => ctx.PrijemHeder_INSERT(-1, null, null, null, null, null)));
+                Assert.Contains("ne postoji", Greska(() => ctx.PrijemSignal_UPDATE(-1, "X", 1)));
+                Assert.Contains("nije zatvoren", Greska(() => ctx.PrijemSignal_FINISHED(prID)));
+            }
+
+            Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.PRIJEM);
+            var ak = new AktivniPrijemi();
+            Assert.Equal(new[] { "PR-ERP-1" }, ak.loadOrders("LS-4711"));
+            ak.zakljuciListe();
+            ak.closeOrders();
+
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                Assert.Equal(1, ctx.PrijemSignal_FINISHED(prID));
+                var s = ctx.PrijemSignal_SELECT(prID).Single();
+                Assert.Equal(new object[] { (byte)5, "Werkzeug GmbH" }, new object[] { s.Status_ID, s.Buy_from_Vendor_Name });
+                Assert.NotNull(s.Time_Complete);
+
+                // A receipt the ERP takes back: its line, header and signal go, and with them its supplier's delivery.
+                var id = Izlaz<int>("prID");
+                ctx.PrijemSignal_INSERT("PR-ERP-X", id);
+                int x = (int)id.Value;
+                ctx.PrijemHeder_INSERT(x, "Alati d.o.o.", "V-100", "LS-9998", null, "DOM");
+                var pra = Izlaz<int>("praID");
+                ctx.PrijemLinija_INSERT(x, 10000, "ERP-2", 3, null, pra, Izlaz<int>("artID"), Izlaz<short>("jmID"));
+                ctx.PrijemSignal_UPDATE(x, "PR-ERP-Y", 1);
+                Assert.Equal("PR-ERP-Y", ctx.PrijemSignal_SELECT(x).Single().No_);
+                ctx.PrijemHeder_UPDATE(x, "Alati d.o.o.", "V-100", "LS-9999", null, "DOM");
+                Assert.Equal(1, ctx.PrijemLinija_DELETE((int)pra.Value));
+                Assert.Equal(1, ctx.PrijemHeder_DELETE(x));
+                Assert.Equal(1, ctx.PrijemSignal_DELETE(x));
+                Assert.True(ctx.CleanupPrijemiIsporukeDob() >= 2);
+                Assert.Equal(new[] { "LS-4711" }, ctx.PrijemiIsporukeDob.Where(d => d.brojIsporukeDob.StartsWith("LS-")).Select(d => d.brojIsporukeDob).ToArray());
             }
         }
     }
