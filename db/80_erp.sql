@@ -624,3 +624,27 @@ BEGIN
       AND NOT EXISTS (SELECT 1 FROM dbo."DirektnoOdvajanje" o WHERE o."priDobID" = d."priDobID");
     GET DIAGNOSTICS _rows = ROW_COUNT;
 END $$;
+
+-- Counts from the ERP: a count (Popisi, status 1) by name and location, open once; its lines by article number.
+CREATE PROCEDURE dbo."SELVARO_P_S_UbaciPopisHeder_NAV"("naziv" varchar, "lokacija" varchar, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+BEGIN
+    IF EXISTS (SELECT 1 FROM dbo."Popisi" p WHERE p."naziv" = "naziv" AND p."lokacija" IS NOT DISTINCT FROM "lokacija" AND p."stID" < 4) THEN
+        RAISE EXCEPTION 'Popis % (%) već postoji', "naziv", "lokacija";
+    END IF;
+    INSERT INTO dbo."Popisi" ("naziv", "lokacija", "stID", "tzapoceto") VALUES ("naziv", "lokacija", 1, LOCALTIMESTAMP);
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;
+
+CREATE PROCEDURE dbo."SELVARO_P_S_UbaciPopisLiniju_NAV"("naziv" varchar, "lokacija" varchar, "artikal" varchar, "adrpolice" varchar,
+    "kolicina" numeric, INOUT _rows int DEFAULT NULL) LANGUAGE plpgsql AS $$
+#variable_conflict use_variable
+DECLARE pop int;
+BEGIN
+    SELECT p."popID" INTO pop FROM dbo."Popisi" p WHERE p."naziv" = "naziv" AND p."lokacija" IS NOT DISTINCT FROM "lokacija" AND p."stID" < 4
+    ORDER BY p."popID" DESC LIMIT 1;
+    IF pop IS NULL THEN RAISE EXCEPTION 'Popis % (%) ne postoji', "naziv", "lokacija"; END IF;
+    INSERT INTO dbo."PopisiLinijeZadaci" ("popID", "artID", "adrpolice", "kolicina", "zstID", "tzapoceto")
+    VALUES (pop, dbo.erp_artid("artikal"), "adrpolice", "kolicina", 0, LOCALTIMESTAMP);
+    GET DIAGNOSTICS _rows = ROW_COUNT;
+END $$;

@@ -47,3 +47,7 @@ CREATE TABLE dbo."NAV_Purchase_Line" ("Document_No_" varchar(20), "Line_No_" int
     "Unit_of_Measure_Code" varchar(10), PRIMARY KEY ("Document_No_", "Line_No_"));
 INSERT INTO dbo."NAV_Purchase_Header" VALUES ('PR-ERP-1', 'Werkzeug GmbH', 'V-200', 'LS-4711', '2026-12-14', 'INO');
 INSERT INTO dbo."NAV_Purchase_Line" VALUES ('PR-ERP-1', 10000, 'ERP-1', 8, 'KOM'), ('PR-ERP-1', 20000, 'ERP-2', 20, 'KOM');
+-- count lines the ERP hands to SELVARO
+CREATE TABLE dbo."NAV_Phys_Invt_Order_Line" ("Document_No_" varchar(100), "Location_Code" varchar(100), "Line_No_" int, "Item_No_" varchar(20),
+    "Shelf_No_" varchar(20), "Qty_Expected" numeric(18,3), PRIMARY KEY ("Document_No_", "Line_No_"));
+INSERT INTO dbo."NAV_Phys_Invt_Order_Line" VALUES ('POP-ERP-1', 'MAG1', 10000, 'ERP-1', 'A-01-01', 6), ('POP-ERP-1', 'MAG1', 20000, 'ERP-2', 'B-02-01', 40);

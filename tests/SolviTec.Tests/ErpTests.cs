@@ -277,5 +277,26 @@ namespace SolviTec.Tests
                 Assert.Equal(new[] { "LS-4711" }, ctx.PrijemiIsporukeDob.Where(d => d.brojIsporukeDob.StartsWith("LS-")).Select(d => d.brojIsporukeDob).ToArray());
             }
         }
+
+        [Fact]
+        public void CountIsBroughtInWithItsLines()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                UveziArtikle(ctx);
+                var linije = ctx.Database.SqlQuery<NavRed>("SELECT [Line_No_], [Item_No_] AS [No_], [Qty_Expected] AS [Qty], [Shelf_No_] AS [Unit_of_Measure_Code] " +
+                    "FROM [NAV_Phys_Invt_Order_Line] WHERE [Document_No_] = 'POP-ERP-1' ORDER BY [Line_No_]").ToArray();
+                ctx.SELVARO_P_S_UbaciPopisHeder_NAV("POP-ERP-1", "MAG1");
+                foreach (var r in linije) ctx.SELVARO_P_S_UbaciPopisLiniju_NAV("POP-ERP-1", "MAG1", r.No_, r.Unit_of_Measure_Code, r.Qty);
+
+                var pop = ctx.Popisi.Single(p => p.naziv == "POP-ERP-1");
+                Assert.Equal(1, pop.stID);
+                Assert.Equal(new[] { "ERP-1/A-01-01/6", "ERP-2/B-02-01/40" }, ctx.PopisiLinijeZadaci.Where(l => l.popID == pop.popID).OrderBy(l => l.popaID)
+                    .ToList().Select(l => l.Artikli.artikal + "/" + l.adrpolice + "/" + (int)l.kolicina).ToArray());
+                Assert.Contains("već postoji", Greska(() => ctx.SELVARO_P_S_UbaciPopisHeder_NAV("POP-ERP-1", "MAG1")));
+                Assert.Contains("ne postoji", Greska(() => ctx.SELVARO_P_S_UbaciPopisLiniju_NAV("POP-NEMA", "MAG1", "ERP-1", null, 1)));
+                Assert.Contains("ne postoji", Greska(() => ctx.SELVARO_P_S_UbaciPopisLiniju_NAV("POP-ERP-1", "MAG1", "NEMA-9", null, 1)));
+            }
+        }
     }
 }
