@@ -77,7 +77,7 @@ namespace SolviTec.Ulaganje
 
                 int[] prIDs = _trenutnoUlaganje.Select(i => i.heder.prID).Distinct().ToArray();
 
-                var qProg = from itm in model.SELVARO_VW_Ulaganja_DML
+                var qProg = from itm in model.SELVARO_VW_Ulaganja_DML.AsNoTracking()
                             where prIDs.Contains(itm.prID)
                             select itm;
 
@@ -102,7 +102,7 @@ namespace SolviTec.Ulaganje
 
                 int[] prIDs = _trenutnoUlaganje.Select(i => i.heder.prID).Distinct().ToArray();
 
-                var qProg = from itm in model.SELVARO_VW_Ulaganja
+                var qProg = from itm in model.SELVARO_VW_Ulaganja.AsNoTracking()
                             where prIDs.Contains(itm.prID)
                             select itm;
 
