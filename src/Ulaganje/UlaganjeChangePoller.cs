@@ -450,7 +450,7 @@ namespace SolviTec.Ulaganje
                             // changes that return no IDs, such as deleted rows.
                             if ((chPri != null && chPri.prIDs.Count > 0) || (lcPrijemi != Plinecount)) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemi;
 
-                            chPriHd = ucitajIDoveIzmenjenihPrijema("SELVARO_P_S_GetChanged_PrijemiHederi", Pversion, out lcPrijemiHederi);
+                            chPriHd = ucitajIDoveIzmenjenihPrijema("SELVARO_P_S_GetChanged_PrijemiHederi", PHversion, out lcPrijemiHederi);
                             if ((chPriHd != null && chPriHd.prIDs.Count > 0) || (lcPrijemiHederi != PHlinecount))
                             {
                                 changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemihederi;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Data.Entity.Core.Objects;
 using System.Linq;
 using SolviTec.AAA;
@@ -90,6 +91,48 @@ namespace SolviTec.Tests
                 Assert.Equal(ocekivano, dml.Select(r => r.brojPrijema + "/" + r.brReda + ":" + r.pzl_adresa).OrderBy(x => x));
                 Assert.Equal("magacioner", dml.Single(r => r.pzl_przaID == przaID).login);
                 Assert.Null(dml.Single(r => r.pzl_adresa == "A-01-01").login);
+            }
+        }
+
+        private static T Izmeni<T>(Func<SELVAROEntities, T> izmena)
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                T ret = izmena(ctx);
+                ctx.SaveChanges();
+                return ret;
+            }
+        }
+
+        // Another connection changes a receipt, a header, a station link and a put-away entry one after the other;
+        // each is reported alone with its ids. A header changed before the watching began is not reported.
+        [Fact]
+        public void ChangesMadeElsewhereAreReportedWithTheirIds()
+        {
+            Izmeni(ctx => ctx.PrijemiHederi.Single(h => h.PrijemiSignalling.brojPrijema == "PR-U4").grupaknj = Guid.NewGuid().ToString("N").Substring(0, 8));
+            var izmene = new BlockingCollection<UlaganjeChangeArgs>();
+            using (var poller = new UlaganjeChangePoller(true, true, true, true, 1))
+            {
+                poller.gotChanges += (s, e) => izmene.Add(e);
+                poller.startPolling();
+                UlaganjeChangeArgs a;
+                Assert.False(izmene.TryTake(out a, 2500));
+
+                int pr2 = Izmeni(ctx => { var p = ctx.PrijemiSignalling.Single(x => x.brojPrijema == "PR-U2"); p.tpreuzeto = DateTime.Now; return p.prID; });
+                Assert.True(izmene.TryTake(out a, 5000));
+                Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemi, pr2, "ISP-U1" }, new object[] { a.changeFlags, a.prIDs.Single(), a.brojeviIspDob.Single() });
+
+                int pr3 = Izmeni(ctx => { var h = ctx.PrijemiHederi.Single(x => x.PrijemiSignalling.brojPrijema == "PR-U3"); h.grupaknj = Guid.NewGuid().ToString("N").Substring(0, 8); return h.prID; });
+                Assert.True(izmene.TryTake(out a, 5000));
+                Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemihederi, pr3, "ISP-U2" }, new object[] { a.changeFlags, a.prIDs.Single(), a.brojeviIspDob.Single() });
+
+                var veza = Izmeni(ctx => { var ps = ctx.PrijemiStanice.Single(x => x.PrijemiSignalling.brojPrijema == "PR-U1"); ps.vreme = DateTime.Now; return ps; });
+                Assert.True(izmene.TryTake(out a, 5000));
+                Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemistanice, veza.prID, veza.stnID }, new object[] { a.changeFlags, a.prstIDs.Single().prID, a.prstIDs.Single().stnID });
+
+                int praID = Izmeni(ctx => { var z = ctx.PrijemiZadaciLinije.Single(x => x.PrijemiRazmena.PrijemiSignalling.brojPrijema == "PR-U3"); z.vreme = DateTime.Now; return z.praID; });
+                Assert.True(izmene.TryTake(out a, 5000));
+                Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemilinije, praID }, new object[] { a.changeFlags, a.praIDs.Single() });
             }
         }
     }
