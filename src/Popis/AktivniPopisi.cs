@@ -453,8 +453,9 @@ namespace SolviTec.Popis
             // The view is grouped per station. For example, a station with view rows popID 5, 7
             // and null, with 5 as the current count, gets dodeljena = true and dokumenata = 2.
             // nepoznateAdrese comes from the row of the current count and is false when the
-            // station has no such row.
-            IQueryable<StaniceAgregat> query = model.SELVARO_VW_Stanice_Popisi.GroupBy(stn => stn.stnID).Select(grp => new StaniceAgregat
+            // station has no such row. The key is grouped as int: the model keys the view on stnID
+            // alone, and EF drops a grouping on the key, which left one entry per view row.
+            IQueryable<StaniceAgregat> query = model.SELVARO_VW_Stanice_Popisi.GroupBy(stn => (int)stn.stnID).Select(grp => new StaniceAgregat
             {
                stnID = grp.FirstOrDefault().stnID,
                nepoznateAdrese = grp.Where(i => i.popID == _currentPopis.popis.popID).Any() ? (bool)grp.Where(i => i.popID == _currentPopis.popis.popID).FirstOrDefault().nepAdrese : false,

@@ -30,10 +30,13 @@ static class Rewrite
         (new(@"\bCOUNT\s*\(\s*(1|\*|""\w+""(?:\.""\w+"")?)\s*\)", O), "CAST(COUNT($1) AS int)"), // SQL Server's COUNT is int
         (new(@"\bCOUNT_BIG\s*\(", O), "COUNT("),
         (new(@"\bAS\s+bit\s*\)", O), "AS boolean)"),
+        (new(@"(\bcast\s*\([^()]*\bAS\s+tinyint\s*\)\s+AS\s+""[^"":]+)""", O), "$1::tinyint\""), // EF's constant tinyint column
         (new(@"\bAS\s+nvarchar\s*\(\s*max\s*\)", O), "AS text)"),
         (new(@"\bAS\s+nvarchar\b", O), "AS varchar"),
     ];
 
+    static readonly Regex OuterApply = new(@"\bOUTER\s+APPLY\s*\(", O);
+    static readonly Regex AliasAfter = new(@"\G\)\s*AS\s+""[^""]+""", O);
     static readonly Regex Top = new(@"\bSELECT\s+(DISTINCT\s+)?TOP\s*\(\s*(\d+|\$\d+)\s*\)\s*", O);
 
     // The PostgreSQL statements for a T-SQL text; @names in parameters become $1, $2, ...
@@ -45,7 +48,7 @@ static class Rewrite
         {
             var s = st;
             foreach (var (re, to) in Rules) s = re.Replace(s, to);
-            list.Add(Limit(s));
+            list.Add(Apply(Limit(s)));
         }
         return list;
     }
@@ -111,6 +114,27 @@ static class Rewrite
             }
             s = s.Substring(0, end).TrimEnd() + " LIMIT " + m.Groups[2].Value + s.Substring(end);
             s = s.Substring(0, m.Index) + "SELECT " + m.Groups[1].Value + s.Substring(m.Index + m.Length);
+        }
+        return s;
+    }
+
+    // EF's OUTER APPLY (subquery) AS "x" -> LEFT JOIN LATERAL (subquery) AS "x" ON true; CROSS APPLY -> CROSS JOIN LATERAL.
+    static string Apply(string s)
+    {
+        s = Regex.Replace(s, @"\bCROSS\s+APPLY\b", "CROSS JOIN LATERAL", O);
+        for (var m = OuterApply.Match(s); m.Success; m = OuterApply.Match(s))
+        {
+            int j = m.Index + m.Length, depth = 0;
+            for (; j < s.Length; j++)
+            {
+                char c = s[j];
+                if (c is '\'' or '"') j = Skip(s, j, c) - 1;
+                else if (c == '(') depth++;
+                else if (c == ')' && depth-- == 0) break;
+            }
+            var a = AliasAfter.Match(s, j);
+            int end = a.Success ? a.Index + a.Length : j + 1;
+            s = s.Substring(0, m.Index) + "LEFT JOIN LATERAL (" + s.Substring(m.Index + m.Length, end - m.Index - m.Length) + " ON true" + s.Substring(end);
         }
         return s;
     }

@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using SolviTec.AAA;
+using SolviTec.DataFactories;
+using SolviTec.Popis;
+using Xunit;
+
+namespace SolviTec.Tests
+{
+    // Jobs 15 and 16: stock counts through AktivniPopisi, and changes made elsewhere fed to it by PopisChangePoller.
+    [Collection("Settings")]
+    public class CountsTests
+    {
+        public CountsTests() { Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.POPIS); }
+
+        private static PopisiAgregat Popis(AktivniPopisi ap, string naziv) { return ap.ListaPopisa.Single(p => p.popis.naziv == naziv); }
+
+        // A terminal books a counted line of the article at an address.
+        private static void Izbroji(int popID, string artikal, string adresa, decimal kolicina, short stnID)
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                int artID = ctx.Artikli.Single(a => a.artikal == artikal).artID;
+                ctx.PopisiLinijeZadaci.Add(new PopisiLinijeZadaci { popID = popID, artID = artID, adrpolice = adresa, kolicina = kolicina, zstID = 2, tzapoceto = DateTime.Now, stnID = stnID });
+                ctx.SaveChanges();
+            }
+        }
+
+        [Fact]
+        public void TwoCountsGoFromNewToClosedWithTheirLinesAndStations()
+        {
+            using (var ap = new AktivniPopisi())
+            {
+                ap.dodajNoviPopis("Godišnji popis", "Magacin 1");
+                ap.dodajNoviPopis("Popis rampe", "Magacin 2");
+                ap.izmeniPopis(Popis(ap, "Godišnji popis").popis.popID, "Godišnji popis A", "Magacin 1");
+                var a = Popis(ap, "Godišnji popis A");
+                Assert.Equal(new object[] { (byte)1, 0, null }, new object[] { a.popis.stID, a.brojLinijaPopisa, a.maxZstatus });
+
+                ap.trenutniPopis = a;
+                var terminal = ap.getStanice().Single(s => s.nazivStanice == "Terminal popis 1");
+                Assert.False(terminal.dodeljena);
+                ap.actDeactStanicu(true, terminal);
+                ap.postaviNepoznateAdrese(true, ap.trenutniPopis.stanice.Single(s => s.stnID == terminal.stnID));
+                terminal = ap.trenutniPopis.stanice.Single(s => s.stnID == terminal.stnID);
+                Assert.Equal(new object[] { true, true, 1 }, new object[] { terminal.dodeljena, terminal.nepoznateAdrese, terminal.dokumenata });
+
+                short stnID = terminal.stnID.Value;
+                Izbroji(a.popis.popID, "POP-100", "A-01-01", 12m, stnID);
+                Izbroji(a.popis.popID, "POP-100", "B-02-01", 3m, stnID);
+                Izbroji(a.popis.popID, "POP-200", "X-99", 7.5m, stnID);
+                var linije = ap.getLinijePopisa().OrderBy(l => l.popaID).ToList();
+                Assert.Equal(new[] { "Primarna", "Sekundarna", "Nepoznata" }, linije.Select(l => l.adrStatusString));
+                Assert.Equal(new object[] { "Matica M6", "KOM", "Terminal popis 1", 7.5m }, new object[] { linije[2].opis, linije[2].sifraJM, linije[2].stanica, linije[2].kolicina });
+
+                ap.zakljuciPopis(a);
+                var b = Popis(ap, "Popis rampe");
+                ap.trenutniPopis = b;
+                ap.actDeactStanicu(true, ap.getStanice().Single(s => s.stnID == stnID));
+                ap.actDeactStanicu(true, ap.trenutniPopis.stanice.Single(s => s.stnID == AppCredentials.stationID));
+                ap.actDeactStanicu(false, ap.trenutniPopis.stanice.Single(s => s.stnID == stnID));
+                Assert.Equal(new short?[] { AppCredentials.stationID }, ap.trenutniPopis.stanice.Where(s => s.dodeljena).Select(s => s.stnID));
+                Izbroji(b.popis.popID, "POP-200", "A-01-02", 40m, AppCredentials.stationID.Value);
+                ap.zakljuciPopis(b);
+
+                ap.osveziListuPopisa();
+                Assert.DoesNotContain(ap.ListaPopisa, p => p.popis.popID == a.popis.popID || p.popis.popID == b.popis.popID);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    foreach (var p in new[] { a, b })
+                    {
+                        var zatvoren = ctx.Popisi.Find(p.popis.popID);
+                        Assert.Equal((byte)StatusiEnum.ESTAPOP.Zatvoren, zatvoren.stID);
+                        Assert.NotNull(zatvoren.tzavrseno);
+                    }
+                    var erp = ctx.Database.SqlQuery<decimal>("SELECT [Qty__Phys__Inventory_] FROM [dbo].[NAV_PhysInventoryJournalLine] WHERE [popID] = @p0 ORDER BY [Line_No_]", a.popis.popID).ToArray();
+                    Assert.Equal(new[] { 12m, 3m, 7.5m }, erp);
+                    Assert.Equal("Popis rampe|Magacin 2|POP-200|A-01-02|KOM", ctx.Database.SqlQuery<string>(
+                        "SELECT CONCAT([Journal_Batch_Name], '|', [Location_Code], '|', [Item_No_], '|', [Bin_Code], '|', [Unit_of_Measure_Code]) FROM [dbo].[NAV_PhysInventoryJournalLine] WHERE [popID] = @p0", b.popis.popID).Single());
+                }
+            }
+        }
+
+        [Fact]
+        public void CountsAreRefusedWhatTheirStateForbids()
+        {
+            using (var ap = new AktivniPopisi())
+            {
+                Assert.Throws<ArgumentException>(() => ap.dodajNoviPopis(" ", "Magacin 1"));
+                ap.dodajNoviPopis("Popis police", "Magacin 3");
+                ap.dodajNoviPopis("Prazan popis", "Magacin 3");
+                var c = Popis(ap, "Popis police");
+                int popID = c.popis.popID;
+                var ex = Assert.Throws<Exception>(() => ap.izmeniPopis(popID, "", "Magacin 3"));
+                Assert.Contains("Obavezno je navesti naziv", ex.Message);
+
+                ap.trenutniPopis = c;
+                var stanica = ap.getStanice().Single(s => s.stnID == AppCredentials.stationID);
+                Assert.Contains("Popis nije aktivan na datoj stanici.", Assert.Throws<Exception>(() => ap.postaviNepoznateAdrese(true, stanica)).Message);
+                Assert.Contains("ne postoji na listi stanica", Assert.Throws<Exception>(() => ap.actDeactStanicu(false, stanica)).Message);
+                ap.actDeactStanicu(true, stanica);
+                Assert.Contains("već dodeljen", Assert.Throws<Exception>(() => ap.actDeactStanicu(true, stanica)).Message);
+
+                // A count assigned to a station but not counted yet may be deleted; one with counted lines may not.
+                ap.trenutniPopis = Popis(ap, "Prazan popis");
+                ap.actDeactStanicu(true, ap.getStanice().Single(s => s.stnID == AppCredentials.stationID));
+                ap.brisiPopis(ap.trenutniPopis.popis.popID);
+                Assert.DoesNotContain(ap.ListaPopisa, p => p.popis.naziv == "Prazan popis");
+                Izbroji(popID, "POP-100", "A-01-01", 5m, AppCredentials.stationID.Value);
+                ex = Assert.Throws<Exception>(() => ap.brisiPopis(popID));
+                Assert.StartsWith("Popis (" + popID + ") ne može da se briše.", ex.Message);
+
+                // Closed once: handed to the ERP once, then neither closed again, renamed nor deleted.
+                c = Popis(ap, "Popis police");
+                ap.zakljuciPopis(c);
+                ex = Assert.Throws<Exception>(() => ap.zakljuciPopis(c));
+                Assert.StartsWith("Pojavio se problem prilikom predaje dokumenata u NAV bazu.", ex.Message);
+                Assert.Contains("je već zaključen", ex.Message);
+                Assert.Contains("je već poslat u NAVision", Assert.Throws<Exception>(() => ap.izmeniPopis(popID, "Novi naziv", "Magacin 3")).Message);
+                Assert.Contains("je već poslat u NAVision", Assert.Throws<Exception>(() => ap.brisiPopis(popID)).Message);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                    Assert.Equal(1, ctx.Database.SqlQuery<int>("SELECT COUNT(*) FROM [dbo].[NAV_PhysInventoryJournalLine] WHERE [popID] = @p0", popID).Single());
+            }
+        }
+    }
+}
