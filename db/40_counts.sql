@@ -24,3 +24,50 @@ BEGIN
     GET DIAGNOSTICS _rows = ROW_COUNT;
     UPDATE dbo."Popisi" p SET "tzavrseno" = LOCALTIMESTAMP WHERE p."popID" = "SELVARO_P_S_ZakljuciPopis_NAV"."popID";
 END $$;
+
+-- Change feed for PopisChangePoller. Each GetChanged_* returns the ids (or count and station pairs) whose
+-- rowversion is above vthreshold, then the row count that the getMaxV below gives as its baseline; for the
+-- counts it is the number of counts below Zatvoren (what AktivniPopisi lists), so a count closed or deleted
+-- elsewhere shows as a smaller number. The stations' feed is SELVARO_P_S_GetChanged_Stanice (db/10_sessions.sql).
+CREATE PROCEDURE dbo."SELVARO_P_S_GetChanged_Popisi"("vthreshold" bytea, INOUT ids refcursor DEFAULT NULL, INOUT cnt refcursor DEFAULT NULL)
+LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN ids FOR SELECT p."popID" FROM dbo."Popisi" p WHERE p."version" > "vthreshold" ORDER BY p."popID";
+    OPEN cnt FOR SELECT count(*)::int AS "linecount" FROM dbo."Popisi" p WHERE p."stID" < 4;
+END $$;
+
+CREATE PROCEDURE dbo."SELVARO_P_S_GetChanged_PopisiLinijeZadaci"("vthreshold" bytea, INOUT ids refcursor DEFAULT NULL, INOUT cnt refcursor DEFAULT NULL)
+LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN ids FOR SELECT z."popaID" FROM dbo."PopisiLinijeZadaci" z WHERE z."version" > "vthreshold" ORDER BY z."popaID";
+    OPEN cnt FOR SELECT count(*)::int AS "linecount" FROM dbo."PopisiLinijeZadaci";
+END $$;
+
+CREATE PROCEDURE dbo."SELVARO_P_S_GetChanged_PopisiStanice"("vthreshold" bytea, INOUT ids refcursor DEFAULT NULL, INOUT cnt refcursor DEFAULT NULL)
+LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN ids FOR SELECT ps."popID", ps."stnID" FROM dbo."PopisiStanice" ps WHERE ps."version" > "vthreshold" ORDER BY ps."popID", ps."stnID";
+    OPEN cnt FOR SELECT count(*)::int AS "linecount" FROM dbo."PopisiStanice";
+END $$;
+
+-- The baselines of the polled feeds: highest rowversion (zero for an empty table) and row count as above; a
+-- feed not polled leaves its outputs NULL.
+CREATE PROCEDURE dbo."SELVARO_P_S_PopPopsPoplStn_getMaxV"("pollPopisi" boolean, "pollPopisiStanice" boolean, "pollLinijePopisa" boolean,
+    "pollStanice" boolean, INOUT "vPopisi" dbo.rowversion DEFAULT NULL, INOUT "vPopisiStanice" dbo.rowversion DEFAULT NULL,
+    INOUT "vLinijePopisa" dbo.rowversion DEFAULT NULL, INOUT "vStanice" dbo.rowversion DEFAULT NULL, INOUT "lcPopisi" int DEFAULT NULL,
+    INOUT "lcPopisiStanice" int DEFAULT NULL, INOUT "lcLinijePopisa" int DEFAULT NULL, INOUT "lcStanice" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+DECLARE nula bytea := '\x0000000000000000';
+BEGIN
+    IF "pollPopisi" THEN
+        SELECT coalesce(max(p."version"), nula), (count(*) FILTER (WHERE p."stID" < 4))::int INTO "vPopisi", "lcPopisi" FROM dbo."Popisi" p;
+    END IF;
+    IF "pollPopisiStanice" THEN
+        SELECT coalesce(max(ps."version"), nula), count(*)::int INTO "vPopisiStanice", "lcPopisiStanice" FROM dbo."PopisiStanice" ps;
+    END IF;
+    IF "pollLinijePopisa" THEN
+        SELECT coalesce(max(z."version"), nula), count(*)::int INTO "vLinijePopisa", "lcLinijePopisa" FROM dbo."PopisiLinijeZadaci" z;
+    END IF;
+    IF "pollStanice" THEN
+        SELECT coalesce(max(s."version"), nula), count(*)::int INTO "vStanice", "lcStanice" FROM dbo."Stanice" s;
+    END IF;
+END $$;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
@@ -78,6 +79,78 @@ namespace SolviTec.Tests
                     Assert.Equal("Popis rampe|Magacin 2|POP-200|A-01-02|KOM", ctx.Database.SqlQuery<string>(
                         "SELECT CONCAT([Journal_Batch_Name], '|', [Location_Code], '|', [Item_No_], '|', [Bin_Code], '|', [Unit_of_Measure_Code]) FROM [dbo].[NAV_PhysInventoryJournalLine] WHERE [popID] = @p0", b.popis.popID).Single());
                 }
+            }
+        }
+
+        [Fact]
+        public void ChangesMadeElsewhereReachTheListsThroughThePoller()
+        {
+            using (var ap = new AktivniPopisi())
+            using (var poller = new PopisChangePoller(true, true, true, true, 1))
+            {
+                ap.dodajNoviPopis("Popis hale", "Magacin 4");
+                ap.trenutniPopis = Popis(ap, "Popis hale");
+                int popID = ap.trenutniPopis.popis.popID;
+                short stnID = ap.getStanice().Single(s => s.nazivStanice == "Terminal popis 1").stnID.Value;
+                Izbroji(popID, "POP-100", "A-01-01", 1m, stnID);
+                Izbroji(popID, "POP-200", "A-01-02", 2m, stnID);
+                ap.getLinijePopisa();
+
+                // The program's handler: each changed entity synced into the lists.
+                var promene = new BlockingCollection<PopisChangeArgs>();
+                Exception greska = null;
+                poller.gotChanges += (s, e) =>
+                {
+                    try
+                    {
+                        if (e.changeFlags.HasFlag(PopisChangePoller.CHANGED_ENTITY.popisi)) ap.syncPopise(e.popIDs, e.Plinecount);
+                        if (e.changeFlags.HasFlag(PopisChangePoller.CHANGED_ENTITY.popisilinije)) ap.syncPopisLinije(e.popaIDs, e.PLlinecount);
+                        if ((e.changeFlags & (PopisChangePoller.CHANGED_ENTITY.popisistanice | PopisChangePoller.CHANGED_ENTITY.stanice)) != 0) ap.syncPopiseStanice(e.popstIDs, e.PSlinecount);
+                    }
+                    catch (Exception ex) { greska = ex; }
+                    promene.Add(e);
+                };
+                poller.startPolling();
+                Assert.False(promene.TryTake(out PopisChangeArgs nista, 2500));
+
+                // Another connection adds a count and a station, assigns this count to the station and recounts a line.
+                int novi; short novaStanica;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    var p = ctx.Popisi.Add(new Popisi { naziv = "Popis dvorišta", lokacija = "Magacin 4", stID = 1, tzapoceto = DateTime.Now });
+                    var stn = ctx.Stanice.Add(new Stanice { computerName = "TERMINAL-P2", nazivStanice = "Terminal popis 2", IDSTN = Guid.NewGuid(), sttpID = 2, aktivna = true });
+                    ctx.SaveChanges();
+                    ctx.PopisiStanice.Add(new PopisiStanice { popID = popID, stnID = stn.stnID, dodeljen = DateTime.Now });
+                    ctx.PopisiLinijeZadaci.Single(z => z.popID == popID && z.adrpolice == "A-01-02").kolicina = 20m;
+                    ctx.SaveChanges();
+                    novi = p.popID; novaStanica = stn.stnID;
+                }
+                var promena = new PopisChangeArgs();
+                for (var sve = PopisChangePoller.CHANGED_ENTITY.popisi | PopisChangePoller.CHANGED_ENTITY.popisistanice | PopisChangePoller.CHANGED_ENTITY.popisilinije | PopisChangePoller.CHANGED_ENTITY.stanice;
+                     (promena.changeFlags & sve) != sve;)
+                {
+                    Assert.True(promene.TryTake(out PopisChangeArgs e, 10000));
+                    Assert.Null(greska);
+                    promena.changeFlags |= e.changeFlags;
+                    promena.popIDs = e.popIDs ?? promena.popIDs; promena.stnIDs = e.stnIDs ?? promena.stnIDs; promena.popstIDs = e.popstIDs ?? promena.popstIDs;
+                }
+                Assert.Contains(novi, promena.popIDs);
+                Assert.Contains(novaStanica, promena.stnIDs);
+                Assert.Contains(promena.popstIDs, ps => ps.popID == popID && ps.stnID == novaStanica);
+                Assert.Contains(ap.ListaPopisa, p => p.popis.popID == novi && p.brojLinijaPopisa == 0);
+                Assert.Equal(20m, ap.trenutniPopis.linije.Single(l => l.adresa == "A-01-02").kolicina);
+                Assert.True(ap.trenutniPopis.stanice.Single(s => s.stnID == novaStanica).dodeljena);
+
+                // The new count closed elsewhere leaves the list.
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    ctx.Popisi.Find(novi).stID = (byte)StatusiEnum.ESTAPOP.Zatvoren;
+                    ctx.SaveChanges();
+                }
+                Assert.True(promene.TryTake(out promena, 10000));
+                Assert.Null(greska);
+                Assert.DoesNotContain(ap.ListaPopisa, p => p.popis.popID == novi);
+                poller.stopPolling();
             }
         }
 
