@@ -526,10 +526,11 @@ namespace SolviTec.Zadaci
             List<PorudzbineZadaciLinije> plZ = new List<PorudzbineZadaciLinije>();
             List<SELVARO_VW_ZadaciKomplet> plKomp = null;
 
-            // currentP must be set, because its pID is read when the query is built.
+            // currentP must be set, because its pID is read when the query is built. The rows are
+            // not tracked: the slot fields set below must not reach a later SaveChanges on the view.
             IQueryable<SELVARO_VW_ZadaciKomplet> tquery =
             model.
-                SELVARO_VW_ZadaciKomplet.
+                SELVARO_VW_ZadaciKomplet.AsNoTracking().
                     Where(zk => zk.pID == currentP.pID);
 
             if( samoRucno )

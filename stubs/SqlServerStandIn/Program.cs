@@ -36,8 +36,10 @@
 // -> datetime2(7), date -> date, uuid -> uniqueidentifier, bytea -> varbinary, rowversion (domain over
 // bytea) -> timestamp (binary(8), UserType 0x50), real/double precision -> real/float. PostgreSQL reports
 // domains only for table columns; an expression column can name its SQL Server type after "::" in its
-// alias (max(st) AS "maxSt::tinyint"), and goes out as "maxSt". Parameters from SQL Server types map the
-// same way back (bit -> boolean, tinyint -> smallint, datetime/datetime2 -> timestamp, binary -> bytea).
+// alias (max(st) AS "maxSt::tinyint"), and goes out as "maxSt"; a computed smallint column of a SELECT (EF's
+// MIN/MAX of a tinyint, which prelude.sql keeps tinyint) gets its domain from a temporary view of the query.
+// Parameters from SQL Server types map the same way back (bit -> boolean, tinyint -> smallint,
+// datetime/datetime2 -> timestamp, binary -> bytea); an sp_executesql text over 4000 characters comes as NTEXT.
 //
 // Rowversion: prelude.sql (loaded before db/) defines the domains tinyint, rowversion, datetime,
 // datetime2, the database-wide sequence dbo.rowversion_seq, dbo.new_rowversion() (its next value as

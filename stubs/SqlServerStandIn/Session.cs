@@ -247,17 +247,39 @@ sealed class Session(TcpClient tcp, string pgBase)
             }
             type = r.Statements[0].StatementType; affected = r.RecordsAffected;
         }
-        if (schema != null) cols = schema.Select((s, i) => ColFor(s, rows, i)).ToList();
+        var doms = schema != null && schema.Any(s => s.TableOID == 0 && s.TypeOID == 21)
+            && System.Text.RegularExpressions.Regex.IsMatch(sql, @"^\s*SELECT\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase) ? ComputedDomains(sql) : null;
+        if (schema != null) cols = schema.Select((s, i) => ColFor(s, rows, i, doms?.GetValueOrDefault((short)(i + 1)))).ToList();
         return (cols, rows, type, affected);
     }
 
+    // PostgreSQL reports a computed column of a domain (MIN of a tinyint) as its base type: the domains of a
+    // SELECT's columns, read from a temporary view of it (parameters as NULL), rolled back at once.
+    Dictionary<short, string> ComputedDomains(string sql)
+    {
+        var m = new Dictionary<short, string>();
+        Sql(inTx ? "SAVEPOINT standin_types" : "BEGIN");
+        try
+        {
+            Sql("CREATE TEMP VIEW standin_types AS " + System.Text.RegularExpressions.Regex.Replace(sql, @"\$\d+\b", "NULL"));
+            using var c = new NpgsqlCommand("SELECT a.attnum, t.typname::text FROM pg_attribute a JOIN pg_type t ON t.oid = a.atttypid " +
+                "WHERE a.attrelid = 'standin_types'::regclass AND t.typtype = 'd'", pg);
+            using var r = c.ExecuteReader();
+            while (r.Read()) m[r.GetInt16(0)] = r.GetString(1);
+        }
+        catch (PostgresException e) { Program.Log("no column types: " + e.Message); }
+        finally { Sql(inTx ? "ROLLBACK TO SAVEPOINT standin_types" : "ROLLBACK"); }
+        return m;
+    }
+
     // The SQL Server type of a result column: a "name::sqltype" hint, a domain of the table column, or the base type.
-    Col ColFor(NpgsqlDbColumn s, List<object[]> rows, int i)
+    Col ColFor(NpgsqlDbColumn s, List<object[]> rows, int i, string domain = null)
     {
         string name = s.ColumnName; TdsType t = null;
         int h = name.IndexOf("::", StringComparison.Ordinal);
         if (h >= 0) { t = TdsType.FromSqlName(name[(h + 2)..]); name = name[..h]; }
         if (t == null && s.TableOID != 0 && Domain(s.TableOID, (short)s.ColumnAttributeNumber) is string d) t = TdsType.FromSqlName(d);
+        if (t == null && domain != null) t = TdsType.FromSqlName(domain);
         IEnumerable<object> vals = rows.Select(r => r[i]).Where(v => v is not DBNull);
         t ??= s.TypeOID switch
         {

@@ -65,6 +65,8 @@ sealed class TdsReader(byte[] b, int pos = 0)
             case 0x28: break;
             case 0xE7: case 0xA7: case 0xEF: case 0xAF: t.Len = U16(); t.Coll = Bytes(5); break;
             case 0xA5: case 0xAD: t.Len = U16(); break;
+            // NTEXT / TEXT (SqlClient sends an sp_executesql statement over 4000 characters as NTEXT)
+            case 0x63: case 0x23: t.Len = (int)U32(); t.Coll = Bytes(5); break;
             case 0xF3: BVarChar(); BVarChar(); BVarChar(); break;
             // fixed-length types: TINYINT, BIT, SMALLINT, INT, DATETIME, FLOAT, BIGINT
             case 0x30: case 0x32: case 0x34: case 0x38: case 0x3D: case 0x3E: case 0x7F:
@@ -84,6 +86,7 @@ sealed class TdsReader(byte[] b, int pos = 0)
         int n;
         if (t.Plp) return Plp(t);
         if (t.Code is 0xE7 or 0xA7 or 0xEF or 0xAF or 0xA5 or 0xAD) { n = U16(); if (n == 0xFFFF) return null; }
+        else if (t.Code is 0x63 or 0x23) { n = (int)U32(); if (n == -1) return null; }
         else if (t.Fixed) n = t.Len;
         else { n = U8(); if (n == 0) return null; }
         var d = Bytes(n);
@@ -104,8 +107,8 @@ sealed class TdsReader(byte[] b, int pos = 0)
                 int days = d[tl] | d[tl + 1] << 8 | d[tl + 2] << 16;
                 return new DateTime(1, 1, 1).AddDays(days).AddTicks(ticks * (long)Math.Pow(10, 7 - t.Scale));
             case 0x24: return new Guid(d);
-            case 0xE7: case 0xEF: return Encoding.Unicode.GetString(d);
-            case 0xA7: case 0xAF: return Tds.Ansi.GetString(d);
+            case 0xE7: case 0xEF: case 0x63: return Encoding.Unicode.GetString(d);
+            case 0xA7: case 0xAF: case 0x23: return Tds.Ansi.GetString(d);
             default: return d;
         }
     }

@@ -16,6 +16,13 @@ CREATE FUNCTION dbo.bytea_smaller(bytea, bytea) RETURNS bytea LANGUAGE sql IMMUT
     AS $$SELECT CASE WHEN $1 <= $2 THEN $1 ELSE $2 END$$;
 CREATE AGGREGATE dbo.max(bytea) (SFUNC = dbo.bytea_larger, STYPE = bytea);
 CREATE AGGREGATE dbo.min(bytea) (SFUNC = dbo.bytea_smaller, STYPE = bytea);
+-- min/max of a tinyint stay tinyint, as in SQL Server (the stand-in finds the type of such a computed column, see Session.cs)
+CREATE FUNCTION dbo.tinyint_larger(dbo.tinyint, dbo.tinyint) RETURNS dbo.tinyint LANGUAGE sql IMMUTABLE STRICT
+    AS $$SELECT CASE WHEN $1 >= $2 THEN $1 ELSE $2 END$$;
+CREATE FUNCTION dbo.tinyint_smaller(dbo.tinyint, dbo.tinyint) RETURNS dbo.tinyint LANGUAGE sql IMMUTABLE STRICT
+    AS $$SELECT CASE WHEN $1 <= $2 THEN $1 ELSE $2 END$$;
+CREATE AGGREGATE dbo.max(dbo.tinyint) (SFUNC = dbo.tinyint_larger, STYPE = dbo.tinyint);
+CREATE AGGREGATE dbo.min(dbo.tinyint) (SFUNC = dbo.tinyint_smaller, STYPE = dbo.tinyint);
 -- bit compared with 0/1, as EF writes it
 CREATE FUNCTION dbo.bool_eq_int(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$SELECT $1 = ($2 <> 0)$$;
 CREATE FUNCTION dbo.int_eq_bool(integer, boolean) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$SELECT $2 = ($1 <> 0)$$;

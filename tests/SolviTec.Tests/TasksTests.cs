@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SolviTec.DataFactories;
+using SolviTec.Porudzbine;
+using SolviTec.Zadaci;
+using Xunit;
+
+namespace SolviTec.Tests
+{
+    // Jobs 13 and 14: the fixture's orders I9-001 / I9-002 split into tasks for the terminals 'I9 Terminal A' / 'B'.
+    [Collection("Settings")]
+    public class TasksTests
+    {
+        public TasksTests() { Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.ODVAJANJE); }
+
+        // The order from the list, loaded into az without tasks, as a program starts on it; its row anew.
+        private static PorudzbineZadaciAgregat Ucitaj(AktivniZadaci az, string broj)
+        {
+            var p = az.pribaviListuPorudzbina().Single(a => a.porudzbina.brojPorudzbine == broj);
+            az.ucitajPorudzbinu(p.porudzbina);
+            az.ukloniSveZadatke();
+            return az.pribaviPorudzbinu(p.porudzbina.pID);
+        }
+
+        private static List<ZadaciStanice> Terminali(AktivniZadaci az, params string[] nazivi)
+        {
+            return nazivi.Select(n => new ZadaciStanice { stanica = az._svestanice.Single(s => s.nazivStanice == n) }).ToList();
+        }
+
+        // Article number -> station name of the order's tasks ("RUCNO": manual picking).
+        private static string Raspored(AktivniZadaci az)
+        {
+            return string.Join(" ", az.pregledKomplet(false).Select(z => z.artikal + ":" + (z.nazivStanice ?? "RUCNO")));
+        }
+
+        [Fact]
+        public void TwoOrdersAreSplitOverTwoStationsReleasedAndReviewed()
+        {
+            using (var az = new AktivniZadaci())
+            {
+                var p1 = Ucitaj(az, "I9-001");
+                Assert.Equal(new object[] { 4, 11m, 356.4m, false, "Nov" }, new object[] { p1.linija, p1.pikova, p1.ukMasa, p1.imaZadataka, p1.status });
+                az.AddSlot("A", "Polica A", "A-", MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                az.AddSlot("B", "Polica B", "B-", MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                var terminali = Terminali(az, "I9 Terminal A", "I9 Terminal B");
+
+                az.procesuirajRaspodelu(terminali);
+                Assert.Equal("I9-ART1:I9 Terminal A I9-ART2:I9 Terminal A I9-ART3:I9 Terminal B I9-ART4:I9 Terminal A", Raspored(az));
+                Assert.Equal(0, az.dobaviMaxStatus());
+                az.dodeliNaIzvrsenje();
+                Assert.Equal(1, az.dobaviMaxStatus());
+
+                Ucitaj(az, "I9-002");
+                az.procesuirajRaspodelu(Terminali(az, "I9 Terminal B", "I9 Terminal A"));
+                az.dodeliNaIzvrsenje();
+
+                var lista = az.pribaviListuPorudzbina().Where(a => a.porudzbina.brojPorudzbine.StartsWith("I9-")).ToList();
+                Assert.Equal(new[] { null, "Tura 9" }, lista.Select(a => a.grupa));
+                Assert.All(lista, a => Assert.Equal("ZaObradu", a.status));
+                Assert.All(lista, a => Assert.True(a.imaZadataka && a.imaNedodeljenih));
+                var pregled = az.pregledKomplet(false);
+                Assert.Equal(new[] { "A-01-01", "B-01-01", "B-02-01" }, pregled.Select(z => z.adrpolice));
+                Assert.Equal(new[] { "Polica A", "Polica B", "Polica B" }, pregled.Select(z => z.slot));
+                Assert.Equal(new[] { "I9 Terminal B", "I9 Terminal B", "I9 Terminal B" }, pregled.Select(z => z.nazivStanice));
+                Assert.Equal(new int?[] { 2, 1, 5 }, pregled.Select(z => z.pikova));
+                Assert.All(pregled, z => Assert.Equal("ZaObradu", z.statusZadatka));
+            }
+        }
+        [Fact]
+        public void SlotsTakeLinesByShelfPrefixAndWeightLimit()
+        {
+            using (var az = new AktivniZadaci())
+            {
+                Ucitaj(az, "I9-001");
+                var lako = az.AddSlot("Lako", null, MSlot.MSLOTTIP.magacin, MSlot.MPODELA.donji, 10m);
+                var tesko = az.AddSlot("Tesko", null, MSlot.MSLOTTIP.magacin, MSlot.MPODELA.gornji, 10m);
+                var b = az.AddSlot("B", "B-", MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                var preostalo = az.AddSlot("Preostalo", null, MSlot.MSLOTTIP.preostalo, MSlot.MPODELA.nedefinisan, null);
+                var ukupno = az.AddSlot("Ukupno", null, MSlot.MSLOTTIP.total, MSlot.MPODELA.nedefinisan, null);
+                Func<MSlot, object[]> stanje = s => new object[] { s.Artikala, s.Pikova, s.NetoMasa };
+                Assert.Equal(new object[] { 2, 7m, 12.4m }, stanje(lako));
+                Assert.Equal(new object[] { 1, 2m, 144m }, stanje(tesko));
+                Assert.Equal(new object[] { 1, 2m, 200m }, stanje(b));
+                Assert.Equal(new[] { lako, tesko, b }, az.GetSlots(MSlot.MSLOTTIP.magacin, MSlot.MPODELA.nedefinisan));
+
+                lako.GranicnaTezina = 20m;
+                Assert.Equal(new object[] { 3, 9m, 156.4m }, stanje(lako));
+                var neispravan = az.AddSlot("Bez granice", "A-", MSlot.MSLOTTIP.magacin, MSlot.MPODELA.donji, null);
+                Assert.Equal("Slot nije ispravno konfigurisan.", Assert.Throws<Exception>(() => neispravan.Artikala).Message);
+                az.RemoveSlot(neispravan);
+
+                az.procesuirajRaspodelu(new List<MSlot> { lako }, Terminali(az, "I9 Terminal B"));
+                Assert.Equal("I9-ART1:I9 Terminal B I9-ART2:I9 Terminal B I9-ART3:I9 Terminal B", Raspored(az));
+                Assert.Equal(1, preostalo.Artikala);
+                Assert.Equal(9m, ukupno.zadaciStanice.Single(z => z.stanica?.nazivStanice == "I9 Terminal B").pikova);
+                Assert.Contains(ukupno.zadaciStanice, z => z.stanica?.nazivStanice == "I9 Terminal A" && z.pikova == null);
+                Assert.Single(ukupno.zadaciStanice, z => z.stanica == null);
+            }
+        }
+
+        [Fact]
+        public void TasksAreRemovedPerStationOrAllAndReleaseIsGuarded()
+        {
+            using (var az = new AktivniZadaci())
+            {
+                Ucitaj(az, "I9-001");
+                var a = az.AddSlot("A", "A-", MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                var b = az.AddSlot("B", "B-", MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                az.procesuirajRaspodelu(new List<MSlot> { a }, Terminali(az, "I9 Terminal A", "I9 Terminal B"));
+                Assert.Equal("Nisu raspodeljene sve linije.", Assert.Throws<Exception>(() => az.dodeliNaIzvrsenje()).Message);
+
+                az.ukloniZadatke(a, a.zadaciStanice.Single(z => z.stanica.nazivStanice == "I9 Terminal B"));
+                Assert.Equal("I9-ART1:I9 Terminal A I9-ART2:I9 Terminal A I9-ART3:I9 Terminal A", Raspored(az));
+
+                az.procesuirajRaspodelu(new List<ZadaciStanice> { new ZadaciStanice() });
+                Assert.Equal(4, az.pregledKomplet(true).Count);
+                Assert.Equal("I9-ART1:RUCNO I9-ART2:RUCNO I9-ART3:RUCNO I9-ART4:RUCNO", Raspored(az));
+
+                az.resetujStanjaZadataka((byte)StatusiEnum.ESTATZAD.UObradi);
+                Assert.Equal(2, az.dobaviMaxStatus());
+                Assert.Equal("Neke ili sve linije porudžbine su već na izvršenju.", Assert.Throws<Exception>(() => az.dodeliNaIzvrsenje()).Message);
+
+                az.ukloniSveZadatke();
+                Assert.Equal(0, az.dobaviMaxStatus());
+                Assert.Null(a.Zadaci.FirstOrDefault());
+            }
+        }
+    }
+}
