@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using SolviTec.DataFactories;
@@ -124,6 +125,66 @@ namespace SolviTec.Tests
                 az.ukloniSveZadatke();
                 Assert.Equal(0, az.dobaviMaxStatus());
                 Assert.Null(a.Zadaci.FirstOrDefault());
+            }
+        }
+        [Fact]
+        public void ChangesMadeElsewhereAreReportedAndReachTheList()
+        {
+            using (var az = new AktivniZadaci())
+            using (var poller = new ZadaciChangePoller(true, true, true, 1))
+            {
+                int pID = Ucitaj(az, "I9-002").porudzbina.pID;
+                az.AddSlot("Sve", null, MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                az.procesuirajRaspodelu(Terminali(az, "I9 Terminal A"));
+                az.dodeliNaIzvrsenje();
+                var red = az.pribaviListuPorudzbina().Single(a => a.porudzbina.pID == pID);
+                Assert.Equal("ZaObradu", red.status);
+
+                var stigle = new BlockingCollection<ZadaciChangeArgs>();
+                poller.gotChanges += (o, e) => stigle.Add(e);
+                poller.startPolling();
+                ZadaciChangeArgs prva;
+                Assert.False(stigle.TryTake(out prva, 2500));
+
+                // Another program: the order taken over, its customer renamed, a line picked in part, a terminal starts a task.
+                int[] paIDs;
+                string kupac = "Kupac " + DateTime.Now.Ticks;
+                decimal odvojeno;
+                using (var drugi = ModelFactory.getSELVAROModel())
+                {
+                    var linije = drugi.PorudzbineRazmena.Where(r => r.pID == pID).OrderBy(r => r.brReda).ToList();
+                    paIDs = linije.Select(r => r.paID).ToArray();
+                    drugi.PorudzbineSignalling.Find(pID).tpreuzeto = DateTime.Now;
+                    drugi.PorudzbineHederi.Find(pID).imeKupca = kupac;
+                    odvojeno = ++linije[1].odvojeno;
+                    linije[0].PorudzbineZadaciLinije.zstID = (byte)StatusiEnum.ESTATZAD.UObradi;
+                    drugi.SaveChanges();
+                }
+                // A poll may fall between the tables of one save: the reports of the next seconds together.
+                var sve = new List<ZadaciChangeArgs>();
+                for (ZadaciChangeArgs e; stigle.TryTake(out e, sve.Count == 0 ? 10000 : 2500);) sve.Add(e);
+                poller.stopPolling();
+                Func<Func<ZadaciChangeArgs, int[]>, int[]> ids = f => sve.SelectMany(e => f(e) ?? new int[0]).Distinct().ToArray();
+                var zadnja = sve.Last();
+                Assert.Equal(ZadaciChangePoller.CHANGED_ENTITY.porudzbine | ZadaciChangePoller.CHANGED_ENTITY.hederi
+                    | ZadaciChangePoller.CHANGED_ENTITY.linije | ZadaciChangePoller.CHANGED_ENTITY.zadaci,
+                    sve.Aggregate(ZadaciChangePoller.CHANGED_ENTITY.none, (f, e) => f | e.changeFlags));
+                Assert.Equal(new[] { pID }, ids(e => e.pIDs));
+                Assert.Equal(new[] { pID }, ids(e => e.hpIDs));
+                Assert.Equal(new[] { paIDs[1] }, ids(e => e.paIDs));
+                Assert.Equal(new[] { paIDs[0] }, ids(e => e.zpaIDs));
+
+                var poruke = new List<string>();
+                AktivniZadaci.SyncConfirmation conf = (o, m, samoPoruka) => { poruke.Add(m); return true; };
+                az.syncPorudzbine(ids(e => e.pIDs), zadnja.Plinecount, conf);
+                az.syncHedere(ids(e => e.hpIDs), zadnja.PHlinecount, conf);
+                Assert.Equal(new[] { pID }, az.syncLinije(ids(e => e.paIDs), zadnja.PLlinecount, conf));
+                Assert.Equal(new[] { pID }, az.syncZadatke(ids(e => e.zpaIDs), zadnja.PZlinecount, conf));
+                Assert.StartsWith("Porudžbina sa kojom trenutno radite", Assert.Single(poruke));
+                Assert.NotNull(red.porudzbina.tpreuzeto);
+                Assert.Equal(kupac, red.porudzbina.PorudzbineHederi.imeKupca);
+                Assert.Equal(odvojeno, az.currentP.PorudzbineRazmena.Single(r => r.paID == paIDs[1]).odvojeno);
+                Assert.Equal("UObradi", red.status);
             }
         }
     }
