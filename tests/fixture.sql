@@ -103,6 +103,7 @@ INSERT INTO dbo."PaleteArtikli" ("plID", "artID", "potrebno", "vreme")
 SELECT p."plID", a."artID", v.q, LOCALTIMESTAMP FROM (VALUES ('I12-P1', 'I12-X', 20), ('I12-P1', 'I12-Y', 5), ('I12-P2', 'I12-X', 1)) v(p, a, q)
 JOIN dbo."Palete" p ON p."palletReference" = v.p JOIN dbo."Artikli" a ON a."artikal" = v.a;
 INSERT INTO dbo."PorudzbineSignalling" ("brojPorudzbine", "tzapoceto", "stID") VALUES ('I12-POR-1', LOCALTIMESTAMP, 5);
+INSERT INTO dbo."PorudzbineHederi" ("pID", "imeKupca") SELECT "pID", 'Kupac I12' FROM dbo."PorudzbineSignalling" WHERE "brojPorudzbine" = 'I12-POR-1';
 INSERT INTO dbo."PorudzbineRazmena" ("pID", "brReda", "artID", "jmID", "trazeno", "odvojeno", "barkodStanje", "odstampano")
 SELECT s."pID", 1, a."artID", a."bjmID", 1, 0, 0, 0 FROM dbo."PorudzbineSignalling" s, dbo."Artikli" a
 WHERE s."brojPorudzbine" = 'I12-POR-1' AND a."artikal" = 'I12-W';
@@ -123,6 +124,7 @@ ap AS (INSERT INTO dbo."ArtikliPrevodi" ("artID", "kodJID", "opis", "opis2") SEL
 b AS (INSERT INTO dbo."BarKodovi" ("barkod", "artID", "jmID") SELECT '860' || replace(a."artikal", '-', '') || s, a."artID", a."bjmID" FROM a, (VALUES ('1'), ('2')) x(s)
     WHERE a."artikal" = 'L-100' OR s = '1'),
 p AS (INSERT INTO dbo."PorudzbineSignalling" ("brojPorudzbine", "tzapoceto", "stID") VALUES ('L-P1', '2026-12-01 08:00', 1) RETURNING "pID"),
+h AS (INSERT INTO dbo."PorudzbineHederi" ("pID", "imeKupca") SELECT "pID", 'Kupac L' FROM p),
 r AS (INSERT INTO dbo."PorudzbineRazmena" ("pID", "brReda", "artID", "jmID", "trazeno", "odvojeno", "barkodStanje", "odstampano", "tlastchange")
     SELECT p."pID", row_number() OVER (ORDER BY a."artikal"), a."artID", a."bjmID", 10, 3, 0, 0, '2026-12-01 09:00' FROM p, a RETURNING "paID", "brReda"),
 z AS (INSERT INTO dbo."PorudzbineZadaciLinije" ("paID", "pikirano", "tlzapoceta", "zstID") SELECT "paID", 4, '2026-12-01 09:00', 2 FROM r WHERE "brReda" = 1 RETURNING "paID"),
@@ -144,6 +146,7 @@ INSERT INTO dbo."Artikli" ("artikal", "opis", "bjmID", "netoMasa")
 SELECT v.art, v.opis, j."jmID", v.masa FROM dbo."JediniceMere" j, (VALUES ('I13-A1', 'Vijak', 0.5), ('I13-A2', 'Ploča', 2.0)) v(art, opis, masa)
 WHERE j."sifraJM" = 'I13KOM';
 INSERT INTO dbo."PorudzbineSignalling" ("brojPorudzbine", "tzapoceto", "stID") VALUES ('I13-P1', '2026-03-10 07:00', 2), ('I13-P2', '2026-03-10 07:00', 2);
+INSERT INTO dbo."PorudzbineHederi" ("pID", "imeKupca") SELECT "pID", 'Kupac I13' FROM dbo."PorudzbineSignalling" WHERE "brojPorudzbine" IN ('I13-P1', 'I13-P2');
 INSERT INTO dbo."PorudzbineRazmena" ("pID", "brReda", "artID", "jmID", "trazeno", "odvojeno", "barkodStanje", "odstampano")
 SELECT s."pID", v.red, a."artID", a."bjmID", v.trazeno, 0, 0, 0
 FROM (VALUES ('I13-P1', 1, 'I13-A1', 10), ('I13-P1', 2, 'I13-A2', 10), ('I13-P2', 1, 'I13-A1', 8), ('I13-P2', 2, 'I13-A2', 4)) v(por, red, art, trazeno)

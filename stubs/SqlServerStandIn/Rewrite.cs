@@ -36,11 +36,10 @@ static class Rewrite
 
     static readonly Regex OuterApply = new(@"\bOUTER\s+APPLY\s*\(", O);
     static readonly Regex AliasAfter = new(@"\G\)\s*AS\s+""([^""]+)""", O);
-    static readonly Regex TinyExpr = new(@"(?:\b(?:MAX|MIN)\s*\(\s*""\w+""\.""(\w+)""\s*\)|\bcast\s*\([^()]*\bAS\s+tinyint\s*\))\s+AS\s+""(\w+)""", O);
     static readonly Regex Top = new(@"\bSELECT\s+(DISTINCT\s+)?TOP\s*\(\s*(\d+|\$\d+)\s*\)\s*", O);
 
     // The PostgreSQL statements for a T-SQL text; @names in parameters become $1, $2, ...
-    public static List<string> ToPg(string tsql, IList<string> parameters = null, ISet<string> tinyint = null)
+    public static List<string> ToPg(string tsql, IList<string> parameters = null)
     {
         foreach (var (re, to) in Forms) if (re.IsMatch(tsql)) { tsql = re.Replace(tsql, to, 1); break; }
         var list = new List<string>();
@@ -48,7 +47,7 @@ static class Rewrite
         {
             var s = st;
             foreach (var (re, to) in Rules) s = re.Replace(s, to);
-            list.Add(Tiny(Apply(Limit(s)), tinyint));
+            list.Add(Apply(Limit(s)));
         }
         return list;
     }
@@ -137,45 +136,5 @@ static class Rewrite
             s = s.Substring(0, m.Index) + "LEFT JOIN LATERAL (" + s.Substring(m.Index + m.Length, end - m.Index - m.Length) + " ON true" + s.Substring(end);
         }
         return s;
-    }
-
-    // PostgreSQL reports an expression of a domain as its base type, so a tinyint expression column (EF's
-    // cast(0 as tinyint), MAX/MIN of a tinyint column, given by name in tinyint) would go out as smallint: the
-    // column of the outermost SELECT that passes it on by name gets the "::tinyint" hint.
-    static string Tiny(string s, ISet<string> tinyint)
-    {
-        var marks = new SortedSet<int>();
-        foreach (Match m in TinyExpr.Matches(s))
-            if (!m.Groups[1].Success || tinyint?.Contains(m.Groups[1].Value) == true) Chase(s, m.Groups[2].Index, m.Groups[2].Value, marks, 0);
-        foreach (int p in marks.Reverse()) s = s.Insert(s.IndexOf('"', p), "::tinyint");
-        return s;
-    }
-
-    // The column alias at p (after its quote): outermost, it is marked; in a derived table "b", each "b"."alias" AS "y"
-    // above is followed; in a scalar subquery (no such reference), the subquery's own alias is.
-    static void Chase(string s, int p, string alias, ISet<int> marks, int depth)
-    {
-        var open = new Stack<int>();
-        for (int j = 0; j < p - 1; j++)
-        {
-            char c = s[j];
-            if (c is '\'' or '"') j = Skip(s, j, c) - 1;
-            else if (c == '(') open.Push(j);
-            else if (c == ')' && open.Count > 0) open.Pop();
-        }
-        if (open.Count == 0) { marks.Add(p); return; }
-        int close = open.Peek() + 1;
-        for (int d = 0; close < s.Length; close++)
-        {
-            char c = s[close];
-            if (c is '\'' or '"') close = Skip(s, close, c) - 1;
-            else if (c == '(') d++;
-            else if (c == ')' && d-- == 0) break;
-        }
-        var b = AliasAfter.Match(s, Math.Min(close, s.Length));
-        if (!b.Success || depth > 30) return;
-        var refs = Regex.Matches(s, "\"" + Regex.Escape(b.Groups[1].Value) + "\"\\.\"" + Regex.Escape(alias) + "\"(?:\\s+AS\\s+\"(\\w+)\")?");
-        if (refs.Count == 0) Chase(s, b.Groups[1].Index, b.Groups[1].Value, marks, depth + 1);
-        foreach (Match r in refs) if (r.Groups[1].Success) Chase(s, r.Groups[1].Index, r.Groups[1].Value, marks, depth + 1);
     }
 }

@@ -17,7 +17,6 @@ sealed class Session(TcpClient tcp, string pgBase)
     bool inTx; long txId;
     readonly Dictionary<string, Proc> procs = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<uint, Dictionary<short, string>> domains = [];
-    HashSet<string> tinyint;
 
     public void Run()
     {
@@ -94,7 +93,7 @@ sealed class Session(TcpClient tcp, string pgBase)
     {
         var r = Body(b);
         string sql = r.Ucs2((b.Length - r.Pos) / 2);
-        try { foreach (var st in Rewrite.ToPg(sql, null, TinyintColumns())) Exec(w, st, [], 0xFD); w.Done(0xFD, 0); }
+        try { foreach (var st in Rewrite.ToPg(sql)) Exec(w, st, [], 0xFD); w.Done(0xFD, 0); }
         catch (Exception e) { Error(w, e); w.Done(0xFD, 0x02); }
     }
 
@@ -157,7 +156,7 @@ sealed class Session(TcpClient tcp, string pgBase)
     {
         var args = ps.Skip(2).ToList();
         var names = args.Select(p => p.Name).ToList();
-        foreach (var st in Rewrite.ToPg((string)ps[0].Value, names, TinyintColumns())) Exec(w, st, args.Select(p => Typed(p.Type, p.Value)).ToList(), 0xFF);
+        foreach (var st in Rewrite.ToPg((string)ps[0].Value, names)) Exec(w, st, args.Select(p => Typed(p.Type, p.Value)).ToList(), 0xFF);
         return (0, []);
     }
 
@@ -296,18 +295,6 @@ sealed class Session(TcpClient tcp, string pgBase)
         if (t.Code == 0xE7 && !t.Plp) t.Len = Math.Max(t.Len, 2);
         if (t.Code == 0xA5 && !t.Plp) t.Len = Math.Max(t.Len, 1);
         return new(name, t);
-    }
-
-    // The column names that are tinyint wherever they occur (for Rewrite's tinyint expression columns).
-    HashSet<string> TinyintColumns()
-    {
-        if (tinyint != null) return tinyint;
-        tinyint = [];
-        using var c = new NpgsqlCommand("SELECT a.attname::text FROM pg_attribute a JOIN pg_class r ON r.oid = a.attrelid JOIN pg_type t ON t.oid = a.atttypid " +
-            "WHERE r.relnamespace = (SELECT oid FROM pg_namespace WHERE nspname = 'dbo') AND a.attnum > 0 AND NOT a.attisdropped GROUP BY a.attname HAVING bool_and(t.typname = 'tinyint')", pg);
-        using var r = c.ExecuteReader();
-        while (r.Read()) tinyint.Add(r.GetString(0));
-        return tinyint;
     }
 
     string Domain(uint table, short att)
