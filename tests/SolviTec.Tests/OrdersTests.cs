@@ -1,0 +1,151 @@
+using System.Linq;
+using SolviTec.AAA;
+using SolviTec.DataFactories;
+using SolviTec.Porudzbine;
+using SolviTec.Retdata;
+using Xunit;
+using S = SolviTec.Retdata.Rezultat.statusiRezultata;
+
+namespace SolviTec.Tests
+{
+    // Jobs 9-12 on the fixture's orders 'I8-P1' (closed by job 9) and 'I8-P2' (left in state 3 by every test).
+    [Collection("Settings")]
+    public class OrdersTests
+    {
+        public OrdersTests() { Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE); }
+
+        private static short Korpa(string barkod)
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+                return ctx.Korpe.Single(k => k.barkod == barkod).kpID;
+        }
+
+        private static PorudzbineRazmena Red(SELVAROEntities ctx, string broj, int brReda)
+        {
+            return ctx.PorudzbineRazmena.Single(r => r.PorudzbineSignalling.brojPorudzbine == broj && r.brReda == brReda);
+        }
+
+        private static byte Stanje(SELVAROEntities ctx, int pID, out short zadnjiLog)
+        {
+            zadnjiLog = ctx.DnevnikPristupaDokumentima.Where(d => d.dokID == pID).OrderByDescending(d => d.dokLogID).First().logActID;
+            return ctx.PorudzbineSignalling.Find(pID).stID;
+        }
+
+        [Fact]
+        public void OrdersAreOpenedScannedPrintedAndClosed()
+        {
+            short k1 = Korpa("I8-K1");
+            using (var ap = new AktivnePorudzbine())
+            {
+                var aktivne = ap.pribaviListuAktivnihPorudzbina().Select(p => p.brojPorudzbine).ToList();
+                Assert.Contains("I8-P1", aktivne);
+                Assert.Contains("I8-P2", aktivne);
+
+                Assert.Equal(new[] { "I8-P1", "I8-P2" }, ap.loadOrders(new[] { "I8-P1", "I8-P2", "NEMA" }).OrderBy(b => b));
+                Assert.Equal(5, ap.Linije.Count);
+                Assert.Equal(new short[] { k1 }, ap.Linije.Single(l => l.porudzbinaSig.brojPorudzbine == "I8-P1" && l.porudzbinaRed.brReda == 1).korpeIDs);
+                int p1 = ap.listNameToListID("I8-P1").Value, p2 = ap.listNameToListID("I8-P2").Value;
+                short log;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.Equal(2, Stanje(ctx, p1, out log));
+                    Assert.Equal(4, log);
+                }
+
+                // Into a basket without an amount: the article's faktorp (2) to the basket's line; without a basket the given amount.
+                Rezultat r = ap.skiniArtikalByArtNo("I8-A1", null, k1);
+                Assert.Equal(S.sveOK, r.status);
+                Assert.Equal(new object[] { 2m, 1, false }, new object[] { r.kolicina, ((LinijaPorudzbineKomplet)r.entity).porudzbinaRed.brReda, r.overrideFaktoraPorudzbine });
+                int paID1 = ((LinijaPorudzbineKomplet)r.entity).porudzbinaRed.paID;
+                Assert.True(ap.skiniArtikalByArtNo("I8-A2", 3, null).overrideFaktoraPorudzbine);
+                Assert.Equal(S.sveOK, ap.azurirajKorpu(paID1, 1, k1).status);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.Equal(3m, Red(ctx, "I8-P1", 2).odvojeno);
+                    Assert.Equal(3m, ctx.PorudzbineZadaciLinijeKorpe.Find(k1, paID1).outkol);
+                    var korpaLog = ctx.DnevnikKorpi.Single(d => d.paID == paID1 && d.kpID == k1);
+                    Assert.Equal(new decimal?[] { 2m, 2m }, new[] { korpaLog.kolicina, korpaLog.deltakolicina });
+                    Assert.Equal(paID1, ctx.DnevnikModifikacijeLinija.Find(korpaLog.redmodLogID).redID);
+                }
+
+                Assert.Equal(new decimal?[] { 8m, 1m, 6m, 5m, 3m }, ap.listaNedostajucih().OrderBy(l => l.pID).ThenBy(l => l.brReda).Select(l => l.nedostaje));
+                Assert.Equal(2, ap.listaNedostajucihPoListama().Count);
+                var zaPakovanje = ap.listaZaPakovanjePoListama(false);
+                Assert.Equal(new[] { 1, 2 }, zaPakovanje.Single().Select(l => l.brReda).OrderBy(b => b));
+                ap.potvrdiOstampano(zaPakovanje.Single());
+                Assert.Null(ap.listaZaPakovanjePoListama(false));
+                Assert.Equal(2, ap.listaZaPakovanjePoListama(true).Count);
+
+                ap.resetKolicina();
+                ap.deaktivirajkorpu(k1);
+                ap.deaktivirajSvekorpe("I8-P1");
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.All(ctx.PorudzbineRazmena.Where(pr => pr.pID == p1 || pr.pID == p2).ToList(), pr => Assert.Equal(0m, pr.odvojeno + pr.odstampano));
+                    Assert.False(ctx.PorudzbineZadaciLinijeKorpe.Any(k => k.PorudzbineZadaciLinije.PorudzbineRazmena.pID == p1));
+                }
+
+                ap.zakljuciListu("I8-P1");
+                ap.closeOrders();
+                Assert.Empty(ap.Porudzbine);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.Equal(4, Stanje(ctx, p1, out log));
+                    Assert.Equal(8, log);
+                    Assert.Equal(3, Stanje(ctx, p2, out log));
+                    Assert.Equal(9, log);
+                }
+            }
+        }
+
+        [Fact]
+        public void WrongScansAndBasketChangesAreRefused()
+        {
+            short k1 = Korpa("I8-K1"), k3 = Korpa("I8-K3");
+            using (var ap = new AktivnePorudzbine())
+            {
+                ap.loadOrders(new[] { "I8-P2" });
+                decimal odvojeno;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                    odvojeno = Red(ctx, "I8-P2", 1).odvojeno;
+
+                Assert.Equal(S.artikalNePripadaAktivnojPorudzbini, ap.skiniArtikalByArtNo("I8-A2", null, null).status);
+                Assert.Equal(S.prekoracenaKolicina, ap.skiniArtikalByArtNo("I8-A1", 100, null).status);
+                Assert.Equal(S.artikalNePripadaKorpi, ap.skiniArtikalByArtNo("I8-A1", 1, k1).status);
+                Assert.Equal(S.neDovoljnoArtikalaUKorpi, ap.skiniArtikalByArtNo("I8-A1", 3, k3).status);
+                int paID = ap.Linije.First().porudzbinaRed.paID;
+                Assert.Equal(S.neDovoljnoArtikalaUKorpi, ap.azurirajKorpu(paID, -100, k3).status);
+                Assert.Equal(S.neDovoljnoArtikalaUKorpi, ap.azurirajKorpu(paID, 100, k3).status);
+                Assert.Equal(S.artikalNePripadaKorpi, ap.azurirajKorpu(paID, 1, k1).status);
+                Assert.Equal(S.artikalNePripadaKorpi, ap.azurirajKorpu(-1, 1, k3).status);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    var red = Red(ctx, "I8-P2", 1);
+                    Assert.Equal(odvojeno, red.odvojeno);
+                    Assert.Equal((short)DnevnikTipoviGresaka.TIPGRESKE.PREKORACENJE,
+                        ctx.DnevnikModifikacijeLinija.Where(d => d.redID == red.paID).OrderByDescending(d => d.redmodLogID).First().logFaultID);
+                }
+                ap.closeOrders();
+            }
+        }
+
+        [Fact]
+        public void ProcedureResetsTheOrdersQuantitiesAndLogsThem()
+        {
+            using (var ap = new AktivnePorudzbine())
+            {
+                ap.loadOrders(new[] { "I8-P2" });
+                Assert.Equal(S.sveOK, ap.skiniArtikalByArtNo("I8-A3", 1, null).status);
+                var ps = ap.Porudzbine.Values.Single();
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.Equal(2, ctx.SELVARO_P_Porudzbine_ResetKolicina(ps.pID, ps.dokLogID));
+                    var red = Red(ctx, "I8-P2", 2);
+                    Assert.Equal(0m, red.odvojeno);
+                    Assert.Equal(-1m, ctx.DnevnikModifikacijeLinija.Where(d => d.redID == red.paID).OrderByDescending(d => d.redmodLogID).First().deltavrednost);
+                }
+                ap.closeOrders();
+            }
+        }
+    }
+}
