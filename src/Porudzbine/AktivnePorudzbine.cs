@@ -1192,25 +1192,13 @@ namespace SolviTec.Porudzbine
 
                                 Int32 cnt0 = rder.GetOrdinal("kpID");
                                 Int32 cnt1 = rder.GetOrdinal("paID");
-                                Int32 cnt2 = rder.GetOrdinal("stnID");
-                                Int32 cnt3 = rder.GetOrdinal("inkol");
-                                Int32 cnt4 = rder.GetOrdinal("outkol");
-                                Int32 cnt5 = rder.GetOrdinal("vreme");
-                                Int32 cnt6 = rder.GetOrdinal("version");
 
                                 while (rder.Read())
                                 {
-                                    pkom.PZKorpe.Add(new PorudzbineZadaciLinijeKorpe
-                                        {
-                                            kpID = rder.GetInt16(cnt0),
-                                            paID = rder.GetInt32(cnt1),
-                                            stnID = rder.GetInt16(cnt2),
-                                            inkol = rder.GetDecimal(cnt3),
-                                            outkol = rder.GetDecimal(cnt4),
-                                            vreme = rder.GetDateTime(cnt5),
-                                            version = rder.IsDBNull(cnt6) ? null : rder.GetSqlBytes(cnt6).Buffer
-                                        }
-                                    );
+                                    // The context's own row, read anew, so that a scan or a basket change saves into it.
+                                    PorudzbineZadaciLinijeKorpe pzk = model.PorudzbineZadaciLinijeKorpe.Find(rder.GetInt16(cnt0), rder.GetInt32(cnt1));
+                                    model.Entry(pzk).Reload();
+                                    pkom.PZKorpe.Add(pzk);
 
                                     // The change is signalled once per row read.
                                     pkom.SignalKorpeChange();

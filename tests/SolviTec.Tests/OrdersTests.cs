@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
@@ -144,6 +145,42 @@ namespace SolviTec.Tests
                     Assert.Equal(0m, red.odvojeno);
                     Assert.Equal(-1m, ctx.DnevnikModifikacijeLinija.Where(d => d.redID == red.paID).OrderByDescending(d => d.redmodLogID).First().deltavrednost);
                 }
+                ap.closeOrders();
+            }
+        }
+
+        [Fact]
+        public void TerminalPicksReachTheLinesAndTheirBaskets()
+        {
+            short k3 = Korpa("I8-K3");
+            using (var ap = new AktivnePorudzbine())
+            {
+                ap.loadOrders(new[] { "I8-P2" });
+                Assert.True(ap.azurirajStanjePikova());
+                Assert.False(ap.azurirajStanjePikova());
+                var linija = ap.Linije.Single(l => l.porudzbinaRed.brReda == 2);
+                decimal pikirano = linija.pikirano.kolicina, inkol = linija.PZKorpe.Single().inkol, outkol = linija.PZKorpe.Single().outkol;
+                var promene = new List<string>();
+                linija.PropertyChanged += (o, e) => promene.Add(e.PropertyName);
+
+                // A terminal picks one more piece into the line's basket.
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    ctx.PorudzbineZadaciLinije.Find(linija.porudzbinaRed.paID).pikirano += 1;
+                    ctx.PorudzbineZadaciLinijeKorpe.Find(k3, linija.porudzbinaRed.paID).inkol += 1;
+                    ctx.SaveChanges();
+                }
+                Assert.True(ap.azurirajStanjePikova());
+                Assert.Equal(pikirano + 1, linija.pikirano.kolicina);
+                Assert.Equal(pikirano + 1, ap.pribaviPikirano(linija.porudzbinaRed.paID));
+                Assert.Equal(inkol + 1, linija.PZKorpe.Single().inkol);
+                Assert.Equal(new[] { "pikirano", "PZKorpe" }, promene.Distinct().Take(2));
+
+                // What the terminal put in is taken out by the next scan.
+                Assert.Equal(S.sveOK, ap.skiniArtikalByArtNo("I8-A3", 1, k3).status);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                    Assert.Equal(outkol + 1, ctx.PorudzbineZadaciLinijeKorpe.Find(k3, linija.porudzbinaRed.paID).outkol);
+                ap.resetKolicina();
                 ap.closeOrders();
             }
         }
