@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
+using SolviTec.KorpeTreking;
 using SolviTec.Porudzbine;
 using SolviTec.Retdata;
 using Xunit;
@@ -182,6 +183,57 @@ namespace SolviTec.Tests
                     Assert.Equal(outkol + 1, ctx.PorudzbineZadaciLinijeKorpe.Find(k3, linija.porudzbinaRed.paID).outkol);
                 ap.resetKolicina();
                 ap.closeOrders();
+            }
+        }
+
+        [Fact]
+        public void BasketOverviewIsRefilledWhenBasketsChange()
+        {
+            short k2 = Korpa("I8-K2"), k3 = Korpa("I8-K3");
+            int p2, paID1, paID2;
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                p2 = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "I8-P2").pID;
+                paID1 = Red(ctx, "I8-P2", 1).paID;
+                paID2 = Red(ctx, "I8-P2", 2).paID;
+            }
+            using (var kt = new PorudzbineKorpeTreking { pIDs = new[] { p2 } })
+            {
+                int novi = 0;
+                kt.noviPodaci += (o, e) => novi++;
+                Assert.True(kt.checkKorpeChanged());
+                kt.conditionalDataUpdate();
+                Assert.False(kt.checkKorpeChanged());
+                kt.conditionalDataUpdate();
+                Assert.Equal(1, novi);
+                var korpa = kt.MojeKorpe.Single();
+                Assert.Equal(new object[] { (int)k3, 2m }, new object[] { korpa.kpID, korpa.inArt });
+                decimal? uKorpi = korpa.inKol;
+
+                // A terminal puts two more pieces in the basket, then a piece of line 1 in another one, which is then emptied.
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    ctx.PorudzbineZadaciLinijeKorpe.Find(k3, paID2).inkol += 2;
+                    ctx.SaveChanges();
+                    Assert.True(kt.checkKorpeChanged());
+                    Assert.False(kt.LineCountChanged);
+                    kt.conditionalDataUpdate();
+                    Assert.Equal(uKorpi + 2, kt.MojeKorpe.Single().inKol);
+
+                    var nova = ctx.PorudzbineZadaciLinijeKorpe.Add(new PorudzbineZadaciLinijeKorpe { kpID = k2, paID = paID1, inkol = 1, vreme = System.DateTime.Now });
+                    ctx.SaveChanges();
+                    kt.conditionalDataUpdate();
+                    Assert.True(kt.LineCountChanged);
+                    Assert.Equal(new[] { (int)k2, k3 }, kt.MojeKorpe.Select(k => k.kpID.Value).OrderBy(k => k));
+                    Assert.Equal(2, kt.getMyCount());
+
+                    ctx.PorudzbineZadaciLinijeKorpe.Remove(nova);
+                    ctx.SaveChanges();
+                    Assert.True(kt.checkKorpeChanged());
+                    kt.conditionalDataUpdate();
+                    Assert.Equal(1, kt.getMyCount());
+                    Assert.Equal(4, novi);
+                }
             }
         }
     }
