@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
+using SolviTec.DokumentTreking;
 using SolviTec.KorpeTreking;
 using SolviTec.Porudzbine;
 using SolviTec.Retdata;
@@ -234,6 +235,49 @@ namespace SolviTec.Tests
                     Assert.Equal(1, kt.getMyCount());
                     Assert.Equal(4, novi);
                 }
+            }
+        }
+
+        [Fact]
+        public void LockListIsRefilledWhenLocksOrOrdersChange()
+        {
+            using (var dt = new PorudzbineDokumentTreking { stnID = AppCredentials.stationID })
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var ps = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "I8-P2");
+                int novi = 0;
+                dt.noviPodaci += (o, e) => novi++;
+                dt.loadListe();
+                Assert.False(dt.checkDocDataChanged());
+                Assert.DoesNotContain(dt.SviDokumenti, d => d.brojDokumenta == "I8-P2");
+                int moji = dt.getMyCount();
+
+                // Another program locks the order at this station, the order is opened, and the lock is released.
+                var zakljucavanje = ctx.PorudzbineLocks.Add(new PorudzbineLocks { pID = ps.pID, uID = Authorization.credentials.uID, stnID = AppCredentials.stationID.Value, time = System.DateTime.Now });
+                ctx.SaveChanges();
+                Assert.True(dt.checkDocDataChanged());
+                dt.conditionalDataUpdate();
+                var dok = dt.MojiDokumenti.Single(d => d.brojDokumenta == "I8-P2");
+                Assert.Equal(new object[] { "Marko Magacioner", ps.stID, ctx.Statusi.Find(ps.stID).status }, new object[] { dok.imeKorisnika, dok.stID, dok.status });
+                Assert.Contains(dok, dt.SviDokumenti);
+                Assert.Equal(moji + 1, dt.getMyCount());
+
+                using (var ap = new AktivnePorudzbine())
+                {
+                    ap.loadOrders(new[] { "I8-P2" });
+                    Assert.False(dt.checkLocksChanged());
+                    dt.conditionalDataUpdate();
+                    Assert.Equal((byte)2, dt.MojiDokumenti.Single(d => d.brojDokumenta == "I8-P2").stID);
+                    ap.closeOrders();
+                }
+
+                ctx.PorudzbineLocks.Remove(zakljucavanje);
+                ctx.SaveChanges();
+                Assert.True(dt.checkLocksChanged());
+                dt.conditionalDataUpdate();
+                Assert.DoesNotContain(dt.SviDokumenti, d => d.brojDokumenta == "I8-P2");
+                Assert.Equal(moji, dt.getMyCount());
+                Assert.Equal(4, novi);
             }
         }
     }
