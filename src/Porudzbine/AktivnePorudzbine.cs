@@ -144,9 +144,7 @@ namespace SolviTec.Porudzbine
                             retryChangesCount = 5;
 
                             // Repeats the same line while a concurrency conflict has reloaded the
-                            // entries and retries remain; the break after each save attempt leaves
-                            // the do body without re-testing savechanges, so a retry falls through
-                            // to the while check.
+                            // entries and retries remain.
                             do
                             {
                                 savechanges = false;
@@ -203,12 +201,12 @@ namespace SolviTec.Porudzbine
                                                 r.kolicina = kolicina;
                                                 r.overrideFaktoraPorudzbine = overrideFaktoraPorudzbine;
                                             }
-                                            catch (DbUpdateConcurrencyException dbEntriesException)
+                                            catch (DbUpdateConcurrencyException)
                                             {
-                                                foreach (var entry in dbEntriesException.Entries)
-                                                {
-                                                    entry.Reload();
-                                                }
+                                                // The line and the basket are both read anew, not only the row in
+                                                // conflict, so the retry adds the scan to each once.
+                                                model.Entry(pr.porudzbinaRed).Reload();
+                                                model.Entry(pzlk).Reload();
 
                                                 r = new Rezultat(Rezultat.statusiRezultata.sistemskaGreska, "Linija porudžbine je nepredviđeno izmenjena na drugom mestu.", pr);
 
@@ -222,7 +220,6 @@ namespace SolviTec.Porudzbine
                                                 else
                                                     throw new Exception("Linija porudžbine je nepredviđeno izmenjena na drugom mestu.");
                                             }
-                                            break;
                                         }
 
 
@@ -259,7 +256,6 @@ namespace SolviTec.Porudzbine
                                             else
                                                 throw new Exception("Linija porudžbine je nepredviđeno izmenjena na drugom mestu.");
                                         }
-                                        break;
                                     }
                                 }
                                 else

@@ -133,6 +133,36 @@ namespace SolviTec.Tests
         }
 
         [Fact]
+        public void ScanIsRetriedOnLinesAndBasketsChangedElsewhere()
+        {
+            short k3 = Korpa("I8-K3");
+            using (var ap = new AktivnePorudzbine())
+            {
+                ap.loadOrders(new[] { "I8-P2" });
+                int paID = ap.Linije.Single(l => l.porudzbinaRed.brReda == 2).porudzbinaRed.paID;
+                decimal odvojeno, outkol;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    // Another station separates a piece of the line, a terminal puts one more in its basket.
+                    odvojeno = ++Red(ctx, "I8-P2", 2).odvojeno;
+                    var korpa = ctx.PorudzbineZadaciLinijeKorpe.Find(k3, paID);
+                    korpa.inkol += 1;
+                    outkol = korpa.outkol;
+                    ctx.SaveChanges();
+                }
+                Assert.Equal(S.sveOK, ap.skiniArtikalByArtNo("I8-A3", 1, null).status);
+                Assert.Equal(S.sveOK, ap.skiniArtikalByArtNo("I8-A3", 1, k3).status);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.Equal(odvojeno + 2, Red(ctx, "I8-P2", 2).odvojeno);
+                    Assert.Equal(outkol + 1, ctx.PorudzbineZadaciLinijeKorpe.Find(k3, paID).outkol);
+                }
+                ap.resetKolicina();
+                ap.closeOrders();
+            }
+        }
+
+        [Fact]
         public void ProcedureResetsTheOrdersQuantitiesAndLogsThem()
         {
             using (var ap = new AktivnePorudzbine())
@@ -157,6 +187,8 @@ namespace SolviTec.Tests
             short k3 = Korpa("I8-K3");
             using (var ap = new AktivnePorudzbine())
             {
+                // Loaded twice, as a program reloads: the second load makes the lines anew.
+                ap.loadOrders(new[] { "I8-P2" });
                 ap.loadOrders(new[] { "I8-P2" });
                 Assert.True(ap.azurirajStanjePikova());
                 Assert.False(ap.azurirajStanjePikova());
