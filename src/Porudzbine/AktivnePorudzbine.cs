@@ -572,8 +572,6 @@ namespace SolviTec.Porudzbine
             if (allLinesDict != null)
             {
                 allLinesDict.Clear();
-                // syncOrders makes it anew; the poll looks lines up in it by paID.
-                allLinesDict = null;
             }
         }
         public String[] loadOrders(String[] keys)

@@ -88,7 +88,9 @@ namespace SolviTec.Tests
                     Assert.False(ctx.PorudzbineZadaciLinijeKorpe.Any(k => k.PorudzbineZadaciLinije.PorudzbineRazmena.pID == p1));
                 }
 
+                // Closing one list clears the lines; the picking poll of the list left open still runs.
                 ap.zakljuciListu("I8-P1");
+                Assert.True(ap.azurirajStanjePikova());
                 ap.closeOrders();
                 Assert.Empty(ap.Porudzbine);
                 using (var ctx = ModelFactory.getSELVAROModel())
