@@ -144,9 +144,7 @@ namespace SolviTec.Porudzbine
                             retryChangesCount = 5;
 
                             // Repeats the same line while a concurrency conflict has reloaded the
-                            // entries and retries remain; the break after each save attempt leaves
-                            // the do body without re-testing savechanges, so a retry falls through
-                            // to the while check.
+                            // entries and retries remain.
                             do
                             {
                                 savechanges = false;
@@ -203,12 +201,12 @@ namespace SolviTec.Porudzbine
                                                 r.kolicina = kolicina;
                                                 r.overrideFaktoraPorudzbine = overrideFaktoraPorudzbine;
                                             }
-                                            catch (DbUpdateConcurrencyException dbEntriesException)
+                                            catch (DbUpdateConcurrencyException)
                                             {
-                                                foreach (var entry in dbEntriesException.Entries)
-                                                {
-                                                    entry.Reload();
-                                                }
+                                                // The line and the basket are both read anew, not only the row in
+                                                // conflict, so the retry adds the scan to each once.
+                                                model.Entry(pr.porudzbinaRed).Reload();
+                                                model.Entry(pzlk).Reload();
 
                                                 r = new Rezultat(Rezultat.statusiRezultata.sistemskaGreska, "Linija porudžbine je nepredviđeno izmenjena na drugom mestu.", pr);
 
@@ -222,7 +220,6 @@ namespace SolviTec.Porudzbine
                                                 else
                                                     throw new Exception("Linija porudžbine je nepredviđeno izmenjena na drugom mestu.");
                                             }
-                                            break;
                                         }
 
 
@@ -259,7 +256,6 @@ namespace SolviTec.Porudzbine
                                             else
                                                 throw new Exception("Linija porudžbine je nepredviđeno izmenjena na drugom mestu.");
                                         }
-                                        break;
                                     }
                                 }
                                 else
@@ -576,8 +572,6 @@ namespace SolviTec.Porudzbine
             if (allLinesDict != null)
             {
                 allLinesDict.Clear();
-                // syncOrders makes it anew; the poll looks lines up in it by paID.
-                allLinesDict = null;
             }
         }
         public String[] loadOrders(String[] keys)
@@ -1192,25 +1186,13 @@ namespace SolviTec.Porudzbine
 
                                 Int32 cnt0 = rder.GetOrdinal("kpID");
                                 Int32 cnt1 = rder.GetOrdinal("paID");
-                                Int32 cnt2 = rder.GetOrdinal("stnID");
-                                Int32 cnt3 = rder.GetOrdinal("inkol");
-                                Int32 cnt4 = rder.GetOrdinal("outkol");
-                                Int32 cnt5 = rder.GetOrdinal("vreme");
-                                Int32 cnt6 = rder.GetOrdinal("version");
 
                                 while (rder.Read())
                                 {
-                                    pkom.PZKorpe.Add(new PorudzbineZadaciLinijeKorpe
-                                        {
-                                            kpID = rder.GetInt16(cnt0),
-                                            paID = rder.GetInt32(cnt1),
-                                            stnID = rder.GetInt16(cnt2),
-                                            inkol = rder.GetDecimal(cnt3),
-                                            outkol = rder.GetDecimal(cnt4),
-                                            vreme = rder.GetDateTime(cnt5),
-                                            version = rder.IsDBNull(cnt6) ? null : rder.GetSqlBytes(cnt6).Buffer
-                                        }
-                                    );
+                                    // The context's own row, read anew, so that a scan or a basket change saves into it.
+                                    PorudzbineZadaciLinijeKorpe pzk = model.PorudzbineZadaciLinijeKorpe.Find(rder.GetInt16(cnt0), rder.GetInt32(cnt1));
+                                    model.Entry(pzk).Reload();
+                                    pkom.PZKorpe.Add(pzk);
 
                                     // The change is signalled once per row read.
                                     pkom.SignalKorpeChange();
