@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Entity.Core.Objects;
+using System.Data.SqlClient;
+using System.Linq;
+using SolviTec.AAA;
+using SolviTec.DataFactories;
+using SolviTec.Porudzbine;
+using SolviTec.Ulaganje;
+using Xunit;
+
+namespace SolviTec.Tests
+{
+    // Job 26: a handheld terminal's round through the context's MSWW_P_* calls on the fixture's TERMINAL-15 (issue 15's
+    // section), and what the desktop classes then see of it.
+    [Collection("Settings")]
+    public class TerminalTests
+    {
+        private readonly short stn;
+
+        public TerminalTests()
+        {
+            Sesija.Reset();
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var stnID = new ObjectParameter("stnID", typeof(short));
+                ctx.MSWW_P_ZP_AuthStanicu("terminal-15", stnID);
+                stn = (short)stnID.Value;
+            }
+        }
+
+        // The terminal's own session through the context: station activation, the picker's login, the module, the document opened.
+        private static int OtvoriDokument(SELVAROEntities ctx, DnevnikTipoviModula.TIPOVIMODULA modul, int dokID)
+        {
+            var act = new ObjectParameter("stnACTlogID", typeof(int));
+            ctx.AuthStanicu(new Guid("15151515-1515-1515-1515-151515151515"), 2, new ObjectParameter("stnID", typeof(short)),
+                new ObjectParameter("computerName", typeof(string)), new ObjectParameter("nazivStanice", typeof(string)), act);
+            var stk = new ObjectParameter("stkLogID", typeof(int));
+            ctx.AuthUser("pikerka", CryptoUtils.Hash("lozinka2"), 2, (int)act.Value, new ObjectParameter("uID", typeof(short)), new ObjectParameter("ime", typeof(string)), stk);
+            var stmod = new ObjectParameter("stmodLogID", typeof(int));
+            ctx.AuthModul((int)stk.Value, (short)modul, stmod);
+            var dok = new ObjectParameter("dokLogID", typeof(int));
+            ctx.SELVARO_P_ZavediPristupDokumentuAktivaciju((int)stmod.Value, dokID, dok);
+            return (int)dok.Value;
+        }
+
+        // A call the model cannot make (a table-valued parameter of one int column n, as AktivnePorudzbine sends pIDs, or rows
+        // of an import without a result type), with SqlClient: its rows (Citaj) or its row count (Izvrsi).
+        private static T Poziv<T>(Func<SqlCommand, T> izvrsi, string proc, string tvp, int[] ids, SqlParameter[] ostali)
+        {
+            using (var kon = new MSWSQLConnectionFactory().createConnection())
+            using (var cmd = new SqlCommand(proc, kon) { CommandType = CommandType.StoredProcedure })
+            {
+                if (tvp != null)
+                {
+                    var t = new DataTable();
+                    t.Columns.Add("n", typeof(int));
+                    foreach (int id in ids) t.Rows.Add(id);
+                    cmd.Parameters.Add(new SqlParameter(tvp, SqlDbType.Structured) { Value = t });
+                }
+                cmd.Parameters.AddRange(ostali);
+                kon.Open();
+                return izvrsi(cmd);
+            }
+        }
+
+        private static DataTable Citaj(string proc, string tvp, int[] ids, params SqlParameter[] ostali)
+        {
+            return Poziv(cmd => { var rez = new DataTable(); using (var r = cmd.ExecuteReader()) rez.Load(r); return rez; }, proc, tvp, ids, ostali);
+        }
+
+        private static int Izvrsi(string proc, string tvp, int[] ids, params SqlParameter[] ostali)
+        {
+            return Poziv(cmd => cmd.ExecuteNonQuery(), proc, tvp, ids, ostali);
+        }
+
+        private static List<T> Kolona<T>(DataTable t, string kolona) { return t.Rows.Cast<DataRow>().Select(r => (T)r[kolona]).ToList(); }
+
+        private static void Odbijeno(string poruka, Action poziv)
+        {
+            var ex = Record.Exception(poziv);
+            Assert.NotNull(ex);
+            Assert.Contains(poruka, ex.GetBaseException().Message);
+        }
+
+        [Fact]
+        public void TerminalReadsItsTasksStartsThemAndBooksAPick()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var stnID = new ObjectParameter("stnID", typeof(short));
+                ctx.MSWW_P_ZP_AuthStanicu("NEPOZNAT-15", stnID);
+                Assert.Equal(DBNull.Value, stnID.Value);
+
+                int p1 = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "T15-1").pID;
+                Assert.Contains(p1, ctx.MSWW_P_ZP_GetpIDsBystnID(stn, true).ToList());
+                var por = ctx.MSWW_P_ZP_GetPorudzbineBystnID(stn, false).Single(p => p.pID == p1);
+                Assert.Equal(new object[] { 2, (byte)0, (byte)1, "Kupac T15", p1 }, new object[] { por.Zadataka, por.minStanje, por.maxStanje, por.imeKupca, por.pID1 });
+                Assert.Equal(ctx.MSWW_P_ZP_GetpIDsBystnID(stn, true).Count(), ctx.MSWW_P_ZP_GetPorudzbineVersionsBystnID(stn, true).Count());
+                Assert.Contains(ctx.MSWW_P_PribaviPorudzbine().ToList(), p => p.pID == p1 && p.pID2 == p1 && p.status == "Nov");
+                Assert.Equal(2, Citaj("MSWW_P_PribaviListuArtBypID", "pIDs", new[] { p1 }).Rows.Count);
+
+                // The line not yet released is no active task.
+                var linija = ctx.MSWW_P_ZP_GetLinijeZadatakaBystnID(stn, true).Single(l => l.pID == p1);
+                Assert.Equal(new object[] { 10000, 10m, "KOM-T15" }, new object[] { linija.brReda, linija.trazeno, linija.sifraJM });
+                var verzije = ctx.MSWW_P_ZP_GetLinijeZadatakaVersionsBystnID(stn, true).ToList();
+                byte[] maxZ = verzije.Select(v => (SQLRowVersion)v.Zversion).Max(), maxP = verzije.Select(v => (SQLRowVersion)v.Pversion).Max();
+
+                // Through the model the list of orders is left out: an empty table, nothing changes.
+                Assert.Equal(0, ctx.MSWW_P_ZP_UpdateStatusLinijeZadatakaBypIDs(stn, 2));
+                Assert.Equal(1, Izvrsi("MSWW_P_ZP_UpdateStatusLinijeZadatakaBypIDs", "pIDs", new[] { p1 }, new SqlParameter("stnID", stn), new SqlParameter("zstID", (byte)2)));
+                Assert.Equal((byte)2, ctx.PorudzbineZadaciLinije.AsNoTracking().Single(z => z.paID == linija.paID).zstID);
+
+                int dokLogID = OtvoriDokument(ctx, DnevnikTipoviModula.TIPOVIMODULA.ODVAJANJE, p1);
+                var redmod = new ObjectParameter("redmodLogID", typeof(int));
+                ctx.MSWW_P_ZP_UpdatePikirano(linija.paID, 7m, dokLogID, 10, redmod);
+                var promena = ctx.DnevnikModifikacijeLinija.Find((int)redmod.Value);
+                Assert.Equal(new object[] { linija.paID, 7m, 7m, dokLogID }, new object[] { promena.redID, promena.vrednost, promena.deltavrednost, promena.dokLogID });
+                using (var ap = new AktivnePorudzbine())
+                    Assert.Equal(7m, ap.pribaviPikirano(linija.paID));
+
+                // Only the changed line comes back above the versions the terminal holds.
+                var izmenjene = Citaj("MSWW_P_ZP_GetLinijeZadatakaBypIDsAndstnID", "pIDs", ctx.MSWW_P_ZP_GetpIDsBystnID(stn, true).Select(p => p.Value).ToArray(),
+                    new SqlParameter("stnID", stn), new SqlParameter("minZversion", maxZ), new SqlParameter("minPversion", maxP), new SqlParameter("samoAktivne", true));
+                Assert.Equal(new[] { linija.paID }, Kolona<int>(izmenjene, "paID"));
+                Assert.Equal(new[] { 7m, 0m }, Kolona<decimal>(Citaj("MSWW_P_ZP_GetLinijeZadatakaBypIDs", "pIDs", new[] { p1 }, new SqlParameter("samoAktivne", false)), "pikirano"));
+                Assert.Equal(2, Citaj("MSWW_P_ZP_GetLinijeZadatakaVersionsBypIDs", "pIDs", new[] { p1 }, new SqlParameter("samoAktivne", false)).Rows.Count);
+                Assert.Equal(1, Citaj("MSWW_P_ZP_GetLinijeZadatakaVersionsBypIDsAndstnID", "pIDs", new[] { p1 }, new SqlParameter("stnID", stn), new SqlParameter("samoAktivne", true)).Rows.Count);
+
+                // Over what is asked, on a task not released, or without an opened document, the pick is refused.
+                int drugi = ctx.MSWW_P_ZP_GetLinijeZadatakaBystnID(stn, false).Single(l => l.pID == p1 && l.brReda == 20000).paID;
+                Odbijeno("nije dozvoljena", () => ctx.MSWW_P_ZP_UpdatePikirano(linija.paID, 11m, dokLogID, 10, redmod));
+                Odbijeno("nije aktivan", () => ctx.MSWW_P_ZP_UpdatePikirano(drugi, 1m, dokLogID, 10, redmod));
+                Odbijeno("nije zaveden", () => ctx.MSWW_P_ZP_UpdatePikirano(linija.paID, 8m, null, 10, redmod));
+                Odbijeno("Nepoznat status", () => Izvrsi("MSWW_P_ZP_UpdateStatusLinijeZadatakaBypIDs", "pIDs", new[] { p1 }, new SqlParameter("stnID", stn), new SqlParameter("zstID", (byte)9)));
+                Assert.Equal(7m, ctx.PorudzbineZadaciLinije.AsNoTracking().Single(z => z.paID == linija.paID).pikirano);
+            }
+        }
+    }
+}
