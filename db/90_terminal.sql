@@ -151,3 +151,56 @@ BEGIN
     FROM dbo."Artikli" a LEFT JOIN dbo."JediniceMere" jm ON jm."jmID" = a."bjmID"
     WHERE a."artID" IN (SELECT r."artID" FROM dbo."PorudzbineRazmena" r WHERE r."pID" = ANY ("pIDs")) ORDER BY a."artID";
 END $$;
+
+-- Baskets. A basket holds the lines of one order; what a line's baskets hold stays within its picked quantity and
+-- not below what was taken out of them (outkol). Each change is logged in DnevnikKorpi, chained to the pick's line change.
+CREATE FUNCTION dbo.msww_korpa(p_paID int, p_kpID smallint, p_stn smallint, p_kol numeric, p_dodaj boolean, p_logAct smallint, p_redmod int)
+RETURNS int LANGUAGE plpgsql AS $$
+DECLARE porudzbina int; pikirano numeric; staro numeric; izneto numeric; novo numeric; ostale numeric; log int;
+BEGIN
+    SELECT r."pID", z."pikirano" INTO porudzbina, pikirano FROM dbo."PorudzbineZadaciLinije" z
+    JOIN dbo."PorudzbineRazmena" r ON r."paID" = z."paID" WHERE z."paID" = p_paID;
+    IF NOT FOUND THEN RAISE EXCEPTION 'Linija % nema zadatak.', p_paID; END IF;
+    IF NOT EXISTS (SELECT 1 FROM dbo."Korpe" k WHERE k."kpID" = p_kpID) THEN RAISE EXCEPTION 'Korpa % ne postoji.', p_kpID; END IF;
+    IF EXISTS (SELECT 1 FROM dbo."PorudzbineZadaciLinijeKorpe" k JOIN dbo."PorudzbineRazmena" r ON r."paID" = k."paID"
+               WHERE k."kpID" = p_kpID AND r."pID" <> porudzbina) THEN
+        RAISE EXCEPTION 'Korpa % pripada drugoj porudžbini.', p_kpID;
+    END IF;
+    SELECT k."inkol", k."outkol" INTO staro, izneto FROM dbo."PorudzbineZadaciLinijeKorpe" k WHERE k."kpID" = p_kpID AND k."paID" = p_paID FOR UPDATE;
+    novo := CASE WHEN p_dodaj THEN coalesce(staro, 0) + p_kol ELSE p_kol END;
+    SELECT coalesce(sum(k."inkol"), 0) INTO ostale FROM dbo."PorudzbineZadaciLinijeKorpe" k WHERE k."paID" = p_paID AND k."kpID" <> p_kpID;
+    IF novo IS NULL OR novo < coalesce(izneto, 0) OR novo + ostale > pikirano THEN
+        RAISE EXCEPTION 'Količina % u korpi % nije dozvoljena (pikirano %, izneto %).', novo, p_kpID, pikirano, coalesce(izneto, 0);
+    END IF;
+    INSERT INTO dbo."PorudzbineZadaciLinijeKorpe" ("kpID", "paID", "stnID", "inkol", "outkol", "vreme") VALUES (p_kpID, p_paID, p_stn, novo, 0, LOCALTIMESTAMP)
+    ON CONFLICT ("kpID", "paID") DO UPDATE SET "inkol" = EXCLUDED."inkol", "stnID" = EXCLUDED."stnID", "vreme" = EXCLUDED."vreme";
+    INSERT INTO dbo."DnevnikKorpi" ("redmodLogID", "paID", "kpID", "logActID", "kolicina", "deltakolicina", "vreme")
+    VALUES (p_redmod, p_paID, p_kpID, p_logAct, novo, novo - coalesce(staro, 0), LOCALTIMESTAMP) RETURNING "korpaLogID" INTO log;
+    RETURN log;
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_IncrementKorpuKolicinu"("paID" int, "kpID" smallint, "stnID" smallint, "incrementQty" numeric(18,3),
+    "logActID" smallint, "redmodLogID" int, INOUT "korpaLogID" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    "korpaLogID" := dbo.msww_korpa("paID", "kpID", "stnID", "incrementQty", true, "logActID", "redmodLogID");
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_UpdateKorpuKolicinu"("paID" int, "kpID" smallint, "stnID" smallint, "kolicina" numeric(18,3),
+    "logActID" smallint, "redmodLogID" int, INOUT "korpaLogID" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    "korpaLogID" := dbo.msww_korpa("paID", "kpID", "stnID", "kolicina", false, "logActID", "redmodLogID");
+END $$;
+
+-- The order(s) and station(s) a basket is in use for.
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviPripadnostKorpe"("kpID" smallint, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT DISTINCT r."pID", k."stnID" FROM dbo."PorudzbineZadaciLinijeKorpe" k JOIN dbo."PorudzbineRazmena" r ON r."paID" = k."paID"
+    WHERE k."kpID" = "MSWW_P_ZP_PribaviPripadnostKorpe"."kpID" ORDER BY 1, 2;
+END $$;
+
+-- The baskets of the station's active task lines (the columns AktivnePorudzbine reads for a line's baskets).
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetPorudzbineZadatkeLinijeKorpe"("stnID" smallint, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT k."kpID", k."paID", k."stnID", k."inkol", k."outkol", k."vreme", k."version" FROM dbo."PorudzbineZadaciLinijeKorpe" k
+    WHERE k."paID" IN (SELECT z."paID" FROM dbo.msww_zadaci("MSWW_P_ZP_GetPorudzbineZadatkeLinijeKorpe"."stnID", true, NULL) z) ORDER BY k."paID", k."kpID";
+END $$;

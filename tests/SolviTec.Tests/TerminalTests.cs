@@ -137,5 +137,40 @@ namespace SolviTec.Tests
                 Assert.Equal(7m, ctx.PorudzbineZadaciLinije.AsNoTracking().Single(z => z.paID == linija.paID).pikirano);
             }
         }
+
+        [Fact]
+        public void PickedQuantityGoesIntoBasketsOfOneOrder()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var linije = ctx.MSWW_P_ZP_GetLinijeZadatakaBystnID(stn, true).ToList();
+                int p2 = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "T15-2").pID, p3 = ctx.PorudzbineSignalling.Single(p => p.brojPorudzbine == "T15-3").pID;
+                int pa2 = linije.Single(l => l.pID == p2).paID, pa3 = linije.Single(l => l.pID == p3).paID;
+                short k1 = ctx.Korpe.Single(k => k.barkod == "K15-1").kpID, k2 = ctx.Korpe.Single(k => k.barkod == "K15-2").kpID;
+
+                var redmod = new ObjectParameter("redmodLogID", typeof(int));
+                ctx.MSWW_P_ZP_UpdatePikirano(pa2, 8m, OtvoriDokument(ctx, DnevnikTipoviModula.TIPOVIMODULA.ODVAJANJE, p2), 10, redmod);
+                var korpaLogID = new ObjectParameter("korpaLogID", typeof(int));
+                ctx.MSWW_P_ZP_IncrementKorpuKolicinu(pa2, k1, stn, 3m, 10, (int)redmod.Value, korpaLogID);
+                ctx.MSWW_P_ZP_IncrementKorpuKolicinu(pa2, k1, stn, 2m, 10, (int)redmod.Value, korpaLogID);
+                var log = ctx.DnevnikKorpi.Find((int)korpaLogID.Value);
+                Assert.Equal(new object[] { 5m, 2m, (int?)redmod.Value }, new object[] { log.kolicina, log.deltakolicina, log.redmodLogID });
+                ctx.MSWW_P_ZP_UpdateKorpuKolicinu(pa2, k1, stn, 4m, 10, null, korpaLogID);
+                Assert.Equal(-1m, ctx.DnevnikKorpi.Find((int)korpaLogID.Value).deltakolicina);
+
+                Assert.Equal(new object[] { p2, stn }, ctx.MSWW_P_ZP_PribaviPripadnostKorpe(k1).Select(k => new object[] { k.pID, k.stnID }).Single());
+                Assert.Equal(p3, ctx.MSWW_P_ZP_PribaviPripadnostKorpe(k2).Single().pID);
+                var korpe = Citaj("MSWW_P_ZP_GetPorudzbineZadatkeLinijeKorpe", null, null, new SqlParameter("stnID", stn)).Rows.Cast<DataRow>()
+                    .Select(r => new object[] { r["kpID"], r["paID"], r["inkol"] }).ToList();
+                Assert.Contains(new object[] { k1, pa2, 4m }, korpe);
+                Assert.Contains(new object[] { k2, pa3, 2m }, korpe);
+
+                // A basket of another order, more in baskets than picked, or less picked than the baskets hold: refused.
+                Odbijeno("pripada drugoj porudžbini", () => ctx.MSWW_P_ZP_IncrementKorpuKolicinu(pa2, k2, stn, 1m, 10, null, korpaLogID));
+                Odbijeno("nije dozvoljena", () => ctx.MSWW_P_ZP_IncrementKorpuKolicinu(pa2, k1, stn, 5m, 10, null, korpaLogID));
+                Odbijeno("nije dozvoljena", () => ctx.MSWW_P_ZP_UpdatePikirano(pa2, 3m, log.redmodLogID, 10, redmod));
+                Assert.Equal(4m, ctx.PorudzbineZadaciLinijeKorpe.AsNoTracking().Single(k => k.kpID == k1 && k.paID == pa2).inkol);
+            }
+        }
     }
 }
