@@ -204,3 +204,145 @@ BEGIN
     OPEN rs FOR SELECT k."kpID", k."paID", k."stnID", k."inkol", k."outkol", k."vreme", k."version" FROM dbo."PorudzbineZadaciLinijeKorpe" k
     WHERE k."paID" IN (SELECT z."paID" FROM dbo.msww_zadaci("MSWW_P_ZP_GetPorudzbineZadatkeLinijeKorpe"."stnID", true, NULL) z) ORDER BY k."paID", k."kpID";
 END $$;
+
+-- The receipts assigned to a station (NULL: all) for put-away, with their delivery.
+CREATE FUNCTION dbo.msww_ulaganja(p_stn smallint, p_samo boolean) RETURNS TABLE ("prID" int, "stnID" smallint, "priDobID" int)
+LANGUAGE sql STABLE AS $$
+    SELECT ps."prID", ps."stnID", h."priDobID" FROM dbo."PrijemiStanice" ps
+    JOIN dbo."PrijemiSignalling" s ON s."prID" = ps."prID" JOIN dbo."PrijemiHederi" h ON h."prID" = ps."prID"
+    WHERE h."priDobID" IS NOT NULL AND (p_stn IS NULL OR ps."stnID" = p_stn)
+      AND (NOT coalesce(p_samo, false) OR s."zstID" BETWEEN 1 AND 3) $$;
+
+-- Put-away: the receipts of a delivery assigned to a station; an entry (PrijemiZadaciLinije) puts a quantity of a receipt
+-- line at an address, up to what the line still needs (potrebno less what is put away), and is logged (redID = przaID)
+-- in the station's opened access to that receipt (dokID = prID) in module ULAGANJE (4), when it has one.
+CREATE FUNCTION dbo.msww_ulozi(p_praID int, p_stn smallint, p_adr varchar, p_kol numeric, p_logAct smallint, OUT "przaID" int, OUT "redmodLogID" int)
+LANGUAGE plpgsql AS $$
+DECLARE dok int;
+BEGIN
+    INSERT INTO dbo."PrijemiZadaciLinije" ("praID", "stnID", "kolicina", "adrpolice", "vreme") VALUES (p_praID, p_stn, p_kol, p_adr, LOCALTIMESTAMP)
+    RETURNING dbo."PrijemiZadaciLinije"."przaID" INTO "przaID";
+    SELECT d."dokLogID" INTO dok FROM dbo."DnevnikPristupaDokumentima" d
+    JOIN dbo."DnevnikPristupaModulima" m ON m."stmodLogID" = d."stmodLogID" AND m."logApModID" = 4
+    JOIN dbo."DnevnikPristupaSistemu" p ON p."stkLogID" = m."stkLogID"
+    JOIN dbo."DnevnikAktivacijeStanica" a ON a."stnACTlogID" = p."stnACTlogID" AND a."stnID" = p_stn
+    JOIN dbo."PrijemiRazmena" r ON r."praID" = p_praID AND r."prID" = d."dokID"
+    WHERE d."logActID" = 4 AND NOT EXISTS (SELECT 1 FROM dbo."DnevnikPristupaDokumentima" z WHERE z."parentID" = d."dokLogID")
+    ORDER BY d."dokLogID" DESC LIMIT 1;
+    IF dok IS NOT NULL THEN
+        CALL dbo."SELVARO_P_ZavediPromenuVrednostiLinije"(dok, p_logAct, "przaID", p_kol, p_kol, NULL, NULL, NULL, "redmodLogID");
+    END IF;
+END $$;
+
+-- What a receipt line still needs, when its receipt is on active put-away at the station (else no row).
+CREATE FUNCTION dbo.msww_ostatak(p_stn smallint) RETURNS TABLE ("praID" int, "prID" int, "brReda" int, "artID" int, "priDobID" int, ostatak numeric)
+LANGUAGE sql STABLE AS $$
+    SELECT r."praID", r."prID", r."brReda", r."artID", u."priDobID",
+        r."potrebno" - coalesce((SELECT sum(z."kolicina") FROM dbo."PrijemiZadaciLinije" z WHERE z."praID" = r."praID"), 0)
+    FROM dbo."PrijemiRazmena" r JOIN dbo.msww_ulaganja(p_stn, true) u ON u."prID" = r."prID" $$;
+
+-- uloziPunuKolicinu: all the line still needs, whatever kolicina says.
+CREATE PROCEDURE dbo."MSWW_P_ZP_PrijemiZadaciLinijeINSERT"("praID" int, "stnID" smallint, "adrpolice" varchar, "kolicina" numeric(18,3),
+    "uloziPunuKolicinu" boolean, "logActID" smallint, INOUT "przaID" int DEFAULT NULL, INOUT "ulozenaKolicina" numeric(18,3) DEFAULT NULL,
+    INOUT "redmodLogID" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+DECLARE ostalo numeric;
+BEGIN
+    IF "stnID" IS NOT NULL THEN
+        SELECT o.ostatak INTO ostalo FROM dbo.msww_ostatak("stnID") o WHERE o."praID" = "MSWW_P_ZP_PrijemiZadaciLinijeINSERT"."praID";
+    END IF;
+    IF ostalo IS NULL THEN RAISE EXCEPTION 'Linija prijema % nije na ulaganju na stanici %.', "praID", "stnID"; END IF;
+    "ulozenaKolicina" := CASE WHEN coalesce("uloziPunuKolicinu", false) THEN ostalo ELSE "kolicina" END;
+    IF "ulozenaKolicina" IS NULL OR "ulozenaKolicina" <= 0 OR "ulozenaKolicina" > ostalo THEN
+        RAISE EXCEPTION 'Količina % nije dozvoljena (ostalo je %).', "ulozenaKolicina", ostalo;
+    END IF;
+    SELECT u."przaID", u."redmodLogID" INTO "przaID", "redmodLogID" FROM dbo.msww_ulozi("praID", "stnID", "adrpolice", "ulozenaKolicina", "logActID") u;
+END $$;
+
+-- An article of a delivery: kolicina spread over the lines of that article in order, each up to what it needs; what is over
+-- goes to the last line with uloziVisak, else nothing is put (ulozenoOK false) and ulozenVisak tells the surplus.
+CREATE PROCEDURE dbo."MSWW_P_ZP_PrijemiZadaciLinijeINSERTBypriDobID"("priDobID" int, "artID" int, "stnID" smallint, "adrpolice" varchar,
+    "kolicina" numeric(18,3), "uloziVisak" boolean, "logActID" smallint, INOUT "ulozenoOK" boolean DEFAULT NULL, INOUT "przaID" int DEFAULT NULL,
+    INOUT "ulozenaKolicina" numeric(18,3) DEFAULT NULL, INOUT "ulozenVisak" numeric(18,3) DEFAULT NULL) LANGUAGE plpgsql AS $$
+DECLARE linije int[]; ostaci numeric[]; ostalo numeric := "kolicina"; deo numeric; n int;
+BEGIN
+    "ulozenoOK" := false; "ulozenaKolicina" := 0; "ulozenVisak" := 0;
+    SELECT array_agg(o."praID" ORDER BY o."prID", o."brReda"), array_agg(greatest(o.ostatak, 0) ORDER BY o."prID", o."brReda")
+    INTO linije, ostaci FROM dbo.msww_ostatak("stnID") o
+    WHERE o."priDobID" = "MSWW_P_ZP_PrijemiZadaciLinijeINSERTBypriDobID"."priDobID" AND o."artID" = "MSWW_P_ZP_PrijemiZadaciLinijeINSERTBypriDobID"."artID";
+    IF linije IS NULL OR "kolicina" IS NULL OR "kolicina" <= 0 THEN RETURN; END IF;
+    n := array_length(linije, 1);
+    "ulozenVisak" := greatest("kolicina" - (SELECT sum(v) FROM unnest(ostaci) v), 0);
+    IF "ulozenVisak" > 0 AND NOT coalesce("uloziVisak", false) THEN RETURN; END IF;
+    FOR i IN 1..n LOOP
+        deo := CASE WHEN i = n THEN ostalo ELSE least(ostaci[i], ostalo) END;
+        IF deo > 0 THEN
+            SELECT u."przaID" INTO "przaID" FROM dbo.msww_ulozi(linije[i], "stnID", "adrpolice", deo, "logActID") u;
+            ostalo := ostalo - deo;
+        END IF;
+    END LOOP;
+    "ulozenaKolicina" := "kolicina"; "ulozenoOK" := true;
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PrijemiZadaciLinijeINSERTByBrIspDob"("brojIsporukeDob" varchar, "artID" int, "stnID" smallint, "adrpolice" varchar,
+    "kolicina" numeric(18,3), "uloziVisak" boolean, "logActID" smallint, INOUT "ulozenoOK" boolean DEFAULT NULL, INOUT "przaID" int DEFAULT NULL,
+    INOUT "ulozenaKolicina" numeric(18,3) DEFAULT NULL, INOUT "ulozenVisak" numeric(18,3) DEFAULT NULL) LANGUAGE plpgsql AS $$
+DECLARE isporuka int;
+BEGIN
+    SELECT d."priDobID" INTO isporuka FROM dbo."PrijemiIsporukeDob" d
+    WHERE d."brojIsporukeDob" = "MSWW_P_ZP_PrijemiZadaciLinijeINSERTByBrIspDob"."brojIsporukeDob" ORDER BY d."priDobID" DESC LIMIT 1;
+    CALL dbo."MSWW_P_ZP_PrijemiZadaciLinijeINSERTBypriDobID"(isporuka, "artID", "stnID", "adrpolice", "kolicina", "uloziVisak", "logActID",
+        "ulozenoOK", "przaID", "ulozenaKolicina", "ulozenVisak");
+END $$;
+
+-- One row a delivery assigned to the station, its receipts' statuses and highest versions.
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetUlaganjaBystnID"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT u."priDobID", d."brojIsporukeDob", u."stnID", min(s."zstID") AS "minzstID::tinyint", max(s."zstID") AS "maxzstID::tinyint",
+        min(s."stID") AS "minstID::tinyint", max(s."stID") AS "maxstID::tinyint", max(ps."vreme") AS "vreme", max(h."version") AS "Hversion",
+        max(s."version") AS "Pversion", max(ps."version") AS "PSTversion"
+    FROM dbo.msww_ulaganja("stnID", "samoAktivne") u
+    JOIN dbo."PrijemiIsporukeDob" d ON d."priDobID" = u."priDobID" JOIN dbo."PrijemiSignalling" s ON s."prID" = u."prID"
+    JOIN dbo."PrijemiHederi" h ON h."prID" = u."prID" JOIN dbo."PrijemiStanice" ps ON ps."prID" = u."prID" AND ps."stnID" = u."stnID"
+    GROUP BY u."priDobID", d."brojIsporukeDob", u."stnID" ORDER BY u."priDobID", u."stnID";
+END $$;
+
+-- The same assignments one row a receipt.
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetUlaganjaBystnID_BAK"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT h."brojDobavljaca", h."brojIsporukeDob", h."datumknj", h."grupaknj", h."imeDobavljaca", h."version" AS "Hversion", ps."stnID",
+        ps."vreme", ps."version" AS "PSTversion", s."prID", s."brojPrijema", s."tpreuzeto", s."tzapoceto", s."version" AS "Pversion",
+        s."stID" AS "stID::tinyint", s."zstID" AS "zstID::tinyint"
+    FROM dbo.msww_ulaganja("stnID", "samoAktivne") u
+    JOIN dbo."PrijemiSignalling" s ON s."prID" = u."prID" JOIN dbo."PrijemiHederi" h ON h."prID" = u."prID"
+    JOIN dbo."PrijemiStanice" ps ON ps."prID" = u."prID" AND ps."stnID" = u."stnID"
+    ORDER BY s."prID", ps."stnID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetUlaganjaVersionsBystnID"("stnID" smallint, "samoAktivne" boolean, INOUT "lineCount" int DEFAULT NULL,
+    INOUT "maxHVersion" bytea DEFAULT NULL, INOUT "maxPSTVersion" bytea DEFAULT NULL, INOUT "maxPVersion" bytea DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    SELECT count(*)::int, max(h."version"), max(ps."version"), max(s."version") INTO "lineCount", "maxHVersion", "maxPSTVersion", "maxPVersion"
+    FROM dbo.msww_ulaganja("stnID", "samoAktivne") u
+    JOIN dbo."PrijemiSignalling" s ON s."prID" = u."prID" JOIN dbo."PrijemiHederi" h ON h."prID" = u."prID"
+    JOIN dbo."PrijemiStanice" ps ON ps."prID" = u."prID" AND ps."stnID" = u."stnID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetUlaganjaprIDsByPriDobID"("priDobID" int, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT h."prID", d."brojIsporukeDob", d."priDobID" FROM dbo."PrijemiHederi" h JOIN dbo."PrijemiIsporukeDob" d ON d."priDobID" = h."priDobID"
+    WHERE h."priDobID" = "MSWW_P_ZP_GetUlaganjaprIDsByPriDobID"."priDobID" ORDER BY h."prID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetLinijeUlaganjaByPriDobID"("priDobID" int, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT r."praID", r."prID", r."brReda", r."artID", r."jmID", r."potrebno", r."tlastchange", r."version", h."priDobID"
+    FROM dbo."PrijemiRazmena" r JOIN dbo."PrijemiHederi" h ON h."prID" = r."prID"
+    WHERE h."priDobID" = "MSWW_P_ZP_GetLinijeUlaganjaByPriDobID"."priDobID" ORDER BY r."prID", r."brReda";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetLinijeUlaganjaByPrIDs"("prIDs" int[] DEFAULT '{}', INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT r."praID", r."prID", r."brReda", r."artID", r."jmID", r."potrebno", r."tlastchange", r."version", h."priDobID"
+    FROM dbo."PrijemiRazmena" r LEFT JOIN dbo."PrijemiHederi" h ON h."prID" = r."prID"
+    WHERE r."prID" = ANY ("prIDs") ORDER BY r."prID", r."brReda";
+END $$;

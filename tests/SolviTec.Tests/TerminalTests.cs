@@ -172,5 +172,57 @@ namespace SolviTec.Tests
                 Assert.Equal(4m, ctx.PorudzbineZadaciLinijeKorpe.AsNoTracking().Single(k => k.kpID == k1 && k.paID == pa2).inkol);
             }
         }
+
+        [Fact]
+        public void PutAwayIsBookedOnTheDeliveryAndSeenByTheDesktop()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                int pd = ctx.PrijemiIsporukeDob.Single(d => d.brojIsporukeDob == "ISP-T15").priDobID;
+                int a3 = ctx.Artikli.Single(a => a.artikal == "T15-A3").artID;
+                var ul = ctx.MSWW_P_ZP_GetUlaganjaBystnID(stn, true).Single(u => u.priDobID == pd);
+                Assert.Equal(new object[] { "ISP-T15", (byte?)1, (byte?)1 }, new object[] { ul.brojIsporukeDob, ul.minzstID, ul.maxzstID });
+                Assert.Equal(2, ctx.MSWW_P_ZP_GetUlaganjaBystnID_BAK(stn, true).Count(u => u.brojIsporukeDob == "ISP-T15"));
+                int[] prIDs = ctx.MSWW_P_ZP_GetUlaganjaprIDsByPriDobID(pd).Select(p => p.prID).ToArray();
+                var linije = ctx.MSWW_P_ZP_GetLinijeUlaganjaByPriDobID(pd).ToList();
+                Assert.Equal(linije.Select(l => l.praID), Kolona<int>(Citaj("MSWW_P_ZP_GetLinijeUlaganjaByPrIDs", "prIDs", prIDs), "praID"));
+
+                int dok = OtvoriDokument(ctx, DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE, prIDs[0]);
+                var przaID = new ObjectParameter("przaID", typeof(int));
+                var ulozeno = new ObjectParameter("ulozenaKolicina", typeof(decimal));
+                var redmod = new ObjectParameter("redmodLogID", typeof(int));
+                ctx.MSWW_P_ZP_PrijemiZadaciLinijeINSERT(linije.Single(l => l.brReda == 20000).praID, stn, "P-01", null, true, 10, przaID, ulozeno, redmod);
+                Assert.Equal(4m, ulozeno.Value);
+                Odbijeno("nije dozvoljena", () => ctx.MSWW_P_ZP_PrijemiZadaciLinijeINSERT(linije.Single(l => l.brReda == 20000).praID, stn, "P-01", 1m, false, 10, przaID, ulozeno, redmod));
+
+                // 16 of T15-A3 needed in the two receipts: 17 is refused without uloziVisak, the surplus told; with it, spread.
+                var ok = new ObjectParameter("ulozenoOK", typeof(bool));
+                var visak = new ObjectParameter("ulozenVisak", typeof(decimal));
+                ctx.MSWW_P_ZP_PrijemiZadaciLinijeINSERTBypriDobID(pd, a3, stn, "P-02", 17m, false, 10, ok, przaID, ulozeno, visak);
+                Assert.Equal(new object[] { false, 1m }, new[] { ok.Value, visak.Value });
+                ctx.MSWW_P_ZP_PrijemiZadaciLinijeINSERTByBrIspDob("ISP-T15", a3, stn, "P-02", 17m, true, 10, ok, przaID, ulozeno, visak);
+                Assert.Equal(new object[] { true, 17m, 1m }, new[] { ok.Value, ulozeno.Value, visak.Value });
+
+                var versionsBefore = new[] { new ObjectParameter("lineCount", typeof(int)), new ObjectParameter("maxHVersion", typeof(byte[])),
+                    new ObjectParameter("maxPSTVersion", typeof(byte[])), new ObjectParameter("maxPVersion", typeof(byte[])) };
+                ctx.MSWW_P_ZP_GetUlaganjaVersionsBystnID(stn, true, versionsBefore[0], versionsBefore[1], versionsBefore[2], versionsBefore[3]);
+                using (var au = new AktivnaUlaganja())
+                {
+                    au.osveziListuUlaganja();
+                    au.trenutnoUlaganje = au.ListaUlaganja.Single(u => u.PriDobID == pd);
+                    Assert.Equal(new decimal?[] { 10m, 4m, 7m }, au.pribaviListuLinijaZaStanicu(stn).Select(l => l.ulozeno));
+                    Assert.Contains(au.prelgedKompletDML(), d => d.dml_redmodLogID == (int)redmod.Value && d.ime == "Petra Pikerka" && d.stnID == stn);
+                    au.zakljuciUlaganje(au.trenutnoUlaganje);
+                }
+
+                // Closed on the desktop: off the terminal's active list, the versions tell it, and no more put-away.
+                var versionsAfter = versionsBefore.Select(v => new ObjectParameter(v.Name, v.ParameterType)).ToArray();
+                ctx.MSWW_P_ZP_GetUlaganjaVersionsBystnID(stn, true, versionsAfter[0], versionsAfter[1], versionsAfter[2], versionsAfter[3]);
+                Assert.Equal((int)versionsBefore[0].Value - 2, versionsAfter[0].Value);
+                Assert.DoesNotContain(ctx.MSWW_P_ZP_GetUlaganjaBystnID(stn, true).ToList(), u => u.priDobID == pd);
+                Assert.Equal((byte?)4, ctx.MSWW_P_ZP_GetUlaganjaBystnID(stn, false).Single(u => u.priDobID == pd).maxzstID);
+                Odbijeno("nije na ulaganju", () => ctx.MSWW_P_ZP_PrijemiZadaciLinijeINSERT(linije[0].praID, stn, "P-01", 1m, false, 10, przaID, ulozeno, redmod));
+            }
+        }
     }
 }
