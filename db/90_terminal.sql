@@ -346,3 +346,43 @@ BEGIN
     FROM dbo."PrijemiRazmena" r LEFT JOIN dbo."PrijemiHederi" h ON h."prID" = r."prID"
     WHERE r."prID" = ANY ("prIDs") ORDER BY r."prID", r."brReda";
 END $$;
+
+-- Counts assigned to the station.
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetPopiseBystnID"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT p."popID", p."naziv", p."lokacija", p."stID" AS "stID::tinyint", p."tzapoceto", p."tzavrseno", p."version", ps."stnID"
+    FROM dbo."PopisiStanice" ps JOIN dbo."Popisi" p ON p."popID" = ps."popID"
+    WHERE ps."stnID" = "MSWW_P_ZP_GetPopiseBystnID"."stnID" AND (NOT coalesce("samoAktivne", false) OR p."stID" < 4) ORDER BY p."popID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_GetPopiseVersionsBystnID"("stnID" smallint, "samoAktivne" boolean, INOUT "lineCount" int DEFAULT NULL,
+    INOUT "maxVersion" bytea DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    SELECT count(*)::int, dbo.bytea_larger(max(p."version"), max(ps."version")) INTO "lineCount", "maxVersion"
+    FROM dbo."PopisiStanice" ps JOIN dbo."Popisi" p ON p."popID" = ps."popID"
+    WHERE ps."stnID" = "MSWW_P_ZP_GetPopiseVersionsBystnID"."stnID" AND (NOT coalesce("samoAktivne", false) OR p."stID" < 4);
+END $$;
+
+-- A counted line on a count below Zatvoren assigned to the station; an address other than the article's two only where the
+-- station may count unknown addresses (nepAdrese). Logged (redID = popaID) in the given opened document.
+CREATE PROCEDURE dbo."MSWW_P_ZP_PopisLinijeZadaciINSERT"("popID" int, "artID" int, "adrpolice" varchar, "kolicina" numeric(18,3), "stnID" smallint,
+    "dokLogID" int, "logActID" smallint, INOUT "popaID" int DEFAULT NULL) LANGUAGE plpgsql AS $$
+DECLARE status smallint; nepoznate boolean; a record; log int;
+BEGIN
+    SELECT p."stID", ps."nepAdrese" INTO status, nepoznate FROM dbo."Popisi" p
+    LEFT JOIN dbo."PopisiStanice" ps ON ps."popID" = p."popID" AND ps."stnID" = "MSWW_P_ZP_PopisLinijeZadaciINSERT"."stnID"
+    WHERE p."popID" = "MSWW_P_ZP_PopisLinijeZadaciINSERT"."popID";
+    IF status IS NULL OR status >= 4 THEN RAISE EXCEPTION 'Popis % nije otvoren.', "popID"; END IF;
+    IF nepoznate IS NULL THEN RAISE EXCEPTION 'Popis % nije dodeljen stanici %.', "popID", "stnID"; END IF;
+    SELECT x."adrpolice", x."adrpolice2" INTO a FROM dbo."Artikli" x WHERE x."artID" = "MSWW_P_ZP_PopisLinijeZadaciINSERT"."artID";
+    IF NOT FOUND THEN RAISE EXCEPTION 'Artikal % ne postoji.', "artID"; END IF;
+    IF NOT nepoznate AND "adrpolice" IS DISTINCT FROM a."adrpolice" AND "adrpolice" IS DISTINCT FROM a."adrpolice2" THEN
+        RAISE EXCEPTION 'Adresa % nije adresa artikla %.', "adrpolice", "artID";
+    END IF;
+    IF "kolicina" IS NULL OR "kolicina" < 0 THEN RAISE EXCEPTION 'Količina % nije dozvoljena.', "kolicina"; END IF;
+    INSERT INTO dbo."PopisiLinijeZadaci" ("popID", "artID", "adrpolice", "kolicina", "zstID", "tzapoceto", "stnID")
+    VALUES ("popID", "artID", "adrpolice", "kolicina", 4, LOCALTIMESTAMP, "stnID") RETURNING dbo."PopisiLinijeZadaci"."popaID" INTO "popaID";
+    IF "dokLogID" IS NOT NULL THEN
+        CALL dbo."SELVARO_P_ZavediPromenuVrednostiLinije"("dokLogID", "logActID", "popaID", "kolicina", "kolicina", NULL, NULL, NULL, log);
+    END IF;
+END $$;

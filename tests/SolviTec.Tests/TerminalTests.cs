@@ -224,5 +224,41 @@ namespace SolviTec.Tests
                 Odbijeno("nije na ulaganju", () => ctx.MSWW_P_ZP_PrijemiZadaciLinijeINSERT(linije[0].praID, stn, "P-01", 1m, false, 10, przaID, ulozeno, redmod));
             }
         }
+
+        [Fact]
+        public void CountedLineGoesOnAnOpenAssignedCountAtAKnownAddress()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var popisi = ctx.Popisi.Where(p => p.naziv.StartsWith("Popis T15")).ToDictionary(p => p.naziv, p => p.popID);
+                int pop = popisi["Popis T15"], a2 = ctx.Artikli.Single(a => a.artikal == "T15-A2").artID;
+                Assert.Equal(new[] { pop }, ctx.MSWW_P_ZP_GetPopiseBystnID(stn, true).Select(p => p.popID).Where(popisi.ContainsValue));
+                Assert.Equal(2, ctx.MSWW_P_ZP_GetPopiseBystnID(stn, false).Count(p => popisi.ContainsValue(p.popID)));
+                var lineCount = new ObjectParameter("lineCount", typeof(int));
+                var maxVersion = new ObjectParameter("maxVersion", typeof(byte[]));
+                ctx.MSWW_P_ZP_GetPopiseVersionsBystnID(stn, true, lineCount, maxVersion);
+                SQLRowVersion pre = (byte[])maxVersion.Value;
+
+                int dok = OtvoriDokument(ctx, DnevnikTipoviModula.TIPOVIMODULA.POPIS, pop);
+                var popaID = new ObjectParameter("popaID", typeof(int));
+                ctx.MSWW_P_ZP_PopisLinijeZadaciINSERT(pop, a2, "B-01-02", 12m, stn, dok, 10, popaID);
+                Assert.True(ctx.DnevnikModifikacijeLinija.Any(d => d.dokLogID == dok && d.redID == (int)popaID.Value && d.vrednost == 12m));
+
+                // An unknown address until the desktop allows it at the station, a closed count, a count not assigned: refused.
+                Odbijeno("nije adresa artikla", () => ctx.MSWW_P_ZP_PopisLinijeZadaciINSERT(pop, a2, "Z-99", 3m, stn, null, 10, popaID));
+                Odbijeno("nije otvoren", () => ctx.MSWW_P_ZP_PopisLinijeZadaciINSERT(popisi["Popis T15 zatvoren"], a2, "B-01-02", 3m, stn, null, 10, popaID));
+                Odbijeno("nije dodeljen", () => ctx.MSWW_P_ZP_PopisLinijeZadaciINSERT(popisi["Popis T15 slobodan"], a2, "B-01-02", 3m, stn, null, 10, popaID));
+                // Allowed as AktivniPopisi.postaviNepoznateAdrese saves it.
+                ctx.PopisiStanice.Single(ps => ps.popID == pop && ps.stnID == stn).nepAdrese = true;
+                ctx.SaveChanges();
+                ctx.MSWW_P_ZP_PopisLinijeZadaciINSERT(pop, a2, "Z-99", 3m, stn, null, 10, popaID);
+                // The count's lines as AktivniPopisi.getLinijePopisa reads them (the class itself does not yet run on the stand-in).
+                var linije = ctx.PopisiLinijeZadaci.AsNoTracking().Where(l => l.popID == pop && l.stnID == stn).OrderBy(l => l.popaID)
+                    .Select(l => new { l.adrpolice, l.kolicina, l.zstID, l.Stanice.nazivStanice }).ToList().Select(l => new object[] { l.adrpolice, l.kolicina, l.zstID, l.nazivStanice });
+                Assert.Equal(new[] { new object[] { "B-01-02", 12m, (byte)4, "Terminal 15" }, new object[] { "Z-99", 3m, (byte)4, "Terminal 15" } }, linije);
+                ctx.MSWW_P_ZP_GetPopiseVersionsBystnID(stn, true, lineCount, maxVersion);
+                Assert.True((SQLRowVersion)(byte[])maxVersion.Value > pre);
+            }
+        }
     }
 }
