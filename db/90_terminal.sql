@@ -386,3 +386,69 @@ BEGIN
         CALL dbo."SELVARO_P_ZavediPromenuVrednostiLinije"("dokLogID", "logActID", "popaID", "kolicina", "kolicina", NULL, NULL, NULL, log);
     END IF;
 END $$;
+
+-- Articles and barcodes.
+-- The articles a station needs: all where it counts (or for no station), else those of its tasks and put-aways.
+CREATE FUNCTION dbo.msww_artikli(p_stn smallint, p_samo boolean) RETURNS SETOF int LANGUAGE sql STABLE AS $$
+    SELECT a."artID" FROM dbo."Artikli" a
+    WHERE p_stn IS NULL
+       OR EXISTS (SELECT 1 FROM dbo."PopisiStanice" ps JOIN dbo."Popisi" p ON p."popID" = ps."popID"
+                  WHERE ps."stnID" = p_stn AND (NOT coalesce(p_samo, false) OR p."stID" < 4))
+       OR a."artID" IN (SELECT z."artID" FROM dbo.msww_zadaci(p_stn, p_samo, NULL) z)
+       OR a."artID" IN (SELECT r."artID" FROM dbo."PrijemiRazmena" r JOIN dbo.msww_ulaganja(p_stn, p_samo) u ON u."prID" = r."prID") $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviArtikle"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT a."artID", a."artikal", a."opis", a."faktorp", a."bjmID", a."dobavljacID", a."adrpolice", a."adrpolice2", a."ppodID",
+        a."netoMasa", a."kolPoJd", jm."sifraJM" AS "sifraBJM", a."version"
+    FROM dbo."Artikli" a LEFT JOIN dbo."JediniceMere" jm ON jm."jmID" = a."bjmID"
+    WHERE a."artID" IN (SELECT dbo.msww_artikli("stnID", "samoAktivne")) ORDER BY a."artID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviArtikleVerziju"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT max(a."version") AS "verzija" FROM dbo."Artikli" a WHERE a."artID" IN (SELECT dbo.msww_artikli("stnID", "samoAktivne"));
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviArtikleZaPorudzbine"("stnID" smallint, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT a."artID", a."artikal", a."opis", a."faktorp", a."bjmID", a."dobavljacID", a."adrpolice", a."adrpolice2", a."ppodID",
+        a."netoMasa", a."kolPoJd", jm."sifraJM" AS "sifraBJM", a."version"
+    FROM dbo."Artikli" a LEFT JOIN dbo."JediniceMere" jm ON jm."jmID" = a."bjmID"
+    WHERE a."artID" IN (SELECT z."artID" FROM dbo.msww_zadaci("stnID", true, NULL) z) ORDER BY a."artID";
+END $$;
+
+-- artID: the receipt line's article, artID1: the article row's.
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviArtikleZaUlaganja"("stnID" smallint, "priDobID" int, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL)
+LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT DISTINCT r."artID", a."artID" AS "artID1", a."artikal", a."opis", a."bjmID", a."faktorp", a."dobavljacID", a."adrpolice",
+        a."adrpolice2", a."ppodID", a."netoMasa", a."kolPoJd", a."version"
+    FROM dbo.msww_ulaganja("stnID", "samoAktivne") u JOIN dbo."PrijemiRazmena" r ON r."prID" = u."prID" JOIN dbo."Artikli" a ON a."artID" = r."artID"
+    WHERE "MSWW_P_ZP_PribaviArtikleZaUlaganja"."priDobID" IS NULL OR u."priDobID" = "MSWW_P_ZP_PribaviArtikleZaUlaganja"."priDobID" ORDER BY r."artID";
+END $$;
+
+-- Barcodes: artID the article asked for, artID1 the barcode row's.
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviBarkodove"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT x."artID", b."barkodID", b."artID" AS "artID1", b."jmID", b."barkod", b."version"
+    FROM dbo.msww_artikli("stnID", "samoAktivne") x("artID") JOIN dbo."BarKodovi" b ON b."artID" = x."artID" ORDER BY b."barkodID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviBarkodoveVerziju"("stnID" smallint, "samoAktivne" boolean, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT max(b."version") AS "verzija" FROM dbo."BarKodovi" b WHERE b."artID" IN (SELECT dbo.msww_artikli("stnID", "samoAktivne"));
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviBarkodovePorudzbina"("stnID" smallint, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT b."artID", b."barkodID", b."artID" AS "artID1", b."jmID", b."barkod", b."version" FROM dbo."BarKodovi" b
+    WHERE b."artID" IN (SELECT z."artID" FROM dbo.msww_zadaci("stnID", true, NULL) z) ORDER BY b."barkodID";
+END $$;
+
+CREATE PROCEDURE dbo."MSWW_P_ZP_PribaviBarkodovePrijema"("priDobID" int, INOUT rs refcursor DEFAULT NULL) LANGUAGE plpgsql AS $$
+BEGIN
+    OPEN rs FOR SELECT b."artID", b."barkodID", b."artID" AS "artID1", b."jmID", b."barkod", b."version" FROM dbo."BarKodovi" b
+    WHERE b."artID" IN (SELECT r."artID" FROM dbo."PrijemiRazmena" r JOIN dbo."PrijemiHederi" h ON h."prID" = r."prID"
+                        WHERE h."priDobID" = "MSWW_P_ZP_PribaviBarkodovePrijema"."priDobID") ORDER BY b."barkodID";
+END $$;

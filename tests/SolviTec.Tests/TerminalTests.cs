@@ -260,5 +260,31 @@ namespace SolviTec.Tests
                 Assert.True((SQLRowVersion)(byte[])maxVersion.Value > pre);
             }
         }
+
+        [Fact]
+        public void ArticlesAndBarcodesFollowTheStationsWork()
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                var art = ctx.Artikli.Where(a => a.artikal.StartsWith("T15-A")).ToDictionary(a => a.artikal, a => a.artID);
+                int pd = ctx.PrijemiIsporukeDob.Single(d => d.brojIsporukeDob == "ISP-T15").priDobID;
+                // The station counts, so it gets every article; its tasks and put-aways name theirs.
+                Assert.Equal(ctx.Artikli.Count(), ctx.MSWW_P_ZP_PribaviArtikle(stn, true).Count());
+                Assert.Equal("KOM-T15", ctx.MSWW_P_ZP_PribaviArtikle(stn, true).Single(a => a.artID == art["T15-A1"]).sifraBJM);
+                Assert.Equal(new[] { art["T15-A1"], art["T15-A2"] }, Kolona<int>(Citaj("MSWW_P_ZP_PribaviArtikleZaPorudzbine", null, null, new SqlParameter("stnID", stn)), "artID").Where(art.ContainsValue));
+                Assert.Equal(new[] { art["T15-A1"], art["T15-A3"] }, ctx.MSWW_P_ZP_PribaviArtikleZaUlaganja(stn, pd, false).Select(a => a.artID1).Where(art.ContainsValue));
+                Assert.Equal(new[] { art["T15-A1"], art["T15-A2"] }, Kolona<int>(Citaj("MSWW_P_ZP_PribaviBarkodovePorudzbina", null, null, new SqlParameter("stnID", stn)), "artID").Where(art.ContainsValue));
+                Assert.Contains(ctx.MSWW_P_ZP_PribaviBarkodove(stn, true).ToList(), b => b.barkod == "860015T15-A2" && b.artID == art["T15-A2"] && b.artID1 == b.artID);
+                SQLRowVersion artV = ctx.MSWW_P_ZP_PribaviArtikleVerziju(stn, true).Single(), barV = ctx.MSWW_P_ZP_PribaviBarkodoveVerziju(stn, true).Single();
+
+                // A changed article and a new barcode raise the versions the terminal compares.
+                ctx.Artikli.Find(art["T15-A3"]).opis = "Podloška T15 nova";
+                ctx.BarKodovi.Add(new BarKodovi { barkod = "860015T15-A3-2", artID = art["T15-A3"], jmID = ctx.Artikli.Find(art["T15-A3"]).bjmID.Value });
+                ctx.SaveChanges();
+                Assert.True((SQLRowVersion)ctx.MSWW_P_ZP_PribaviArtikleVerziju(stn, true).Single() > artV);
+                Assert.True((SQLRowVersion)ctx.MSWW_P_ZP_PribaviBarkodoveVerziju(stn, true).Single() > barV);
+                Assert.Equal(new[] { "860015T15-A1", "860015T15-A3", "860015T15-A3-2" }, ctx.MSWW_P_ZP_PribaviBarkodovePrijema(pd).Select(b => b.barkod));
+            }
+        }
     }
 }
