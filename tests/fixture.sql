@@ -235,7 +235,7 @@ LEFT JOIN dbo."PopisiLinijeZadaci" pl ON pl."popID" = dpd."dokID" AND pl."artID"
 
 -- Issue 15 (terminal service calls): the terminal TERMINAL-15 (type 2) with its tasks on the orders T15-1 (picks; line 2 not
 -- released) and T15-2 (baskets), basket K15-2 held by order T15-3; the delivery ISP-T15 (receipts PR-T15-1 and -2 assigned to
--- the terminal for put-away) and ISP-T15-X (not assigned); the counts 'Popis T15' (assigned), '... zatvoren' (closed) and
+-- the terminal for put-away) and ISP-T15-X (not assigned); the counts 'Popis T15' (assigned), '... zatvoren' (closed, with its three counted lines) and
 -- '... slobodan' (not assigned). Articles T15-A1..A3 with one barcode each.
 INSERT INTO dbo."Stanice" ("computerName", "nazivStanice", "IDSTN", "sttpID", "aktivna") VALUES
     ('TERMINAL-15', 'Terminal 15', '15151515-1515-1515-1515-151515151515', 2, true);
@@ -280,3 +280,6 @@ INSERT INTO dbo."Popisi" ("naziv", "lokacija", "stID", "tzapoceto") VALUES
 INSERT INTO dbo."PopisiStanice" ("popID", "stnID", "dodeljen", "nepAdrese")
 SELECT p."popID", st."stnID", LOCALTIMESTAMP, false FROM dbo."Popisi" p, dbo."Stanice" st
 WHERE p."naziv" IN ('Popis T15', 'Popis T15 zatvoren') AND st."computerName" = 'TERMINAL-15';
+INSERT INTO dbo."PopisiLinijeZadaci" ("popID", "artID", "adrpolice", "kolicina", "zstID", "tzapoceto", "stnID")
+SELECT p."popID", a."artID", a."adrpolice", 5, 4, LOCALTIMESTAMP, st."stnID" FROM dbo."Popisi" p, dbo."Artikli" a, dbo."Stanice" st
+WHERE p."naziv" = 'Popis T15 zatvoren' AND a."artikal" IN ('T15-A1', 'T15-A2', 'T15-A3') AND st."computerName" = 'TERMINAL-15';
