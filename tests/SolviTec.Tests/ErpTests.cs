@@ -5,6 +5,7 @@ using SolviTec.DataFactories;
 using SolviTec.Porudzbine;
 using SolviTec.Prijem;
 using Xunit;
+using static SolviTec.Tests.SelvaroDbTests;
 
 namespace SolviTec.Tests
 {
@@ -35,8 +36,6 @@ namespace SolviTec.Tests
             while (ex.InnerException != null) ex = ex.InnerException;
             return ex.Message;
         }
-
-        private static ObjectParameter Izlaz<T>(string naziv) { return new ObjectParameter(naziv, typeof(T)); }
 
         // The ERP signals its items and SELVARO syncs them (any order of the tests may come first).
         private static void UveziArtikle(SELVAROEntities ctx)

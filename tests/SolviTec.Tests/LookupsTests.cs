@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using SolviTec.DataFactories;
 using Xunit;
+using static SolviTec.Tests.SelvaroDbTests;
 
 namespace SolviTec.Tests
 {
@@ -14,8 +15,6 @@ namespace SolviTec.Tests
     public class LookupsTests
     {
         public LookupsTests() { SelvaroDbTests.UseStandIn(); }
-
-        private static ObjectParameter Izlaz<T>(string naziv) { return new ObjectParameter(naziv, typeof(T)); }
 
         // The rows of a procedure that the model imports without a result type, read as SqlClient reads them.
         private static List<string> Redovi(string procedura, string kolona)

@@ -1,5 +1,6 @@
 using System;
 using System.Data.Entity;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using SolviTec.DataFactories;
 using Xunit;
@@ -18,6 +19,9 @@ namespace SolviTec.Tests
             Preferences.dBuser = Environment.GetEnvironmentVariable("SQLSERVER_USER") ?? "MSWapp";
             Preferences.dBpass = Environment.GetEnvironmentVariable("SQLSERVER_PASSWORD") ?? "Selvaro.1";
         }
+
+        // An output parameter of a context call.
+        internal static ObjectParameter Izlaz<T>(string naziv) { return new ObjectParameter(naziv, typeof(T)); }
 
         private static void First<T>(DbContext ctx) where T : class { ctx.Set<T>().Take(1).ToList(); }
 
