@@ -71,13 +71,14 @@ namespace SolviTec.StaniceData
                 var popStanList = context.PopisiStanice.Where(i => i.stnID == fromStanica.stnID).ToList();
                 if (popStanList != null && popStanList.Any())
                 {
-                    popStanList.ForEach(el => el.stnID = toStanica.stnID);
+                    // stnID is part of the key: the row goes to the target station unless it already has one
+                    popStanList.ForEach(el => { context.PopisiStanice.Remove(el); if (!context.PopisiStanice.Any(i => i.popID == el.popID && i.stnID == toStanica.stnID)) context.PopisiStanice.Add(new PopisiStanice { popID = el.popID, stnID = toStanica.stnID, dodeljen = el.dodeljen, nepAdrese = el.nepAdrese }); });
                 }
 
                 var prijStanList = context.PrijemiStanice.Where(i => i.stnID == fromStanica.stnID).ToList();
                 if (prijStanList != null && prijStanList.Any())
                 {
-                    prijStanList.ForEach(el => el.stnID = toStanica.stnID);
+                    prijStanList.ForEach(el => { context.PrijemiStanice.Remove(el); if (!context.PrijemiStanice.Any(i => i.prID == el.prID && i.stnID == toStanica.stnID)) context.PrijemiStanice.Add(new PrijemiStanice { prID = el.prID, stnID = toStanica.stnID, vreme = el.vreme }); });
                 }
 
                 var popLinZadList = context.PopisiLinijeZadaci.Where(i => i.stnID == fromStanica.stnID).ToList();

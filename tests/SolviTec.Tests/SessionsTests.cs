@@ -165,6 +165,18 @@ namespace SolviTec.Tests
             sd.ActivateStation(mc);
             Assert.False(sd.CheckStationHasRecords(ma));
 
+            int popID, prID;
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                // A closed count assigned to A, a closed receipt assigned to A and to B.
+                var pop = ctx.Popisi.Add(new Popisi { naziv = "Spajanje", lokacija = "Regal S", stID = (byte)StatusiEnum.ESTAPOP.Zatvoren, tzapoceto = DateTime.Now });
+                var pr = ctx.PrijemiSignalling.Add(new PrijemiSignalling { brojPrijema = "SPAJANJE", tzapoceto = DateTime.Now, stID = (byte)StatusiEnum.ESTATPRI.Zatvoren });
+                pop.PopisiStanice.Add(new PopisiStanice { stnID = a, dodeljen = DateTime.Now, nepAdrese = true });
+                pr.PrijemiStanice.Add(new PrijemiStanice { stnID = a, vreme = DateTime.Now });
+                pr.PrijemiStanice.Add(new PrijemiStanice { stnID = b, vreme = DateTime.Now });
+                ctx.SaveChanges();
+                popID = pop.popID; prID = pr.prID;
+            }
             var ex = Assert.Throws<DbUpdateException>(() => sd.RemoveStation(ma));
             sd.MergeStations(ma, mb);
             sd.RemoveStation(mc);
@@ -176,6 +188,9 @@ namespace SolviTec.Tests
                 Assert.Equal("Otprema", sb.nazivStanice);
                 Assert.Equal(ma.IDSTN, sb.IDSTN);
                 Assert.Equal(2, ctx.DnevnikAktivacijeStanica.Count(d => d.stnID == b));
+                var popStanica = ctx.PopisiStanice.Single(p => p.popID == popID);
+                Assert.Equal(new object[] { b, true }, new object[] { popStanica.stnID, popStanica.nepAdrese });
+                Assert.Equal(new[] { b }, ctx.PrijemiStanice.Where(p => p.prID == prID).Select(p => p.stnID).ToArray());
             }
         }
 
