@@ -17,13 +17,14 @@ namespace SolviTec.Tests
         private static PopisiAgregat Popis(AktivniPopisi ap, string naziv) { return ap.ListaPopisa.Single(p => p.popis.naziv == naziv); }
 
         // A terminal books a counted line of the article at an address.
-        private static void Izbroji(int popID, string artikal, string adresa, decimal kolicina, short stnID)
+        private static int Izbroji(int popID, string artikal, string adresa, decimal kolicina, short stnID)
         {
             using (var ctx = ModelFactory.getSELVAROModel())
             {
                 int artID = ctx.Artikli.Single(a => a.artikal == artikal).artID;
-                ctx.PopisiLinijeZadaci.Add(new PopisiLinijeZadaci { popID = popID, artID = artID, adrpolice = adresa, kolicina = kolicina, zstID = 2, tzapoceto = DateTime.Now, stnID = stnID });
+                var linija = ctx.PopisiLinijeZadaci.Add(new PopisiLinijeZadaci { popID = popID, artID = artID, adrpolice = adresa, kolicina = kolicina, zstID = 2, tzapoceto = DateTime.Now, stnID = stnID });
                 ctx.SaveChanges();
+                return linija.popaID;
             }
         }
 
@@ -162,6 +163,7 @@ namespace SolviTec.Tests
                 Assert.Throws<ArgumentException>(() => ap.dodajNoviPopis(" ", "Magacin 1"));
                 ap.dodajNoviPopis("Popis police", "Magacin 3");
                 ap.dodajNoviPopis("Prazan popis", "Magacin 3");
+                ap.dodajNoviPopis("Izbrojan popis", "Magacin 3");
                 var c = Popis(ap, "Popis police");
                 int popID = c.popis.popID;
                 var ex = Assert.Throws<Exception>(() => ap.izmeniPopis(popID, "", "Magacin 3"));
@@ -174,14 +176,26 @@ namespace SolviTec.Tests
                 ap.actDeactStanicu(true, stanica);
                 Assert.Contains("već dodeljen", Assert.Throws<Exception>(() => ap.actDeactStanicu(true, stanica)).Message);
 
-                // A count assigned to a station but not counted yet may be deleted; one with counted lines may not.
+                // An open count is deleted, assigned to a station or counted: its lines go with it, and the next save works.
                 ap.trenutniPopis = Popis(ap, "Prazan popis");
                 ap.actDeactStanicu(true, ap.getStanice().Single(s => s.stnID == AppCredentials.stationID));
                 ap.brisiPopis(ap.trenutniPopis.popis.popID);
                 Assert.DoesNotContain(ap.ListaPopisa, p => p.popis.naziv == "Prazan popis");
+                ap.trenutniPopis = Popis(ap, "Izbrojan popis");
+                int izbrojanID = ap.trenutniPopis.popis.popID;
+                Izbroji(izbrojanID, "POP-100", "A-01-02", 2m, AppCredentials.stationID.Value);
+                Assert.Single(ap.getLinijePopisa());
+                // A line the poller hands on is held by the list's context.
+                ap.syncPopisLinije(new[] { Izbroji(izbrojanID, "POP-100", "A-01-03", 1m, AppCredentials.stationID.Value) }, null);
+                ap.brisiPopis(izbrojanID);
+                ap.izmeniPopis(popID, "Popis police", "Magacin 4");
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    Assert.Null(ctx.Popisi.Find(izbrojanID));
+                    Assert.False(ctx.PopisiLinijeZadaci.Any(l => l.popID == izbrojanID));
+                    Assert.Equal("Magacin 4", ctx.Popisi.Find(popID).lokacija);
+                }
                 Izbroji(popID, "POP-100", "A-01-01", 5m, AppCredentials.stationID.Value);
-                ex = Assert.Throws<Exception>(() => ap.brisiPopis(popID));
-                Assert.StartsWith("Popis (" + popID + ") ne može da se briše.", ex.Message);
 
                 // Closed once: handed to the ERP once, then neither closed again, renamed nor deleted.
                 c = Popis(ap, "Popis police");
