@@ -342,8 +342,8 @@ namespace SolviTec.LogStateReports
                     }
                 } else
                 {
-                    // postavljena je vrednost za prethodne promene
-                    if (pd.LinijeCount != null && pd.LinijeCount > 0) {
+                    // postavljena je vrednost za prethodne promene (PRIJEM sets LinijeV, but no LinijeCount)
+                    if ((pd.LinijeCount != null && pd.LinijeCount > 0) || pd.LinijeV != null) {
                         changed_linije.Add(pd);
                         if (pd.logApModID != null && pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
                         {

@@ -82,10 +82,28 @@ namespace SolviTec.Tests
                 int stnACTlogID = AppCredentials.stnACTlogID.Value;
                 Assert.True(Authorization.TryLogout());
                 Cekaj(novo);
-                tabla.stopRefresh();
                 Assert.Equal(new object[] { null, null, null, null, stnACTlogID },
                     new object[] { moja.Korisnik, moja.stkLogID, moja.UID, moja.NazivModula, moja.stnACTlogID });
                 Assert.Equal("Marko Magacioner", prijem.Korisnik);
+
+                // A receiving checker on the same station: a received line shows its progress, which goes with the logout.
+                Assert.True(Authorization.TryLogin("magacioner", "lozinka1", 1));
+                Assert.True(Authorization.TryAuthModule(DnevnikTipoviModula.TIPOVIMODULA.PRIJEM));
+                var prijemLogID = new ObjectParameter("dokLogID", typeof(int));
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    var red = ctx.PrijemiRazmena.Single(r => r.PrijemiSignalling.brojPrijema == "I13-R1" && r.brReda == 2);
+                    ctx.SELVARO_P_ZavediPristupDokumentuAktivaciju(Authorization.credentials.stmodLogID, red.prID, prijemLogID);
+                    ctx.SELVARO_P_ZavediPromenuVrednostiLinije((int)prijemLogID.Value, 10, red.praID, red.primljeno + 1m, 1m, null, null, null, new ObjectParameter("redmodLogID", typeof(int)));
+                }
+                while (moja.Preostalo == null) Cekaj(novo);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                    ctx.SELVARO_P_ZavediPristupDokumentuSuspenziju((int)prijemLogID.Value, new ObjectParameter("logoutOK", typeof(bool)), new ObjectParameter("dokID", typeof(int)));
+                Assert.True(Authorization.TryDeAuthModule());
+                Assert.True(Authorization.TryLogout());
+                while (moja.Korisnik != null || moja.Preostalo != null) Cekaj(novo);
+                tabla.stopRefresh();
+                Assert.Equal(new object[] { null, null, null }, new object[] { moja.NazivModula, moja.SubPreostalo, moja.PrvaPromenaLinija });
             }
         }
 
