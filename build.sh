@@ -17,7 +17,7 @@ stubs/sqlserver.sh start tests/fixture.sql
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 log=$(mktemp)
 set +e
-mono "$runner" tests/SolviTec.Tests/bin/Debug/net48/SolviTec.Tests.dll -noappdomain -parallel none | tee "$log"
+mono "$runner" tests/SolviTec.Tests/bin/Debug/net48/SolviTec.Tests.dll -noappdomain -parallel none 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
 set -e
 summary=$(grep -E 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' "$log" | tail -1)
@@ -25,6 +25,9 @@ total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
 failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
 skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+# Mono 6.8 can abort its timer thread while that thread sorts the timers at shutdown (Mono issue 15418): the runner then
+# exits non-zero after its summary. That crash after a complete summary is no test failure.
+[ "$status" -ne 0 ] && [ -n "$summary" ] && grep -q 'Timer+Scheduler.RunSchedulerLoop' "$log" && status=0
 rm -f "$log"
 echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"
 [ "$status" -eq 0 ] && [ $((failed + errors)) -eq 0 ] && [ "${total:-0}" -gt 0 ]
