@@ -119,8 +119,8 @@ namespace SolviTec.StaniceData
         }
 
         /// <summary>
-        /// Returns true only when the station has rows in all four tables: the activation log and
-        /// the three task-line tables. If any one of them has no rows, the result is false.
+        /// Returns true when the station has rows in any of four tables: the activation log and
+        /// the three task-line tables. Only when none of them has rows is the result false.
         /// </summary>
         public bool CheckStationHasRecords(StanicaModel stanicaModel)
         {
@@ -128,9 +128,9 @@ namespace SolviTec.StaniceData
             using (SELVAROEntities context = ModelFactory.getSELVAROModel())
             {
                 rez = context.DnevnikAktivacijeStanica.Any(i => i.stnID == stanicaModel.stnID);
-                rez = rez && context.PopisiLinijeZadaci.Any(i => i.stnID == stanicaModel.stnID);
-                rez = rez && context.PorudzbineZadaciLinije.Any(i => i.stnID == stanicaModel.stnID);
-                rez = rez && context.PrijemiZadaciLinije.Any(i => i.stnID == stanicaModel.stnID);                
+                rez = rez || context.PopisiLinijeZadaci.Any(i => i.stnID == stanicaModel.stnID);
+                rez = rez || context.PorudzbineZadaciLinije.Any(i => i.stnID == stanicaModel.stnID);
+                rez = rez || context.PrijemiZadaciLinije.Any(i => i.stnID == stanicaModel.stnID);                
             }
             return rez;
         }

@@ -163,7 +163,9 @@ namespace SolviTec.Tests
             sd.DeactivateStation(mc);
             Assert.False(Authorization.TryAuthorizeStation(1));
             sd.ActivateStation(mc);
-            Assert.False(sd.CheckStationHasRecords(ma));
+            // A has only its activation log, B nothing at all.
+            Assert.True(sd.CheckStationHasRecords(ma));
+            Assert.False(sd.CheckStationHasRecords(mb));
 
             int popID, prID;
             using (var ctx = ModelFactory.getSELVAROModel())
