@@ -27,8 +27,9 @@ namespace SolviTec
         public void LoadKorisnici()
         {
             Lista.Clear();
-            // Each load replaces the context, so previously loaded users stop being tracked and
-            // later saves only cover entities from this context.
+            // Each load disposes and replaces the context, so previously loaded users stop being
+            // tracked and later saves only cover entities from this context.
+            entity?.Dispose();
             entity = ModelFactory.getSELVAROModel();
             // Users are listed sorted by login; an empty result just leaves the list cleared.
             var res = entity.Korisnici.OrderBy(i => i.login).ToList();
@@ -77,6 +78,11 @@ namespace SolviTec
             // Reloads the user from this context, so a passed-in instance from another context can
             // still be removed.
             kor = entity.Korisnici.Find(kor.uID);
+            // A user already removed by another session leaves nothing to delete.
+            if (kor == null)
+            {
+                return;
+            }
             // A user with any logged access activity is never deleted; the exception message names
             // the login.
             if (kor.DnevnikPristupaSistemu.Any())

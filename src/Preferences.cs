@@ -141,6 +141,7 @@ namespace SolviTec
                                     req.PreAuthenticate = true;
                                     req.Method = "GET";
                                     var resp = req.GetResponse();
+                                    resp.Close();
                                 }
                             }
                             else
@@ -380,6 +381,7 @@ namespace SolviTec
             set
             {
                 _connectionTimeout = value;
+                _cachedSQLConstr = null;
             }
         }
 

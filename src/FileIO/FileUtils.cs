@@ -43,10 +43,9 @@ namespace SolviTec.FileIO {
                 } else {
                     name = filename;
                 }
-                // The date goes through the format placeholder. Path and name are concatenated
-                // into the format string itself, so braces in them would break formatting and
-                // return null.
-                name = string.Format(path + BasicUtils.FileSystemUtils.cleanupFileName(name) + " " + AppCredentials.stationID.ToString() + " {0:yyyyMMdd HHmmss}", date);
+                // Only the date goes through the format placeholder; path and name are
+                // concatenated, so braces in them are kept as they are.
+                name = path + BasicUtils.FileSystemUtils.cleanupFileName(name) + " " + AppCredentials.stationID.ToString() + string.Format(" {0:yyyyMMdd HHmmss}", date);
                 newFileName = name + ext;
                 if (System.IO.File.Exists(newFileName)) {
                     //dok  ime na

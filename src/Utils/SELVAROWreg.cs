@@ -69,13 +69,16 @@ namespace SolviTec.Utils
                         if (SELVAROKey != null)
                             {
                             ret = SELVAROKey.GetValue(key);
+                            SELVAROKey.Close();
                             }
                         }
                     else
                         {
                         ret = HPkey.GetValue(key);
                         }
+                    HPkey.Close();
                     }
+                softkey.Close();
                 }
             catch (System.Security.SecurityException ex)
                 {
@@ -125,6 +128,7 @@ namespace SolviTec.Utils
                         if (SELVAROKey != null)
                             {
                             SELVAROKey.SetValue(key, value);
+                            SELVAROKey.Close();
                             }
                         }
                     else
@@ -133,7 +137,9 @@ namespace SolviTec.Utils
                         // globalLevel true.
                         HPkey.SetValue(key, value);
                         }
+                    HPkey.Close();
                     }
+                softkey.Close();
                 }
             catch (System.Security.SecurityException ex)
                 {

@@ -27,7 +27,7 @@ namespace SolviTec.Tests
             Assert.EndsWith("(1).pdf", FileUtils.incrementFileName(dir, "lista:1.pdf", date));
 
             Assert.Equal(dir + "\\.cfg 7 20260304 050607", FileUtils.incrementFileName(dir, ".cfg", date));
-            Assert.Null(FileUtils.incrementFileName(dir, "{x}.pdf", date));
+            Assert.Equal(dir + "\\{x} 7 20260304 050607.pdf", FileUtils.incrementFileName(dir, "{x}.pdf", date));
         }
     }
 }
