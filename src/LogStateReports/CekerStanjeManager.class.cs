@@ -217,13 +217,13 @@ namespace SolviTec.LogStateReports
                     ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Izdavanje((String)CSV);
                     SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result firstRow = queryResult.FirstOrDefault();
                     // The progress fields are updated only when the summary row has both a
-                    // separated quantity and a first-change time. trazeno is not checked, so a
+                    // separated quantity and a first-change time. A trazeno of zero gives 0, and a
                     // null value makes Preostalo null.
                     if (firstRow != null && firstRow.odvojeno != null && firstRow.minvr != null)
                     {
                         pd.PoslednjaPromenaLinija = firstRow.maxvr;
                         pd.PrvaPromenaLinija = firstRow.minvr;
-                        pd.Preostalo = ((firstRow.odvojeno / firstRow.trazeno) * vw);
+                        pd.Preostalo = firstRow.trazeno != 0 ? ((firstRow.odvojeno / firstRow.trazeno) * vw) : 0;
                         pd.LinijeV = (SQLRowVersion)firstRow.verzija;
                         pd.LinijeCount = firstRow.broj;
                         changed = true;

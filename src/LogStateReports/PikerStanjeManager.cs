@@ -208,8 +208,8 @@ namespace SolviTec.LogStateReports
                     if (linRes != null) {
                         pd.PoslednjaPromenaLinija = linRes.maxvr;
                         pd.PrvaPromenaLinija = linRes.minvr;
-                        // The picked-to-requested ratio is scaled to 100.
-                        pd.Preostalo = linRes.pikirano / linRes.trazeno * wtmax;
+                        // The picked-to-requested ratio is scaled to 100; nothing requested gives 0.
+                        pd.Preostalo = linRes.trazeno != 0 ? linRes.pikirano / linRes.trazeno * wtmax : 0;
                         pd.LinijeV = linRes.verzija?.ToArray() != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
                         pd.LinijeCount = linRes.broj;
                         retVal = true;

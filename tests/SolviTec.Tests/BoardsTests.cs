@@ -135,6 +135,49 @@ namespace SolviTec.Tests
             }
         }
 
+        private static void Trazi(string brojPorudzbine, params decimal[] trazeno)
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                foreach (var red in ctx.PorudzbineRazmena.Where(r => r.PorudzbineSignalling.brojPorudzbine == brojPorudzbine).ToList())
+                    red.trazeno = trazeno[red.brReda - 1];
+                ctx.SaveChanges();
+            }
+        }
+
+        // An order whose lines request nothing, picked at I13-T1 and checked here: both boards load it with 0 % progress.
+        [Fact]
+        public void BoardsShowNoProgressOnAnOrderThatRequestsNothing()
+        {
+            Sesija.Otvori(DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE);
+            var dokLogID = new ObjectParameter("dokLogID", typeof(int));
+            Trazi("I13-P2", 0m, 0m);
+            try
+            {
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    var red = ctx.PorudzbineRazmena.Single(r => r.PorudzbineSignalling.brojPorudzbine == "I13-P2" && r.brReda == 1);
+                    ctx.SELVARO_P_ZavediPristupDokumentuAktivaciju(Authorization.credentials.stmodLogID, red.pID, dokLogID);
+                    ctx.SELVARO_P_ZavediPromenuVrednostiLinije((int)dokLogID.Value, 10, red.paID, 0m, 0m, null, null, null, new ObjectParameter("redmodLogID", typeof(int)));
+                }
+                using (var cekeri = new CekerStanjeManager())
+                using (var pikeri = new PikerStanjeManager())
+                {
+                    cekeri.LoadData();
+                    pikeri.LoadData();
+                    Assert.Equal(new decimal?[] { 0m, 0m },
+                        new[] { cekeri.ListaRadnika.Single(r => r.stnID == AppCredentials.stationID).Preostalo, Stanica(pikeri, "I13-T1").Preostalo });
+                }
+            }
+            finally
+            {
+                Trazi("I13-P2", 8m, 4m);
+                using (var ctx = ModelFactory.getSELVAROModel())
+                    ctx.SELVARO_P_ZavediPristupDokumentuSuspenziju((int)dokLogID.Value, new ObjectParameter("logoutOK", typeof(bool)), new ObjectParameter("dokID", typeof(int)));
+                Authorization.TryLogout();
+            }
+        }
+
         [Fact]
         public void SummariesGiveEachWorkersTotalsWithinTheFilters()
         {
