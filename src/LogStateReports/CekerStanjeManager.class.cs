@@ -358,9 +358,9 @@ namespace SolviTec.LogStateReports
 
             foreach (RadnikData pd in changed_linije)
             {
-                // Only the last station's result is returned, so earlier changes can be reported
-                // as no change.
-                changed = processLineChanges(pd, model);
+                // The call comes before ||, so every station is recomputed and any change is
+                // reported.
+                changed = processLineChanges(pd, model) || changed;
             }
             changed_linije.Clear();
             changed_linije = null;
