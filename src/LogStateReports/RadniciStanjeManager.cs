@@ -64,10 +64,11 @@ namespace SolviTec.LogStateReports
             {
                 // Elapsed runs on the thread pool and can overlap when a refresh outlasts the
                 // one-second interval. If the previous tick has not finished within 10 ms, this
-                // tick is skipped.
-                if (_tickrun.WaitOne(10))
+                // tick is skipped; the lock lets only one tick pass the check before the reset.
+                bool slobodan;
+                lock (_tickrun) { slobodan = _tickrun.WaitOne(10); if (slobodan) _tickrun.Reset(); }
+                if (slobodan)
                 {
-                    _tickrun.Reset();
                     try
                     {
                         updateRun();
@@ -207,6 +208,7 @@ namespace SolviTec.LogStateReports
                 _tickrun.WaitOne(5000);
                 stopRefresh();
                 _listaRadnika.Clear();
+                _tickrun.Dispose();
             }
         }
     }
