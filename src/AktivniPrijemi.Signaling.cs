@@ -269,6 +269,9 @@ namespace SolviTec
                                 // Exactly one entity, the line, is expected to be in conflict;
                                 // Single throws otherwise.
                                 dbuex.Entries.Single().Reload();
+                                // The withdrawal of the failed attempt was not saved; it is dropped so
+                                // that a retry adds only its own.
+                                foreach (var ps in model.ChangeTracker.Entries<PaleteSkidanja>().Where(i => i.State == EntityState.Added).ToList()) ps.State = EntityState.Detached;
                                 // tries starts at 3 and is post-decremented, so a conflict is
                                 // retried at most three times, four save attempts in total.
                                 if (tries-- > 0 && prk.prijemRed.primljeno == pristignuto)
@@ -456,6 +459,9 @@ namespace SolviTec
                                                     // retries are used up, the caller sees this status.
                                                     result = new Rezultat(statusiRezultata.nemaDokumenta, "Podaci su menjani u međuvremenu.", res);
                                                     dbuex.Entries.Single().Reload();
+                                                    // The withdrawal of the failed attempt was not saved; it
+                                                    // is dropped so that a retry adds only its own.
+                                                    foreach (var ps in model.ChangeTracker.Entries<PaleteSkidanja>().Where(i => i.State == EntityState.Added).ToList()) ps.State = EntityState.Detached;
                                                     // Up to three retries after the first conflict.
                                                     if (tries-- > 0)
                                                         retry = true;

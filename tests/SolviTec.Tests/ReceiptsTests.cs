@@ -24,6 +24,16 @@ namespace SolviTec.Tests
                     .Select(r => r.PrijemiSignalling.brojPrijema + "/" + r.Artikli.artikal + ": " + r.primljeno.ToString("0.##") + " st" + r.PrijemiSignalling.stID).ToArray();
         }
 
+        // Another station saves the row unchanged, so its version moves on.
+        private static void Dodirni<T>(int id) where T : class
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                ctx.Entry(ctx.Set<T>().Find(id)).State = System.Data.Entity.EntityState.Modified;
+                ctx.SaveChanges();
+            }
+        }
+
         [Fact]
         public void DeliveryIsScannedOntoItsReceiptsAndPalletLeftAndFinished()
         {
@@ -42,6 +52,8 @@ namespace SolviTec.Tests
             rez = ap.ubaciArtikalByArtNo("I12-X");
             Assert.Equal("I12-PR-2", ((PrijemKomplet)rez.entity).prisig.brojPrijema);
             var y = ap.getLinesFormArtNo("I12-Y").Single();
+            // Another station touched the line: the save conflicts once, is retried, and the pallet is debited once.
+            Dodirni<PrijemiRazmena>(y.prijemRed.praID);
             Assert.Equal(statusiRezultata.sveOK, ap.azurirajArtikal(y, 3).status);
             ap.zatvoriPaletu();
             ap.ucitajPaletu(plID);
