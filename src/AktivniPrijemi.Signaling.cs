@@ -961,7 +961,7 @@ namespace SolviTec
                 {
                     try
                     {
-                        if (model.Entry(model.PrijemiSignalling).State == EntityState.Modified) model.Entry(model.PrijemiSignalling).Reload();
+                        foreach (var e in model.ChangeTracker.Entries<PrijemiSignalling>().Where(i => i.State == EntityState.Modified).ToList()) e.Reload();
                     }
                     catch (Exception ex)
                     {
@@ -970,7 +970,7 @@ namespace SolviTec
 
                     try
                     {
-                        if (model.Entry(model.PrijemiRazmena).State == EntityState.Modified) model.Entry(model.PrijemiRazmena).Reload();
+                        foreach (var e in model.ChangeTracker.Entries<PrijemiRazmena>().Where(i => i.State == EntityState.Modified).ToList()) e.Reload();
                     }
                     catch (Exception ex)
                     {

@@ -68,6 +68,8 @@ namespace SolviTec.Tests
             Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st3", "I12-PR-1/I12-Y: 2 st3", "I12-PR-2/I12-Z: 0 st3", "I12-PR-2/I12-X: 2 st3" }, Primljeno("I12-PR-1", "I12-PR-2"));
 
             Assert.Equal(2, ap.loadOrders("I12-ISP-A").Length);
+            // An unsaved edit of a line (a grid cell) is discarded when the receipts are finished.
+            ap.Linije.Single(l => l.art.artikal == "I12-Y").prijemRed.primljeno = 4;
             ap.zakljuciListe();
             ap.Dispose();
             Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st4", "I12-PR-1/I12-Y: 2 st4", "I12-PR-2/I12-Z: 0 st4", "I12-PR-2/I12-X: 2 st4" }, Primljeno("I12-PR-1", "I12-PR-2"));
