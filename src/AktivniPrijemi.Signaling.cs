@@ -872,12 +872,13 @@ namespace SolviTec
                 {
                     if (prijemi != null)
                     {
+                        var dokumenti = prijemi.Values.ToList();
                         do
                         {
                             retry = false;
                             cancelChanges();
-                            // Entries are removed one by one, so on a retry prijemi is already
-                            // empty and only the save is repeated.
+                            // Entries are removed one by one; a failed save puts them back, so a
+                            // retry suspends them again.
                             while (prijemi.Values.Count > 0)
                             {
                                 int id = prijemi.Keys.FirstOrDefault();
@@ -900,7 +901,9 @@ namespace SolviTec
                                 {
                                     item.Reload();
                                 }
+                                foreach (var o in dokumenti) prijemi[o.prID] = o;
                                 if (tries-- > 0) retry = true;
+                                else throw;
                             }
                         } while (retry);
                     }

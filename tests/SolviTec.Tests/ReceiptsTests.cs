@@ -64,6 +64,8 @@ namespace SolviTec.Tests
 
             Assert.Equal(new[] { "I12-PR-1/I12-Y: 2", "I12-PR-2/I12-X: 4", "I12-PR-2/I12-Z: 3" },
                 ap.listaNedostajucih().Select(n => n.brojPrijema + "/" + n.artikal + ": " + n.nedostaje.Value.ToString("0.##")).OrderBy(s => s).ToArray());
+            // A receipt touched elsewhere makes the first save conflict; the retry still leaves both receipts.
+            Dodirni<PrijemiSignalling>(ap.Prijemi.Values.Single(p => p.brojPrijema == "I12-PR-1").prID);
             ap.closeOrders();
             Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st3", "I12-PR-1/I12-Y: 2 st3", "I12-PR-2/I12-Z: 0 st3", "I12-PR-2/I12-X: 2 st3" }, Primljeno("I12-PR-1", "I12-PR-2"));
 
