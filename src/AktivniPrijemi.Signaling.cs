@@ -663,6 +663,7 @@ namespace SolviTec
                                     item.Reload();
                                 }
                                 if (tries-- > 0) retry = true;
+                                else throw;
                             }
                         } while (retry);
                     }
@@ -771,6 +772,7 @@ namespace SolviTec
                         do
                         {
                             retry = false;
+                            ret.Clear();
                             foreach (var it in q12.ToList())
                             {
                                 ObjectParameter ord = new ObjectParameter("dokLogID", typeof(int));
@@ -784,8 +786,8 @@ namespace SolviTec
                                 {
                                     prijemi.Add(it.prID, it);
                                 }
-                                // Runs on every pass, including retries, so a retried pass adds
-                                // the numbers again.
+                                // Runs on every pass, including retries; each pass starts with an
+                                // empty list, so a retried pass doesn't add the numbers twice.
                                 ret.Add(it.brojPrijema);
                                 try
                                 {
@@ -822,6 +824,7 @@ namespace SolviTec
                                     item.Reload();
                                 }
                                 if (tries-- > 0) retry = true;
+                                else throw;
                             }
                         } while (retry);
 
