@@ -380,7 +380,7 @@ namespace SolviTec
             public Rezultat ubaciArtikal(int artID, decimal? kolicina)
             {
                 Rezultat result;
-                bool increment = false;
+                bool increment = kolicina != null;
                 aer.WaitOne();
                 try
                 {
@@ -397,7 +397,8 @@ namespace SolviTec
                                 // database value rather than the cached one.
                                 model.Entry(res.prijemRed).Reload();
                                 int tries = 3;
-                                if (kolicina == null)
+                                // A later line takes faktorp again, so it reports no override either.
+                                if (kolicina == null || !increment)
                                 {
                                     kolicina = res.art.faktorp;
                                     increment = false;

@@ -263,6 +263,7 @@ namespace SolviTec.CrossReference
                     barkodovi.Clear();
                     barkodovi = null;
                 }
+                aer.Dispose();
             }
         }
     }
