@@ -269,6 +269,9 @@ namespace SolviTec
                                 // Exactly one entity, the line, is expected to be in conflict;
                                 // Single throws otherwise.
                                 dbuex.Entries.Single().Reload();
+                                // The withdrawal of the failed attempt was not saved; it is dropped so
+                                // that a retry adds only its own.
+                                foreach (var ps in model.ChangeTracker.Entries<PaleteSkidanja>().Where(i => i.State == EntityState.Added).ToList()) ps.State = EntityState.Detached;
                                 // tries starts at 3 and is post-decremented, so a conflict is
                                 // retried at most three times, four save attempts in total.
                                 if (tries-- > 0 && prk.prijemRed.primljeno == pristignuto)
@@ -377,7 +380,7 @@ namespace SolviTec
             public Rezultat ubaciArtikal(int artID, decimal? kolicina)
             {
                 Rezultat result;
-                bool increment = false;
+                bool increment = kolicina != null;
                 aer.WaitOne();
                 try
                 {
@@ -394,7 +397,8 @@ namespace SolviTec
                                 // database value rather than the cached one.
                                 model.Entry(res.prijemRed).Reload();
                                 int tries = 3;
-                                if (kolicina == null)
+                                // A later line takes faktorp again, so it reports no override either.
+                                if (kolicina == null || !increment)
                                 {
                                     kolicina = res.art.faktorp;
                                     increment = false;
@@ -456,6 +460,9 @@ namespace SolviTec
                                                     // retries are used up, the caller sees this status.
                                                     result = new Rezultat(statusiRezultata.nemaDokumenta, "Podaci su menjani u međuvremenu.", res);
                                                     dbuex.Entries.Single().Reload();
+                                                    // The withdrawal of the failed attempt was not saved; it
+                                                    // is dropped so that a retry adds only its own.
+                                                    foreach (var ps in model.ChangeTracker.Entries<PaleteSkidanja>().Where(i => i.State == EntityState.Added).ToList()) ps.State = EntityState.Detached;
                                                     // Up to three retries after the first conflict.
                                                     if (tries-- > 0)
                                                         retry = true;
@@ -657,6 +664,7 @@ namespace SolviTec
                                     item.Reload();
                                 }
                                 if (tries-- > 0) retry = true;
+                                else throw;
                             }
                         } while (retry);
                     }
@@ -765,6 +773,7 @@ namespace SolviTec
                         do
                         {
                             retry = false;
+                            ret.Clear();
                             foreach (var it in q12.ToList())
                             {
                                 ObjectParameter ord = new ObjectParameter("dokLogID", typeof(int));
@@ -778,8 +787,8 @@ namespace SolviTec
                                 {
                                     prijemi.Add(it.prID, it);
                                 }
-                                // Runs on every pass, including retries, so a retried pass adds
-                                // the numbers again.
+                                // Runs on every pass, including retries; each pass starts with an
+                                // empty list, so a retried pass doesn't add the numbers twice.
                                 ret.Add(it.brojPrijema);
                                 try
                                 {
@@ -816,6 +825,7 @@ namespace SolviTec
                                     item.Reload();
                                 }
                                 if (tries-- > 0) retry = true;
+                                else throw;
                             }
                         } while (retry);
 
@@ -866,12 +876,13 @@ namespace SolviTec
                 {
                     if (prijemi != null)
                     {
+                        var dokumenti = prijemi.Values.ToList();
                         do
                         {
                             retry = false;
                             cancelChanges();
-                            // Entries are removed one by one, so on a retry prijemi is already
-                            // empty and only the save is repeated.
+                            // Entries are removed one by one; a failed save puts them back, so a
+                            // retry suspends them again.
                             while (prijemi.Values.Count > 0)
                             {
                                 int id = prijemi.Keys.FirstOrDefault();
@@ -894,7 +905,9 @@ namespace SolviTec
                                 {
                                     item.Reload();
                                 }
+                                foreach (var o in dokumenti) prijemi[o.prID] = o;
                                 if (tries-- > 0) retry = true;
+                                else throw;
                             }
                         } while (retry);
                     }
@@ -955,7 +968,7 @@ namespace SolviTec
                 {
                     try
                     {
-                        if (model.Entry(model.PrijemiSignalling).State == EntityState.Modified) model.Entry(model.PrijemiSignalling).Reload();
+                        foreach (var e in model.ChangeTracker.Entries<PrijemiSignalling>().Where(i => i.State == EntityState.Modified).ToList()) e.Reload();
                     }
                     catch (Exception ex)
                     {
@@ -964,7 +977,7 @@ namespace SolviTec
 
                     try
                     {
-                        if (model.Entry(model.PrijemiRazmena).State == EntityState.Modified) model.Entry(model.PrijemiRazmena).Reload();
+                        foreach (var e in model.ChangeTracker.Entries<PrijemiRazmena>().Where(i => i.State == EntityState.Modified).ToList()) e.Reload();
                     }
                     catch (Exception ex)
                     {

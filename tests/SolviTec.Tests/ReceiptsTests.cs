@@ -24,6 +24,16 @@ namespace SolviTec.Tests
                     .Select(r => r.PrijemiSignalling.brojPrijema + "/" + r.Artikli.artikal + ": " + r.primljeno.ToString("0.##") + " st" + r.PrijemiSignalling.stID).ToArray();
         }
 
+        // Another station saves the row unchanged, so its version moves on.
+        private static void Dodirni<T>(int id) where T : class
+        {
+            using (var ctx = ModelFactory.getSELVAROModel())
+            {
+                ctx.Entry(ctx.Set<T>().Find(id)).State = System.Data.Entity.EntityState.Modified;
+                ctx.SaveChanges();
+            }
+        }
+
         [Fact]
         public void DeliveryIsScannedOntoItsReceiptsAndPalletLeftAndFinished()
         {
@@ -42,6 +52,8 @@ namespace SolviTec.Tests
             rez = ap.ubaciArtikalByArtNo("I12-X");
             Assert.Equal("I12-PR-2", ((PrijemKomplet)rez.entity).prisig.brojPrijema);
             var y = ap.getLinesFormArtNo("I12-Y").Single();
+            // Another station touched the line: the save conflicts once, is retried, and the pallet is debited once.
+            Dodirni<PrijemiRazmena>(y.prijemRed.praID);
             Assert.Equal(statusiRezultata.sveOK, ap.azurirajArtikal(y, 3).status);
             ap.zatvoriPaletu();
             ap.ucitajPaletu(plID);
@@ -52,10 +64,14 @@ namespace SolviTec.Tests
 
             Assert.Equal(new[] { "I12-PR-1/I12-Y: 2", "I12-PR-2/I12-X: 4", "I12-PR-2/I12-Z: 3" },
                 ap.listaNedostajucih().Select(n => n.brojPrijema + "/" + n.artikal + ": " + n.nedostaje.Value.ToString("0.##")).OrderBy(s => s).ToArray());
+            // A receipt touched elsewhere makes the first save conflict; the retry still leaves both receipts.
+            Dodirni<PrijemiSignalling>(ap.Prijemi.Values.Single(p => p.brojPrijema == "I12-PR-1").prID);
             ap.closeOrders();
             Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st3", "I12-PR-1/I12-Y: 2 st3", "I12-PR-2/I12-Z: 0 st3", "I12-PR-2/I12-X: 2 st3" }, Primljeno("I12-PR-1", "I12-PR-2"));
 
             Assert.Equal(2, ap.loadOrders("I12-ISP-A").Length);
+            // An unsaved edit of a line (a grid cell) is discarded when the receipts are finished.
+            ap.Linije.Single(l => l.art.artikal == "I12-Y").prijemRed.primljeno = 4;
             ap.zakljuciListe();
             ap.Dispose();
             Assert.Equal(new[] { "I12-PR-1/I12-X: 10 st4", "I12-PR-1/I12-Y: 2 st4", "I12-PR-2/I12-Z: 0 st4", "I12-PR-2/I12-X: 2 st4" }, Primljeno("I12-PR-1", "I12-PR-2"));
