@@ -989,8 +989,7 @@ namespace SolviTec.Porudzbine
         public Boolean azurirajStanjePikova(Byte[] maxVersion, Int32[] pIDs)
         {
             // The wait is capped at 100 ms, so a poll that finds the lock held returns false
-            // instead of blocking the caller; the finally still calls Set even when the wait timed
-            // out.
+            // instead of blocking the caller; the finally calls Set only when the wait got the lock.
             Boolean updT = aer.WaitOne(100);
 
             Boolean ret = false;
@@ -1110,7 +1109,7 @@ namespace SolviTec.Porudzbine
             }
             finally
             {
-                aer.Set();
+                if (updT) aer.Set();
             }
 
             return ret;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
 using SolviTec.DokumentTreking;
@@ -158,6 +160,34 @@ namespace SolviTec.Tests
                 {
                     Assert.Equal(odvojeno + 2, Red(ctx, "I8-P2", 2).odvojeno);
                     Assert.Equal(outkol + 1, ctx.PorudzbineZadaciLinijeKorpe.Find(k3, paID).outkol);
+                }
+                ap.resetKolicina();
+                ap.closeOrders();
+            }
+        }
+
+        [Fact]
+        public void PollLeavesTheLockOfARunningScan()
+        {
+            using (var ap = new AktivnePorudzbine())
+            {
+                ap.loadOrders(new[] { "I8-P2" });
+                using (var ctx = ModelFactory.getSELVAROModel())
+                using (var tx = ctx.Database.BeginTransaction())
+                {
+                    // Another station holds line 2 in its transaction, so a scan of it waits in its save.
+                    Red(ctx, "I8-P2", 2).tlastchange = System.DateTime.Now;
+                    ctx.SaveChanges();
+                    var sken = Task.Run(() => ap.skiniArtikalByArtNo("I8-A3", 1, null));
+                    Thread.Sleep(500);
+                    // The poll finds the scan running and gives up; what comes after it waits for the scan.
+                    Assert.False(ap.azurirajStanjePikova());
+                    var linije = Task.Run(() => ap.getLinesFormArtNo("I8-A1"));
+                    bool bezCekanja = linije.Wait(500);
+                    tx.Rollback();
+                    Assert.Equal(S.sveOK, sken.Result.status);
+                    Assert.False(bezCekanja);
+                    Assert.Single(linije.Result);
                 }
                 ap.resetKolicina();
                 ap.closeOrders();
