@@ -1220,6 +1220,7 @@ namespace SolviTec.Porudzbine
 
         public Rezultat azurirajKorpu(Int32 paID, Decimal razlika, Int16? _korpaID) {
             Rezultat r;
+            aer.WaitOne();
             try {
                 if (allLines != null) {
                     var allRel = allLines.Where(pk => pk.porudzbinaRed.paID == paID);
@@ -1258,6 +1259,9 @@ namespace SolviTec.Porudzbine
             }
             catch (Exception ex) {
                 throw new Exception("Došlo je do problema prilikom ažuriranja količina u korpi. \n\r" + ex.Message, ex);
+            }
+            finally {
+                aer.Set();
             }
 
             return r;

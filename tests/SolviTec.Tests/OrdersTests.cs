@@ -167,11 +167,13 @@ namespace SolviTec.Tests
         }
 
         [Fact]
-        public void PollLeavesTheLockOfARunningScan()
+        public void PollAndBasketChangeWaitForARunningScan()
         {
+            short k3 = Korpa("I8-K3");
             using (var ap = new AktivnePorudzbine())
             {
                 ap.loadOrders(new[] { "I8-P2" });
+                int paID1 = ap.Linije.Single(l => l.porudzbinaRed.brReda == 1).porudzbinaRed.paID;
                 using (var ctx = ModelFactory.getSELVAROModel())
                 using (var tx = ctx.Database.BeginTransaction())
                 {
@@ -180,14 +182,17 @@ namespace SolviTec.Tests
                     ctx.SaveChanges();
                     var sken = Task.Run(() => ap.skiniArtikalByArtNo("I8-A3", 1, null));
                     Thread.Sleep(500);
-                    // The poll finds the scan running and gives up; what comes after it waits for the scan.
+                    // The poll finds the scan running and gives up; what comes after it, and a basket change, wait for the scan.
                     Assert.False(ap.azurirajStanjePikova());
                     var linije = Task.Run(() => ap.getLinesFormArtNo("I8-A1"));
-                    bool bezCekanja = linije.Wait(500);
+                    var korpa = Task.Run(() => ap.azurirajKorpu(paID1, -100, k3));
+                    Thread.Sleep(500);
+                    var zavrseni = new[] { linije.IsCompleted, korpa.IsCompleted };
                     tx.Rollback();
                     Assert.Equal(S.sveOK, sken.Result.status);
-                    Assert.False(bezCekanja);
+                    Assert.Equal(new[] { false, false }, zavrseni);
                     Assert.Single(linije.Result);
+                    Assert.Equal(S.neDovoljnoArtikalaUKorpi, korpa.Result.status);
                 }
                 ap.resetKolicina();
                 ap.closeOrders();
