@@ -104,7 +104,7 @@ namespace SolviTec.Porudzbine
         public Rezultat skiniArtikal(Int32 artID, Decimal? kolicina, Int16? korpaID)
         {
             Rezultat r = null;
-            Boolean overrideFaktoraPorudzbine = false;
+            Boolean overrideFaktoraPorudzbine = kolicina != null;
             // Every public operation that touches the model or the line lists waits on this
             // AutoResetEvent and sets it again when done, so only one of them runs at a time; it
             // starts signalled.
@@ -150,14 +150,13 @@ namespace SolviTec.Porudzbine
                                 savechanges = false;
                                 // kolicina is assigned only the first time it is null, so the
                                 // article's faktorp is taken from the first relevant line and
-                                // reused for every later line and retry.
+                                // reused for every later line and retry; the override flag tells
+                                // only whether the caller gave the amount.
                                 if (kolicina == null)
                                 {
                                     kolicina = pr.artikal.faktorp;
                                     overrideFaktoraPorudzbine = false;
                                 }
-                                else
-                                    overrideFaktoraPorudzbine = true;
                                 // The new separated total is the scanned amount added to what is
                                 // already separated; the scan is accepted only while it does not
                                 // exceed trazeno. Example: trazeno 10, odvojeno 8, faktorp 2 gives
