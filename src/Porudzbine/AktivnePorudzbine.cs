@@ -354,8 +354,9 @@ namespace SolviTec.Porudzbine
                         {
                             // The delta is stored per line before zeroing so each line's log entry
                             // can record how much was taken off. Example: odvojeno 7 gives a delta
-                            // of -7.
-                            lp.odvojenoDelta = Decimal.Zero - lp.porudzbinaRed.odvojeno;
+                            // of -7. It is taken from the saved value, which a retry after a
+                            // conflict still holds for lines already zeroed in memory.
+                            lp.odvojenoDelta = Decimal.Zero - model.Entry(lp.porudzbinaRed).Property(p => p.odvojeno).OriginalValue;
                             lp.porudzbinaRed.odstampano = Decimal.Zero;
                             lp.porudzbinaRed.odvojeno = Decimal.Zero;
                         }
