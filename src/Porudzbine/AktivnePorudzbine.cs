@@ -1267,6 +1267,7 @@ namespace SolviTec.Porudzbine
             return r;
         }
         public void deaktivirajkorpu(Int16 korpaID) {
+            aer.WaitOne();
             try {
                 if (allLines != null) {
                     // The basket is detached from every loaded line that carries it, and all
@@ -1289,6 +1290,9 @@ namespace SolviTec.Porudzbine
             }
             catch (Exception ex) {
                 throw new Exception("Došlo je do problema prilikom ažuriranja količina u korpi. \n\r" + ex.Message, ex);
+            }
+            finally {
+                aer.Set();
             }
         }
 
