@@ -104,7 +104,7 @@ namespace SolviTec.Porudzbine
         public Rezultat skiniArtikal(Int32 artID, Decimal? kolicina, Int16? korpaID)
         {
             Rezultat r = null;
-            Boolean overrideFaktoraPorudzbine = false;
+            Boolean overrideFaktoraPorudzbine = kolicina != null;
             // Every public operation that touches the model or the line lists waits on this
             // AutoResetEvent and sets it again when done, so only one of them runs at a time; it
             // starts signalled.
@@ -150,14 +150,13 @@ namespace SolviTec.Porudzbine
                                 savechanges = false;
                                 // kolicina is assigned only the first time it is null, so the
                                 // article's faktorp is taken from the first relevant line and
-                                // reused for every later line and retry.
+                                // reused for every later line and retry; the override flag tells
+                                // only whether the caller gave the amount.
                                 if (kolicina == null)
                                 {
                                     kolicina = pr.artikal.faktorp;
                                     overrideFaktoraPorudzbine = false;
                                 }
-                                else
-                                    overrideFaktoraPorudzbine = true;
                                 // The new separated total is the scanned amount added to what is
                                 // already separated; the scan is accepted only while it does not
                                 // exceed trazeno. Example: trazeno 10, odvojeno 8, faktorp 2 gives
@@ -355,8 +354,9 @@ namespace SolviTec.Porudzbine
                         {
                             // The delta is stored per line before zeroing so each line's log entry
                             // can record how much was taken off. Example: odvojeno 7 gives a delta
-                            // of -7.
-                            lp.odvojenoDelta = Decimal.Zero - lp.porudzbinaRed.odvojeno;
+                            // of -7. It is taken from the saved value, which a retry after a
+                            // conflict still holds for lines already zeroed in memory.
+                            lp.odvojenoDelta = Decimal.Zero - model.Entry(lp.porudzbinaRed).Property(p => p.odvojeno).OriginalValue;
                             lp.porudzbinaRed.odstampano = Decimal.Zero;
                             lp.porudzbinaRed.odvojeno = Decimal.Zero;
                         }
@@ -989,8 +989,7 @@ namespace SolviTec.Porudzbine
         public Boolean azurirajStanjePikova(Byte[] maxVersion, Int32[] pIDs)
         {
             // The wait is capped at 100 ms, so a poll that finds the lock held returns false
-            // instead of blocking the caller; the finally still calls Set even when the wait timed
-            // out.
+            // instead of blocking the caller; the finally calls Set only when the wait got the lock.
             Boolean updT = aer.WaitOne(100);
 
             Boolean ret = false;
@@ -1110,7 +1109,7 @@ namespace SolviTec.Porudzbine
             }
             finally
             {
-                aer.Set();
+                if (updT) aer.Set();
             }
 
             return ret;
@@ -1221,6 +1220,7 @@ namespace SolviTec.Porudzbine
 
         public Rezultat azurirajKorpu(Int32 paID, Decimal razlika, Int16? _korpaID) {
             Rezultat r;
+            aer.WaitOne();
             try {
                 if (allLines != null) {
                     var allRel = allLines.Where(pk => pk.porudzbinaRed.paID == paID);
@@ -1260,10 +1260,14 @@ namespace SolviTec.Porudzbine
             catch (Exception ex) {
                 throw new Exception("Došlo je do problema prilikom ažuriranja količina u korpi. \n\r" + ex.Message, ex);
             }
+            finally {
+                aer.Set();
+            }
 
             return r;
         }
         public void deaktivirajkorpu(Int16 korpaID) {
+            aer.WaitOne();
             try {
                 if (allLines != null) {
                     // The basket is detached from every loaded line that carries it, and all
@@ -1286,6 +1290,9 @@ namespace SolviTec.Porudzbine
             }
             catch (Exception ex) {
                 throw new Exception("Došlo je do problema prilikom ažuriranja količina u korpi. \n\r" + ex.Message, ex);
+            }
+            finally {
+                aer.Set();
             }
         }
 

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
 using SolviTec.DokumentTreking;
@@ -158,6 +160,39 @@ namespace SolviTec.Tests
                 {
                     Assert.Equal(odvojeno + 2, Red(ctx, "I8-P2", 2).odvojeno);
                     Assert.Equal(outkol + 1, ctx.PorudzbineZadaciLinijeKorpe.Find(k3, paID).outkol);
+                }
+                ap.resetKolicina();
+                ap.closeOrders();
+            }
+        }
+
+        [Fact]
+        public void PollAndBasketChangeWaitForARunningScan()
+        {
+            short k3 = Korpa("I8-K3");
+            using (var ap = new AktivnePorudzbine())
+            {
+                ap.loadOrders(new[] { "I8-P2" });
+                int paID1 = ap.Linije.Single(l => l.porudzbinaRed.brReda == 1).porudzbinaRed.paID;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                using (var tx = ctx.Database.BeginTransaction())
+                {
+                    // Another station holds line 2 in its transaction, so a scan of it waits in its save.
+                    Red(ctx, "I8-P2", 2).tlastchange = System.DateTime.Now;
+                    ctx.SaveChanges();
+                    var sken = Task.Run(() => ap.skiniArtikalByArtNo("I8-A3", 1, null));
+                    Thread.Sleep(500);
+                    // The poll finds the scan running and gives up; what comes after it, and a basket change, wait for the scan.
+                    Assert.False(ap.azurirajStanjePikova());
+                    var linije = Task.Run(() => ap.getLinesFormArtNo("I8-A1"));
+                    var korpa = Task.Run(() => ap.azurirajKorpu(paID1, -100, k3));
+                    Thread.Sleep(500);
+                    var zavrseni = new[] { linije.IsCompleted, korpa.IsCompleted };
+                    tx.Rollback();
+                    Assert.Equal(S.sveOK, sken.Result.status);
+                    Assert.Equal(new[] { false, false }, zavrseni);
+                    Assert.Single(linije.Result);
+                    Assert.Equal(S.neDovoljnoArtikalaUKorpi, korpa.Result.status);
                 }
                 ap.resetKolicina();
                 ap.closeOrders();
