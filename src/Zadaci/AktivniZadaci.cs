@@ -367,6 +367,10 @@ namespace SolviTec.Zadaci
                             {                                
                                 model.Configuration.AutoDetectChangesEnabled = true;
                                 model.Configuration.ValidateOnSaveEnabled = true;
+                                // Nesacuvani novi zadaci se izbacuju iz konteksta, da ih ne bi upisalo sledece cuvanje.
+                                foreach (var nesacuvan in model.ChangeTracker.Entries<PorudzbineZadaciLinije>().Where(i => i.State == EntityState.Added).ToList())
+                                    nesacuvan.State = EntityState.Detached;
+                                throw;
                             }
                         }
                     }

@@ -187,5 +187,31 @@ namespace SolviTec.Tests
                 Assert.Equal("UObradi", red.status);
             }
         }
+
+        // A distribution whose save fails (its station removed elsewhere) is reported, and its unsaved tasks are not left for the next save.
+        [Fact]
+        public void ADistributionThatCannotBeSavedIsReportedAndLeavesNoTasks()
+        {
+            using (var az = new AktivniZadaci())
+            {
+                short stnID;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    var s = ctx.Stanice.Add(new Stanice { computerName = "TERM-I9X", nazivStanice = "I9 Terminal X", IDSTN = Guid.NewGuid(), sttpID = 2, aktivna = true });
+                    ctx.SaveChanges();
+                    stnID = s.stnID;
+                }
+                Ucitaj(az, "I9-001");
+                az.AddSlot("Sve", null, MSlot.MSLOTTIP.magacin, MSlot.MPODELA.komplet, null);
+                var terminal = Terminali(az, "I9 Terminal X");
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    ctx.Stanice.Remove(ctx.Stanice.Find(stnID));
+                    ctx.SaveChanges();
+                }
+                Assert.Throws<System.Data.Entity.Infrastructure.DbUpdateException>(() => az.procesuirajRaspodelu(terminal));
+                Assert.Equal("Nisu raspodeljene sve linije.", Assert.Throws<Exception>(() => az.dodeliNaIzvrsenje()).Message);
+            }
+        }
     }
 }
