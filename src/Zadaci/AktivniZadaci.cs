@@ -288,10 +288,11 @@ namespace SolviTec.Zadaci
                             }
                             catch (Exception e)
                             {
-                                // On failure the settings are restored and the error is not passed
-                                // on. The next slot is still processed.
+                                // On failure the settings are restored and the error is passed on,
+                                // so no new tasks are made beside the old ones.
                                 model.Configuration.AutoDetectChangesEnabled = true;
                                 model.Configuration.ValidateOnSaveEnabled = true;
+                                throw;
                             }
                         } // kraj brisanja plinija
                         
