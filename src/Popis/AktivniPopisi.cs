@@ -63,10 +63,8 @@ namespace SolviTec.Popis
 
          try
          {
-            // This disposes the shared context and creates a new one. Entities loaded earlier,
-            // including trenutniPopis.popis, stay attached to the disposed context. When this is
-            // reached from syncPopise, the later Find calls in that loop use the new context.
-            cleanupData();
+            // The shared context stays, so entities loaded earlier, including trenutniPopis.popis,
+            // stay usable. syncPopise has just reloaded the count before this query.
             query = model.Popisi.
                Where(pr => pr.popID == popID).
                Select(pr => new PopisiAgregat
@@ -271,9 +269,6 @@ namespace SolviTec.Popis
 
                         if(popagg == null)
                         {
-                           // pribaviPopis replaces the model, so the AutoDetectChangesEnabled
-                           // value set at the top of this method applies only to the old context.
-                           // The finally block sets the flag on the new context.
                            popagg = pribaviPopis(popID);
                            if (popagg != null) listaPopisa.Add(popagg);
                         }

@@ -209,5 +209,31 @@ namespace SolviTec.Tests
                     Assert.Equal(1, ctx.Database.SqlQuery<int>("SELECT COUNT(*) FROM [dbo].[NAV_PhysInventoryJournalLine] WHERE [popID] = @p0", popID).Single());
             }
         }
+
+        // A count added elsewhere joins the list through syncPopise, and the current count is still assigned to a station after it.
+        [Fact]
+        public void ACountAddedElsewhereJoinsTheListAndTheCurrentOneStillWorks()
+        {
+            using (var ap = new AktivniPopisi())
+            {
+                ap.dodajNoviPopis("Popis magacina 5", "Magacin 5");
+                ap.trenutniPopis = Popis(ap, "Popis magacina 5");
+                int novi;
+                using (var ctx = ModelFactory.getSELVAROModel())
+                {
+                    var p = ctx.Popisi.Add(new Popisi { naziv = "Popis ulaza 5", lokacija = "Magacin 5", stID = 1, tzapoceto = DateTime.Now });
+                    ctx.SaveChanges();
+                    novi = p.popID;
+                }
+                ap.syncPopise(new[] { novi }, null);
+                Assert.Contains(ap.ListaPopisa, p => p.popis.popID == novi);
+
+                ap.actDeactStanicu(true, ap.getStanice().Single(s => s.stnID == AppCredentials.stationID));
+                Assert.True(ap.trenutniPopis.stanice.Single(s => s.stnID == AppCredentials.stationID).dodeljena);
+                ap.actDeactStanicu(false, ap.trenutniPopis.stanice.Single(s => s.stnID == AppCredentials.stationID));
+                ap.brisiPopis(novi);
+                ap.brisiPopis(ap.trenutniPopis.popis.popID);
+            }
+        }
     }
 }
