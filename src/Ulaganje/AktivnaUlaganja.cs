@@ -57,7 +57,7 @@ namespace SolviTec.Ulaganje
                 }
                 catch (Exception exup)
                 {
-                    throw new Exception("Pojavio se problem prilikom zaključivanja ulaganja." + exup.Message + (exup.InnerException == null ? "" : "\n\r" + exup.InnerException.Message));
+                    throw new Exception("Pojavio se problem prilikom zaključivanja ulaganja." + exup.Message + (exup.InnerException == null ? "" : "\n\r" + exup.InnerException.Message), exup);
                 }
             }
             catch (Exception ex)
