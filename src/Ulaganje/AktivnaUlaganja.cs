@@ -151,9 +151,10 @@ namespace SolviTec.Ulaganje
                 // Only dispatch stations are listed. dokumenata counts distinct suppliers among
                 // rows that have a receipt, e.g. rows for suppliers 5, 5 and 7 give 2. dodeljena
                 // is true when one of them is the current batch's supplier.
-                var q = from stn in model.SELVARO_VW_Stanice_Prijemi.Where(stn => stn.sttpID == (int)StaniceData.TIPOVISTANICA.MTERMINAL).OrderBy(stn => stn.nazivStanice)
+                var q = from stn in model.SELVARO_VW_Stanice_Prijemi.Where(stn => stn.sttpID == (int)StaniceData.TIPOVISTANICA.MTERMINAL)
                         group stn by stn.stnID
                         into grp
+                        orderby grp.FirstOrDefault().nazivStanice
                         select new StaniceAgregat { 
                             stnID = grp.FirstOrDefault().stnID, 
                             nazivStanice = grp.FirstOrDefault().nazivStanice,
