@@ -308,7 +308,8 @@ namespace SolviTec.Popis
                   {
                      PopisiLinijeZadaci ps = model.PopisiLinijeZadaci.Find(popaID);
 
-                     if (ps != null)
+                     // Lines of other counts do not belong to the current count's list.
+                     if (ps != null && ps.popID == _currentPopis.popis.popID)
                      {
 
                         //obavezno je ucitati entitet pre nego sto se on menja

@@ -210,9 +210,10 @@ namespace SolviTec.Tests
             }
         }
 
-        // A count added elsewhere joins the list through syncPopise, and the current count is still assigned to a station after it.
+        // A count added elsewhere joins the list through syncPopise, a line counted in it stays out of the current count's
+        // lines, and the current count is still assigned to a station after it.
         [Fact]
-        public void ACountAddedElsewhereJoinsTheListAndTheCurrentOneStillWorks()
+        public void ACountAddedElsewhereJoinsTheListAndTheCurrentOneKeepsItsLinesAndStillWorks()
         {
             using (var ap = new AktivniPopisi())
             {
@@ -227,6 +228,9 @@ namespace SolviTec.Tests
                 }
                 ap.syncPopise(new[] { novi }, null);
                 Assert.Contains(ap.ListaPopisa, p => p.popis.popID == novi);
+                Assert.Empty(ap.getLinijePopisa());
+                ap.syncPopisLinije(new[] { Izbroji(novi, "POP-100", "A-01-01", 1m, AppCredentials.stationID.Value) }, null);
+                Assert.Empty(ap.trenutniPopis.linije);
 
                 ap.actDeactStanicu(true, ap.getStanice().Single(s => s.stnID == AppCredentials.stationID));
                 Assert.True(ap.trenutniPopis.stanice.Single(s => s.stnID == AppCredentials.stationID).dodeljena);
