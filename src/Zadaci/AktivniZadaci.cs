@@ -288,10 +288,11 @@ namespace SolviTec.Zadaci
                             }
                             catch (Exception e)
                             {
-                                // On failure the settings are restored and the error is not passed
-                                // on. The next slot is still processed.
+                                // On failure the settings are restored and the error is passed on,
+                                // so no new tasks are made beside the old ones.
                                 model.Configuration.AutoDetectChangesEnabled = true;
                                 model.Configuration.ValidateOnSaveEnabled = true;
+                                throw;
                             }
                         } // kraj brisanja plinija
                         
@@ -367,6 +368,10 @@ namespace SolviTec.Zadaci
                             {                                
                                 model.Configuration.AutoDetectChangesEnabled = true;
                                 model.Configuration.ValidateOnSaveEnabled = true;
+                                // Nesacuvani novi zadaci se izbacuju iz konteksta, da ih ne bi upisalo sledece cuvanje.
+                                foreach (var nesacuvan in model.ChangeTracker.Entries<PorudzbineZadaciLinije>().Where(i => i.State == EntityState.Added).ToList())
+                                    nesacuvan.State = EntityState.Detached;
+                                throw;
                             }
                         }
                     }
