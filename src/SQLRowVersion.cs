@@ -91,7 +91,7 @@ namespace SolviTec
         {
             if (x == null && y == null)
             {
-                return true;
+                return false;
             }
             else if (x == null)
             {
@@ -109,12 +109,12 @@ namespace SolviTec
 
         public static bool operator >= (SQLRowVersion x, SQLRowVersion y)
         {
-            return x.value > y.value || x.value == y.value;
+            return x > y || x == y;
         }
 
         public static bool operator <= (SQLRowVersion x, SQLRowVersion y)
         {
-            return x.value < y.value || x.value == y.value;
+            return x < y || x == y;
         }
 
         public static bool operator == (SQLRowVersion x, SQLRowVersion y)
@@ -157,7 +157,7 @@ namespace SolviTec
             }
             else
             {
-                rslt = -1;
+                rslt = 1;
             }
             return rslt;
         }

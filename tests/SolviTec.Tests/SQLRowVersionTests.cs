@@ -27,11 +27,14 @@ namespace SolviTec.Tests
         [Fact]
         public void NullIsBelowEveryVersion()
         {
-            SQLRowVersion none = (byte[])null, a = V(1);
+            SQLRowVersion none = (byte[])null, nista = (byte[])null, a = V(1);
             Assert.Null(none);
             Assert.True(none < a);
             Assert.False(a < none);
             Assert.True(a > none);
+            Assert.False(none > nista);
+            Assert.True(none <= a && a >= none && none <= nista && none >= nista);
+            Assert.False(none >= a || a <= none);
             Assert.True(none == (SQLRowVersion)(byte[])null);
             Assert.Null(new SQLRowVersion(new byte[0]).value);
             Assert.Throws<System.ArgumentException>(() => new SQLRowVersion(new byte[4]));
