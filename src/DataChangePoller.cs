@@ -37,6 +37,7 @@ namespace SolviTec
             if (pollingTimer == null)
                 {
                 timerCallback = new TimerCallback(this.timertick);
+                runtimer = true;
                 // One-shot timer (period Infinite): the next tick is scheduled only after the
                 // current one finishes, so runs never overlap. The due time is Interval * 1000 ms,
                 // so 60 gives 60000 ms; a negative Interval other than -1 makes the Timer
@@ -64,8 +65,7 @@ namespace SolviTec
                 System.Threading.ManualResetEvent mre = new System.Threading.ManualResetEvent(false); // event to signal timer stop
                 // Nulling the field first makes a repeat stopPolling call skip this block.
                 pollingTimer = null;
-                // runtimer is never set back to true, so polling cannot be restarted after a stop
-                // because ticks would not run runPolls.
+                // startPolling sets runtimer back to true, so polling can be restarted after a stop.
                 runtimer = false;
                 tm.Change(Timeout.Infinite, Timeout.Infinite);    //zauzdaj tajmer
                 tm.Dispose(mre);    //zaustavi i ubij ako je potrebno ,ali daj do znanja kada se zaista zaustavio
@@ -94,15 +94,15 @@ namespace SolviTec
                 }
             catch (Exception ex)
                 {
-                errors.Enqueue(ex);
+                errors?.Enqueue(ex);
                 }
 
             // A tick that started before stopPolling may still get here; pollingTimer may already
-            // be null then, and that NullReferenceException is not caught.
+            // be null then, and then no next tick is scheduled.
             if (runtimer)   //podesi sledeci tajmer samo ako je neko nije prekinuo
                 {
                 //ponovo podesi odlozen nowi starat tajmer
-                pollingTimer.Change(Interval * 1000, Timeout.Infinite);
+                pollingTimer?.Change(Interval * 1000, Timeout.Infinite);
                 }
 
             }
@@ -127,7 +127,7 @@ namespace SolviTec
                     {
                     errors.Clear();
                     // After Dispose, errors is null, so a tick that is still running and fails
-                    // would throw on Enqueue.
+                    // queues nothing.
                     errors = null;
                     }
                 }

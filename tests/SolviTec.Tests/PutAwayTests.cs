@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Data.Entity.Core.Objects;
 using System.Linq;
+using System.Threading;
 using SolviTec.AAA;
 using SolviTec.DataFactories;
 using SolviTec.Ulaganje;
@@ -105,7 +106,8 @@ namespace SolviTec.Tests
         }
 
         // Another connection changes a receipt, a header, a station link and a put-away entry one after the other;
-        // each is reported alone with its ids. A header changed before the watching began is not reported.
+        // each is reported alone with its ids, also after the watching is stopped and started again. A header changed
+        // before the watching began is not reported.
         [Fact]
         public void ChangesMadeElsewhereAreReportedWithTheirIds()
         {
@@ -121,6 +123,8 @@ namespace SolviTec.Tests
                 int pr2 = Izmeni(ctx => { var p = ctx.PrijemiSignalling.Single(x => x.brojPrijema == "PR-U2"); p.tpreuzeto = DateTime.Now; return p.prID; });
                 Assert.True(izmene.TryTake(out a, 5000));
                 Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemi, pr2, "ISP-U1" }, new object[] { a.changeFlags, a.prIDs.Single(), a.brojeviIspDob.Single() });
+                poller.stopPolling();
+                poller.startPolling();
 
                 int pr3 = Izmeni(ctx => { var h = ctx.PrijemiHederi.Single(x => x.PrijemiSignalling.brojPrijema == "PR-U3"); h.grupaknj = Guid.NewGuid().ToString("N").Substring(0, 8); return h.prID; });
                 Assert.True(izmene.TryTake(out a, 5000));
@@ -134,6 +138,23 @@ namespace SolviTec.Tests
                 Assert.True(izmene.TryTake(out a, 5000));
                 Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemilinije, praID }, new object[] { a.changeFlags, a.praIDs.Single() });
             }
+        }
+
+        // A listener still working when the poller is disposed (Dispose waits at most 5 s for it) and failing only then
+        // does not take the process down.
+        [Fact]
+        public void AListenerFailingAfterDisposeIsNoCrash()
+        {
+            var poceo = new ManualResetEventSlim();
+            var pao = new ManualResetEventSlim();
+            var poller = new UlaganjeChangePoller(true, false, false, false, 1);
+            poller.gotChanges += (s, e) => { poceo.Set(); Thread.Sleep(6000); pao.Set(); throw new InvalidOperationException("obrada nije uspela"); };
+            poller.startPolling();
+            Izmeni(ctx => ctx.PrijemiSignalling.Single(x => x.brojPrijema == "PR-U1").tpreuzeto = DateTime.Now);
+            Assert.True(poceo.Wait(5000));
+            poller.Dispose();
+            Assert.True(pao.Wait(10000));
+            Thread.Sleep(500);
         }
     }
 }
