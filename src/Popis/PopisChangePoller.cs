@@ -322,41 +322,47 @@ namespace SolviTec.Popis
             // Flags are reset each poll, so they describe only this cycle.
             changeFlags = CHANGED_ENTITY.none ;
             int llinecount = 0, lpopisi = 0, lpopisilinije = 0, lstanice = 0;
+            // The queries take the thresholds of the last poll; the new ones are read before the queries, so a row
+            // changed while the poll runs is reported next poll. The old ones return unless the changes are accepted.
+            byte[] pv = Pversion, psv = PSversion, plv = PLversion, stv = STversion;
+            int? plc = Plinecount, pslc = PSlinecount, pllc = PLlinecount, stlc = STlinecount;
+            bool prihvaceno = false;
             base.runPolls();
             try
             {
                 if (pollPopisi || pollPopisiStanice || pollLinijePopisa || pollStanice)
                 {
+                    updateMaxVersions();
                     reloadKonfak();
                     using (SqlConnection cn = konfak.createConnection())
                     {
                         if (pollPopisi)
                         {
-                            popIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Popisi", Pversion, out llinecount);
+                            popIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Popisi", pv, out llinecount);
                             // Comparing int to int? means a null baseline always counts as a
                             // change, e.g. 0 != null.
-                            if (popIDs != null || llinecount != Plinecount) changeFlags |= CHANGED_ENTITY.popisi;
+                            if (popIDs != null || llinecount != plc) changeFlags |= CHANGED_ENTITY.popisi;
                         }
                         if (pollPopisiStanice)
                         {
-                            popstIDs = ucitajIDoveIzmenjPS(PSversion, out lpopisi);
-                            if (popstIDs != null || lpopisi != PSlinecount) changeFlags |= CHANGED_ENTITY.popisistanice;
+                            popstIDs = ucitajIDoveIzmenjPS(psv, out lpopisi);
+                            if (popstIDs != null || lpopisi != pslc) changeFlags |= CHANGED_ENTITY.popisistanice;
                         }
                         if (pollLinijePopisa)
                         {
-                            popaIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PopisiLinijeZadaci", PLversion, out lpopisilinije);
-                            if (popaIDs != null || PLlinecount != lpopisilinije) changeFlags |= CHANGED_ENTITY.popisilinije;
+                            popaIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PopisiLinijeZadaci", plv, out lpopisilinije);
+                            if (popaIDs != null || pllc != lpopisilinije) changeFlags |= CHANGED_ENTITY.popisilinije;
                         }
                         if (pollStanice)
                         {
-                            stnIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Stanice", STversion, out lstanice);
-                            if (stnIDs != null || STlinecount != lstanice) changeFlags |= CHANGED_ENTITY.stanice;
+                            stnIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Stanice", stv, out lstanice);
+                            if (stnIDs != null || stlc != lstanice) changeFlags |= CHANGED_ENTITY.stanice;
                         }
                     }
                     // The event is raised once per poll with all flagged entities together.
                     if (changeFlags > 0)
                     {
-                        OnGotChanges(new PopisChangeArgs() { changeFlags = changeFlags, popIDs = popIDs, popaIDs = popaIDs, stnIDs = stnIDs, popstIDs = popstIDs, Plinecount = llinecount, PLlinecount = lpopisilinije, PSlinecount = lpopisi, STlinecount = lstanice });
+                        prihvaceno = OnGotChanges(new PopisChangeArgs() { changeFlags = changeFlags, popIDs = popIDs, popaIDs = popaIDs, stnIDs = stnIDs, popstIDs = popstIDs, Plinecount = llinecount, PLlinecount = lpopisilinije, PSlinecount = lpopisi, STlinecount = lstanice });
                     }
                 }
             }
@@ -366,28 +372,31 @@ namespace SolviTec.Popis
                 changeFlags = CHANGED_ENTITY.none;
                 throw ex;
             }
+            finally
+            {
+                if (!prihvaceno)
+                {
+                    Pversion = pv; PSversion = psv; PLversion = plv; STversion = stv;
+                    Plinecount = plc; PSlinecount = pslc; PLlinecount = pllc; STlinecount = stlc;
+                }
+            }
         }
 
         /// <summary>
         /// Thresholds advance only after handlers accept the changes, or at once when nobody
-        /// listens.
+        /// listens: true keeps the maxima that runPolls read before its queries.
         /// </summary>
-        private void OnGotChanges(PopisChangeArgs eargs)
+        private bool OnGotChanges(PopisChangeArgs eargs)
         {
             EventHandler<PopisChangeArgs> handler = gotChanges;
             if (handler != null)
             {
                 handler(this, eargs);
-                if (eargs.ChangesProcessed)
-                {
-                    // This rereads the current maxima, so rows changed between the poll and this
-                    // call are absorbed without being reported.
-                    updateMaxVersions();
-                }
+                return eargs.ChangesProcessed;
             }
             else
             {
-                updateMaxVersions();
+                return true;
             }
         }
         /// <summary>

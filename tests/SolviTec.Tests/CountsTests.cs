@@ -100,6 +100,7 @@ namespace SolviTec.Tests
                 // The program's handler: each changed entity synced into the lists.
                 var promene = new BlockingCollection<PopisChangeArgs>();
                 Exception greska = null;
+                Action usred = null;
                 poller.gotChanges += (s, e) =>
                 {
                     try
@@ -107,6 +108,7 @@ namespace SolviTec.Tests
                         if (e.changeFlags.HasFlag(PopisChangePoller.CHANGED_ENTITY.popisi)) ap.syncPopise(e.popIDs, e.Plinecount);
                         if (e.changeFlags.HasFlag(PopisChangePoller.CHANGED_ENTITY.popisilinije)) ap.syncPopisLinije(e.popaIDs, e.PLlinecount);
                         if ((e.changeFlags & (PopisChangePoller.CHANGED_ENTITY.popisistanice | PopisChangePoller.CHANGED_ENTITY.stanice)) != 0) ap.syncPopiseStanice(e.popstIDs, e.PSlinecount);
+                        usred?.Invoke(); usred = null;
                     }
                     catch (Exception ex) { greska = ex; }
                     promene.Add(e);
@@ -142,7 +144,9 @@ namespace SolviTec.Tests
                 Assert.Equal(20m, ap.trenutniPopis.linije.Single(l => l.adresa == "A-01-02").kolicina);
                 Assert.True(ap.trenutniPopis.stanice.Single(s => s.stnID == novaStanica).dodeljena);
 
-                // The new count closed elsewhere leaves the list.
+                // The new count closed elsewhere leaves the list; this count, renamed elsewhere while that is handled, is
+                // reported by a later poll.
+                usred = () => { using (var ctx = ModelFactory.getSELVAROModel()) { ctx.Popisi.Find(popID).naziv = "Popis hale 2"; ctx.SaveChanges(); } };
                 using (var ctx = ModelFactory.getSELVAROModel())
                 {
                     ctx.Popisi.Find(novi).stID = (byte)StatusiEnum.ESTAPOP.Zatvoren;
@@ -151,6 +155,8 @@ namespace SolviTec.Tests
                 Assert.True(promene.TryTake(out promena, 10000));
                 Assert.Null(greska);
                 Assert.DoesNotContain(ap.ListaPopisa, p => p.popis.popID == novi);
+                while (!(promena.popIDs ?? new int[0]).Contains(popID)) Assert.True(promene.TryTake(out promena, 10000));
+                Assert.Null(greska);
                 poller.stopPolling();
             }
         }
