@@ -411,6 +411,7 @@ namespace SolviTec.Popis
         public override void Dispose()
         {
             base.Dispose();
+            if (konfak != null) konfak.Dispose();
         }
     }
 }

@@ -428,6 +428,12 @@ namespace SolviTec.Ulaganje
             int lcPrijemiStanice = 0;
             int lcLinijePrijema = 0;
             int lcStanice = 0;
+            // The queries take the thresholds of the last cycle; the new ones are read before the queries, so a
+            // row changed while the cycle runs is reported next cycle. The old ones return unless the changes are
+            // accepted.
+            byte[] pv = Pversion, phv = PHversion, psv = PSversion, plv = PLversion, stv = STversion;
+            int? plc = Plinecount, phlc = PHlinecount, pslc = PSlinecount, pllc = PLlinecount, stlc = STlinecount;
+            bool prihvaceno = false;
 
             base.runPolls();
 
@@ -435,6 +441,7 @@ namespace SolviTec.Ulaganje
             {
                 if (pollPrijemi || pollPrijemiStanice || pollLinijePrijema || pollStanice)
                 {
+                    updateMaxVersions();
                     reloadKonfak();
 
                     using (SqlConnection con = konfak.createConnection())
@@ -444,14 +451,14 @@ namespace SolviTec.Ulaganje
 
                         if (pollPrijemi)
                         {
-                            chPri = ucitajIDoveIzmenjenihPrijema("SELVARO_P_S_GetChanged_Prijemi", Pversion, out lcPrijemi);
+                            chPri = ucitajIDoveIzmenjenihPrijema("SELVARO_P_S_GetChanged_Prijemi", pv, out lcPrijemi);
                             // A change is flagged either by rows newer than the threshold or by a
                             // row count that differs from the baseline. The count also catches
                             // changes that return no IDs, such as deleted rows.
-                            if ((chPri != null && chPri.prIDs.Count > 0) || (lcPrijemi != Plinecount)) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemi;
+                            if ((chPri != null && chPri.prIDs.Count > 0) || (lcPrijemi != plc)) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemi;
 
-                            chPriHd = ucitajIDoveIzmenjenihPrijema("SELVARO_P_S_GetChanged_PrijemiHederi", PHversion, out lcPrijemiHederi);
-                            if ((chPriHd != null && chPriHd.prIDs.Count > 0) || (lcPrijemiHederi != PHlinecount))
+                            chPriHd = ucitajIDoveIzmenjenihPrijema("SELVARO_P_S_GetChanged_PrijemiHederi", phv, out lcPrijemiHederi);
+                            if ((chPriHd != null && chPriHd.prIDs.Count > 0) || (lcPrijemiHederi != phlc))
                             {
                                 changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemihederi;
 
@@ -468,37 +475,33 @@ namespace SolviTec.Ulaganje
                                 }
                             }
 
-                            // When neither query returned rows, prIDs and brojeviIspDob keep the
-                            // values from an earlier cycle, and those values are passed on in the
-                            // event arguments.
-                            if (chPri != null)
-                            {
-                                prIDs = chPri.prIDs.ToArray();
-                                brojeviIspDob = chPri.BrIspDob.ToArray();
-                            }
+                            // When neither query returned rows, prIDs and brojeviIspDob are null, as
+                            // the other entities' IDs are then.
+                            prIDs = chPri?.prIDs.ToArray();
+                            brojeviIspDob = chPri?.BrIspDob.ToArray();
                         }
                         if (pollPrijemiStanice)
                         {
-                            prstIDs = ucitajIDoveIzmenjPS(PSversion, out lcPrijemiStanice);
+                            prstIDs = ucitajIDoveIzmenjPS(psv, out lcPrijemiStanice);
                             // A null result means no changed rows, so only a count difference can
                             // set the flag here.
-                            if (prstIDs != null || lcPrijemiStanice != PSlinecount) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemistanice;
+                            if (prstIDs != null || lcPrijemiStanice != pslc) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemistanice;
                         }
                         if (pollLinijePrijema)
                         {
-                            praIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PrijemiZadaciLinije", PLversion, out lcLinijePrijema);
-                            if (praIDs != null || lcLinijePrijema != PLlinecount) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemilinije;
+                            praIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PrijemiZadaciLinije", plv, out lcLinijePrijema);
+                            if (praIDs != null || lcLinijePrijema != pllc) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.prijemilinije;
                         }
                         if (pollStanice)
                         {
-                            stnIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Stanice", STversion, out lcStanice);
-                            if (stnIDs != null || lcStanice != STlinecount) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.stanice;
+                            stnIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Stanice", stv, out lcStanice);
+                            if (stnIDs != null || lcStanice != stlc) changeFlags |= UlaganjeChangePoller.CHANGED_ENTITY.stanice;
                         }
                     }
 
                     // Any set bit makes the value greater than none, so this fires for any
                     // combination of changes.
-                    if (changeFlags > 0) OnGotChanges(new UlaganjeChangeArgs()
+                    if (changeFlags > 0) prihvaceno = OnGotChanges(new UlaganjeChangeArgs()
                     {
                         changeFlags = changeFlags,
                         prIDs = prIDs,
@@ -521,30 +524,40 @@ namespace SolviTec.Ulaganje
                 changeFlags = CHANGED_ENTITY.none;
                 throw ex;
             }
+            finally
+            {
+                if (!prihvaceno)
+                {
+                    Pversion = pv; PHversion = phv; PSversion = psv; PLversion = plv; STversion = stv;
+                    Plinecount = plc; PHlinecount = phlc; PSlinecount = pslc; PLlinecount = pllc; STlinecount = stlc;
+                }
+            }
         }
 
         /// <summary>
         /// The baseline advances only when a listener sets ChangesProcessed, or always when there
-        /// are no listeners. If a listener leaves it false, the next cycle compares against the
-        /// same baseline and reports the same changes again.
+        /// are no listeners: true keeps the maxima that runPolls read before its queries. If a
+        /// listener leaves it false, the next cycle compares against the same baseline and reports
+        /// the same changes again.
         /// </summary>
-        void OnGotChanges(UlaganjeChangeArgs eargs)
+        bool OnGotChanges(UlaganjeChangeArgs eargs)
         {
             EventHandler<UlaganjeChangeArgs> eff = gotChanges;
             if (eff != null)
             {
                 eff(this, eargs);
-                if (eargs.ChangesProcessed) updateMaxVersions();
+                return eargs.ChangesProcessed;
             }
             else
             {
-                this.updateMaxVersions();
+                return true;
             }
         }
 
         public override void Dispose()
         {
             base.Dispose();
+            if (konfak != null) konfak.Dispose();
         }
 
     }
