@@ -280,8 +280,8 @@ namespace SolviTec.Ulaganje
 
         /// <summary>
         /// Same contract as ucitajIDoveIzmenjenih, but each row also carries a supplier delivery
-        /// number in column 1. The numbers are collected without duplicates. Returns null when
-        /// there are no rows.
+        /// number in column 1. The numbers are collected without duplicates; a receipt without one
+        /// adds none. Returns null when there are no rows.
         /// </summary>
         protected PrIdBr ucitajIDoveIzmenjenihPrijema(string procedura, Byte[] pragVerzije, out int linecount)
         {
@@ -318,8 +318,8 @@ namespace SolviTec.Ulaganje
                                 {
                                     output.prIDs.Add(reader.GetInt32(0));
                                     
-                                    string bij = reader.GetString(1);
-                                    if (!output.BrIspDob.Contains(bij)) output.BrIspDob.Add(bij);
+                                    string bij = reader.IsDBNull(1) ? null : reader.GetString(1);
+                                    if (bij != null && !output.BrIspDob.Contains(bij)) output.BrIspDob.Add(bij);
                                 }
                             }
                             if (reader.NextResult())

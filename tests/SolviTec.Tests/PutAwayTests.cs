@@ -106,8 +106,8 @@ namespace SolviTec.Tests
         }
 
         // Another connection changes a receipt, a header, a station link and a put-away entry one after the other;
-        // each is reported alone with its ids, also after the watching is stopped and started again. A header changed
-        // before the watching began is not reported.
+        // each is reported alone with its ids, also after the watching is stopped and started again, and a header left
+        // without its supplier delivery number. A header changed before the watching began is not reported.
         [Fact]
         public void ChangesMadeElsewhereAreReportedWithTheirIds()
         {
@@ -137,6 +137,11 @@ namespace SolviTec.Tests
                 int praID = Izmeni(ctx => { var z = ctx.PrijemiZadaciLinije.Single(x => x.PrijemiRazmena.PrijemiSignalling.brojPrijema == "PR-U3"); z.vreme = DateTime.Now; return z.praID; });
                 Assert.True(izmene.TryTake(out a, 5000));
                 Assert.Equal(new object[] { UlaganjeChangePoller.CHANGED_ENTITY.prijemilinije, praID }, new object[] { a.changeFlags, a.praIDs.Single() });
+
+                int pr4 = Izmeni(ctx => { var h = ctx.PrijemiHederi.Single(x => x.PrijemiSignalling.brojPrijema == "PR-U4"); h.brojIsporukeDob = null; return h.prID; });
+                Assert.True(izmene.TryTake(out a, 5000));
+                Assert.Equal(new object[] { pr4, 0 }, new object[] { a.prIDs.Single(), a.brojeviIspDob.Length });
+                Izmeni(ctx => ctx.PrijemiHederi.Single(x => x.prID == pr4).brojIsporukeDob = "ISP-U2");
             }
         }
 
