@@ -286,6 +286,11 @@ namespace SolviTec.Zadaci
             int herCount = 0;
             int linRazCount = 0;
             int linZadCount = 0;
+            // The queries take the thresholds of the last poll; the new ones are read before the queries, so a row
+            // changed while the poll runs is reported next poll. The old ones return unless the changes are accepted.
+            byte[] pv = Pversion, phv = PHversion, plv = PLversion, pzv = PZversion;
+            int? plc = Plinecount, phlc = PHlinecount, pllc = PLlinecount, pzlc = PZlinecount;
+            bool prihvaceno = false;
 
             base.runPolls();
 
@@ -293,39 +298,40 @@ namespace SolviTec.Zadaci
             {
                 if (pollLinijePorudzbina || pollLinijeZadataka || pollPorudzbine)
                 {
+                    updateMaxVersions();
                     reloadKonfak();
                     using (SqlConnection konekcija = konfak.createConnection())
                     {
                         if (pollPorudzbine)
                         {
-                            pIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Porudzbine", Pversion, out porcount);
-                            hpIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PorudzbineHederi", PHversion, out herCount);
+                            pIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Porudzbine", pv, out porcount);
+                            hpIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PorudzbineHederi", phv, out herCount);
 
                             // A table is flagged when IDs came back or when its row count differs
                             // from the stored one. The count check catches changes that return no
                             // newer rows. An int compared with a null int? is always unequal, so a
                             // table with no loaded baseline is flagged on every cycle.
-                            if (pIDs != null || porcount != Plinecount) changeFlags |= CHANGED_ENTITY.porudzbine;
-                            if (hpIDs != null || herCount != PHlinecount) changeFlags |= CHANGED_ENTITY.hederi;
+                            if (pIDs != null || porcount != plc) changeFlags |= CHANGED_ENTITY.porudzbine;
+                            if (hpIDs != null || herCount != phlc) changeFlags |= CHANGED_ENTITY.hederi;
                         }
 
                         if (pollLinijePorudzbina)
                         {
-                            paIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PorudzbineRazmena", PLversion, out linRazCount);
-                            if (paIDs != null || linRazCount != PLlinecount) changeFlags |= CHANGED_ENTITY.linije;
+                            paIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PorudzbineRazmena", plv, out linRazCount);
+                            if (paIDs != null || linRazCount != pllc) changeFlags |= CHANGED_ENTITY.linije;
                         }
 
                         if (pollLinijeZadataka)
                         {
-                            zpaIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PorudzbineZadaci", PZversion, out linZadCount);
-                            if (zpaIDs != null || linZadCount != PZlinecount) changeFlags |= CHANGED_ENTITY.zadaci;
+                            zpaIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PorudzbineZadaci", pzv, out linZadCount);
+                            if (zpaIDs != null || linZadCount != pzlc) changeFlags |= CHANGED_ENTITY.zadaci;
                         }
                     }
                     // Any set bit makes the byte value above zero. Disabled tables report a count
                     // of 0 in the args.
                     if (changeFlags > 0)
                     {
-                        OnGotChanges(new ZadaciChangeArgs()
+                        prihvaceno = OnGotChanges(new ZadaciChangeArgs()
                         {
                             changeFlags = this.changeFlags,
                             hpIDs = this.hpIDs,
@@ -347,12 +353,20 @@ namespace SolviTec.Zadaci
                 this.changeFlags = CHANGED_ENTITY.none;
                 throw ex;
             }
+            finally
+            {
+                if (!prihvaceno)
+                {
+                    Pversion = pv; PHversion = phv; PLversion = plv; PZversion = pzv;
+                    Plinecount = plc; PHlinecount = phlc; PLlinecount = pllc; PZlinecount = pzlc;
+                }
+            }
 
         }
 
         public event EventHandler<ZadaciChangeArgs> gotChanges;
 
-        private void OnGotChanges(ZadaciChangeArgs eargs)
+        private bool OnGotChanges(ZadaciChangeArgs eargs)
         {
             // Copied to a local so an unsubscribe between the null test and the call cannot leave
             // a null delegate to invoke.
@@ -360,23 +374,21 @@ namespace SolviTec.Zadaci
             if (eh != null)
             {
                 eh(this, eargs);
-                // Baselines move forward only when a listener leaves ChangesProcessed set. If it
-                // clears the flag, the old versions stay and the same changes are reported again
-                // on the next cycle.
-                if (eargs.ChangesProcessed)
-                {
-                    this.updateMaxVersions();
-                }
+                // Baselines move forward, to the maxima runPolls read before its queries, only when
+                // a listener leaves ChangesProcessed set. If it clears the flag, the old versions
+                // stay and the same changes are reported again on the next cycle.
+                return eargs.ChangesProcessed;
             }
             else
             {
-                this.updateMaxVersions();
+                return true;
             }
         }
 
         public override void Dispose()
         {
             base.Dispose();
+            if (konfak != null) konfak.Dispose();
         }
     }
 }

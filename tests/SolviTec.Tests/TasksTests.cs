@@ -141,7 +141,8 @@ namespace SolviTec.Tests
                 Assert.Equal("ZaObradu", red.status);
 
                 var stigle = new BlockingCollection<ZadaciChangeArgs>();
-                poller.gotChanges += (o, e) => stigle.Add(e);
+                Action usred = null;
+                poller.gotChanges += (o, e) => { stigle.Add(e); usred?.Invoke(); usred = null; };
                 poller.startPolling();
                 ZadaciChangeArgs prva;
                 Assert.False(stigle.TryTake(out prva, 2500));
@@ -150,6 +151,8 @@ namespace SolviTec.Tests
                 int[] paIDs;
                 string kupac = "Kupac " + DateTime.Now.Ticks;
                 decimal odvojeno;
+                // The customer renamed once more while the first report is handled: a later poll reports it.
+                usred = () => { using (var treci = ModelFactory.getSELVAROModel()) { treci.PorudzbineHederi.Find(pID).imeKupca = kupac += " 2"; treci.SaveChanges(); } };
                 using (var drugi = ModelFactory.getSELVAROModel())
                 {
                     var linije = drugi.PorudzbineRazmena.Where(r => r.pID == pID).OrderBy(r => r.brReda).ToList();
@@ -171,6 +174,7 @@ namespace SolviTec.Tests
                     sve.Aggregate(ZadaciChangePoller.CHANGED_ENTITY.none, (f, e) => f | e.changeFlags));
                 Assert.Equal(new[] { pID }, ids(e => e.pIDs));
                 Assert.Equal(new[] { pID }, ids(e => e.hpIDs));
+                Assert.Contains(sve.Skip(1), e => (e.hpIDs ?? new int[0]).Contains(pID));
                 Assert.Equal(new[] { paIDs[1] }, ids(e => e.paIDs));
                 Assert.Equal(new[] { paIDs[0] }, ids(e => e.zpaIDs));
 
