@@ -397,15 +397,12 @@ namespace SolviTec
                                 // database value rather than the cached one.
                                 model.Entry(res.prijemRed).Reload();
                                 int tries = 3;
-                                // A later line takes faktorp again, so it reports no override either.
-                                if (kolicina == null || !increment)
+                                // faktorp is taken once and reused for later lines; increment tells
+                                // only whether the caller gave the quantity.
+                                if (kolicina == null)
                                 {
                                     kolicina = res.art.faktorp;
                                     increment = false;
-                                }
-                                else
-                                {
-                                    increment = true;
                                 }
 
                                 // Still null when the article has no faktorp, so no quantity can
