@@ -1,5 +1,5 @@
--- Sessions: stations, users, modules and document access, with their logs (jobs 4, 5, 6, 8; AddUser and
--- UserEdit of job 27). Log kinds (logActID) as db/02_lookups.sql names them; an opening row is open while
+-- Sessions: stations, users, modules and document access, with their logs, and
+-- AddUser and UserEdit. Log kinds (logActID) as db/02_lookups.sql names them; an opening row is open while
 -- no row points at it through parentID, and closing it adds that row.
 
 CREATE PROCEDURE dbo."ZavediNovuStanicu"("IDSTN" uuid, "computerName" varchar, "nazivStanice" varchar, "sttpID" dbo.tinyint,
@@ -139,7 +139,7 @@ BEGIN
     RETURNING dbo."DnevnikModifikacijeLinija"."redmodLogID" INTO "redmodLogID";
 END $$;
 
--- Users (job 27): pass is stored as given (the digest AppCredentials makes); a NULL leaves a field as it is.
+-- Users: pass is stored as given (the digest AppCredentials makes); a NULL leaves a field as it is.
 CREATE PROCEDURE dbo."AddUser"("login" varchar, "pass" varchar, "ime" varchar, INOUT "uID" smallint DEFAULT NULL) LANGUAGE plpgsql AS $$
 BEGIN
     INSERT INTO dbo."Korisnici" ("login", "pass", "ime") VALUES ("AddUser"."login", "AddUser"."pass", "AddUser"."ime")

@@ -1,4 +1,4 @@
--- Orders: separation, picking progress, baskets and locks (jobs 9-12; SELVARO_P_Porudzbine_ResetKolicina of job 27).
+-- Orders: separation, picking progress, baskets and locks, and SELVARO_P_Porudzbine_ResetKolicina.
 -- A basket row (PorudzbineZadaciLinijeKorpe) holds what a picker put in (inkol) and what separation took out (outkol).
 
 -- All baskets of an order's lines are released, while the module session that asks is open.

@@ -1,4 +1,4 @@
--- Task distribution watching (job 14): the order tables ZadaciChangePoller polls. Per table its highest
+-- Task distribution watching: the order tables ZadaciChangePoller polls. Per table its highest
 -- rowversion (8 zero bytes for an empty table, so a baseline always exists) and its row count; then per
 -- table the ids of the rows changed above vthreshold and, as a second result set, the same row count.
 

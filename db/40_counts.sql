@@ -1,4 +1,4 @@
--- Stock counts (jobs 15 and 16): a closed count handed to the ERP, and the change feed of counts, their
+-- Stock counts: a closed count handed to the ERP, and the change feed of counts, their
 -- lines and their stations for PopisChangePoller.
 
 -- A count below Zatvoren (4) is handed to the ERP: its lines go into the ERP's physical inventory journal

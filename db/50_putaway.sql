@@ -1,4 +1,4 @@
--- Put-away change watching (job 18, UlaganjeChangePoller): the max row version and row count of the receipts
+-- Put-away change watching (UlaganjeChangePoller): the max row version and row count of the receipts
 -- (PrijemiSignalling), their headers, their stations, their put-away lines (PrijemiZadaciLinije) and the stations,
 -- and the rows changed above a threshold with the row count after them. A NULL threshold (no row seen yet)
 -- reports every row.

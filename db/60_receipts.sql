@@ -1,4 +1,4 @@
--- Receipts (jobs 19, 20): the barcode cross-reference of PrijemiACR / PorudzbineACR (SqlClient) and the model.
+-- Receipts: the barcode cross-reference of PrijemiACR / PorudzbineACR (SqlClient) and the model.
 
 -- The article and unit of one barcode; an unknown barcode leaves all three outputs NULL.
 CREATE PROCEDURE dbo."SELVARO_P_FindBarcode"("barkod" varchar, INOUT "barkodID" int DEFAULT NULL, INOUT "jmID" smallint DEFAULT NULL,

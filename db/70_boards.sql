@@ -1,4 +1,4 @@
--- Worker boards and activity summaries (jobs 21, 22; the pickers' task reports of job 27): they read the logs of
+-- Worker boards and activity summaries (and the pickers' task reports): they read the logs of
 -- db/10_sessions.sql. An opening row is open while no row points at it through parentID. A document is an order in
 -- IZDAVANJE (1) and ODVAJANJE (3), a receipt in PRIJEM (2) and ULAGANJE (4), a count in POPIS (5); a logged line
 -- (redID) is an order line (paID) in 1 and 3, a receipt line (praID) in 2, a put-away entry (przaID) in 4 and a count
@@ -237,7 +237,7 @@ BEGIN
     OPEN rs FOR SELECT * FROM dbo.rep_sum_radnika(2::smallint, "uID", "startDate", "endDate", "logApModID");
 END $$;
 
--- Pickers' tasks (job 27): the counts assigned to stations, and per order and station its picking entries (first start,
+-- Pickers' tasks: the counts assigned to stations, and per order and station its picking entries (first start,
 -- picked, requested, picked mass, articles, lines); "active" is a document still to be done (new, active, suspended),
 -- the dates whole days of its start, a null filter no filter.
 CREATE PROCEDURE dbo."SELVARO_REP_zadaci_Pikeri_PopisiStanice"("samoAktivni" boolean, "startDate" timestamp, "endDate" timestamp,

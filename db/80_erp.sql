@@ -1,4 +1,4 @@
--- ERP import and sync (job 25): master data, orders, receipts and counts that the ERP link brings in from the ERP
+-- ERP import and sync: master data, orders, receipts and counts that the ERP link brings in from the ERP
 -- (Dynamics NAV; its tables: stubs/erp.sql, dbo."NAV_*") and their signals back (vNAV_* views of db/03_views.sql).
 -- Signals of orders and receipts: INSERT makes the document (status 0 while the link writes header and lines),
 -- START hands it to the warehouse (1 Nov), the warehouse closes it (4), FINISHED marks it taken over by the ERP (5).

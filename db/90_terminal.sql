@@ -1,4 +1,4 @@
--- Terminal service calls (job 26): what a handheld terminal (a station of type 2) reads and writes through the MSWW_P_*
+-- Terminal service calls: what a handheld terminal (a station of type 2) reads and writes through the MSWW_P_*
 -- procedures. A task is active while it is released and not finished (zstID 1-3) on an order below Zatvoren (stID < 4); a
 -- put-away receipt while its zstID is 1-3 (StanjePrijema); a count while its stID is below Zatvoren. samoAktivne NULL is false.
 -- A table-valued parameter (pIDs, prIDs: one int column, as AktivnePorudzbine sends pIDs) left out is an empty table, as in

@@ -1,4 +1,4 @@
--- Reports and lookups (job 27): public calls of the context that other programs of the system make. An unknown
+-- Reports and lookups: public calls of the context that other programs of the system make. An unknown
 -- key gives no row, or NULL outputs.
 
 -- An article by its number, with its base unit's code.

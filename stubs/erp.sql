@@ -1,7 +1,7 @@
 -- ERP stand-in (Dynamics NAV's tables; not part of the library): the tables and rows that SELVARO's procedures
 -- read from the ERP and write back to it, with no logic of the ERP's own. Loaded by stubs/sqlserver.sh after db/.
 
--- Issue 10 (counts): the ERP's physical inventory journal, which receives the lines of a count closed in SELVARO
+-- Counts: the ERP's physical inventory journal, which receives the lines of a count closed in SELVARO
 -- (SELVARO_P_S_ZakljuciPopis_NAV): one row per count line, under the count's popID.
 CREATE TABLE dbo."NAV_PhysInventoryJournalLine" (
     "popID" int NOT NULL,
@@ -17,7 +17,7 @@ CREATE TABLE dbo."NAV_PhysInventoryJournalLine" (
     PRIMARY KEY ("popID", "Line_No_")
 );
 
--- Issue 14 (ERP import and sync): the ERP's master data (items, their units and cross references/barcodes,
+-- ERP import and sync: the ERP's master data (items, their units and cross references/barcodes,
 -- vendors, countries, manufacturers, customers, languages), its sales orders and purchase receipts with lines,
 -- and the count lines it hands to SELVARO, under the ERP's field names as the procedures of db/80_erp.sql read them.
 CREATE TABLE dbo."NAV_Item" ("No_" varchar(20) PRIMARY KEY, "Description" varchar(100), "Base_Unit_of_Measure" varchar(10),
@@ -68,5 +68,5 @@ CREATE TABLE dbo."NAV_Phys_Invt_Order_Line" ("Document_No_" varchar(100), "Locat
     "Shelf_No_" varchar(20), "Qty_Expected" numeric(18,3), PRIMARY KEY ("Document_No_", "Line_No_"));
 INSERT INTO dbo."NAV_Phys_Invt_Order_Line" VALUES ('POP-ERP-1', 'MAG1', 10000, 'ERP-1', 'A-01-01', 6), ('POP-ERP-1', 'MAG1', 20000, 'ERP-2', 'B-02-01', 40);
 
--- Issue 16 (lookups): the ERP's item ledger, whose quantities add up to an item's stock (SELVARO_P_KolicinaNaStanjuByArtno).
+-- Lookups: the ERP's item ledger, whose quantities add up to an item's stock (SELVARO_P_KolicinaNaStanjuByArtno).
 CREATE TABLE dbo."NAV_Item_Ledger_Entry" ("Entry_No_" int PRIMARY KEY, "Item_No_" varchar(20), "Quantity" numeric(18,3));

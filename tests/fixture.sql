@@ -8,7 +8,7 @@ INSERT INTO dbo."KorisniciOvlascenja" ("uID", "privID")
 SELECT k."uID", p.priv FROM dbo."Korisnici" k, (VALUES (1), (2)) p(priv) WHERE k."login" = 'magacioner'
 UNION ALL SELECT k."uID", 2 FROM dbo."Korisnici" k WHERE k."login" = 'pikerka';
 
--- Issue 8 (orders): a customer, three articles with barcodes, two orders ('I8-P1' with three lines, 'I8-P2' with two),
+-- Orders: a customer, three articles with barcodes, two orders ('I8-P1' with three lines, 'I8-P2' with two),
 -- a task for every line and the baskets 'I8-K1' (P1 line 1), 'I8-K2' (P1 line 2) and 'I8-K3' (both lines of P2; only 2 of
 -- line 1's 5 picked into it so far), picked by the terminal 'I8-T1'.
 INSERT INTO dbo."Stanice" ("computerName", "nazivStanice", "IDSTN", "sttpID", "aktivna") VALUES ('I8-T1', 'I8-T1', gen_random_uuid(), 2, true);
@@ -35,7 +35,7 @@ FROM (VALUES ('I8-P1', 1, 'I8-K1', 10), ('I8-P1', 2, 'I8-K2', 4), ('I8-P2', 1, '
 JOIN dbo."PorudzbineSignalling" s ON s."brojPorudzbine" = v.broj JOIN dbo."PorudzbineRazmena" r ON r."pID" = s."pID" AND r."brReda" = v.br
 JOIN dbo."Korpe" k ON k."barkod" = v.korpa;
 
--- Issue 9 (task distribution): two picking terminals (station type 2), articles on shelves A- and B- with
+-- Task distribution: two picking terminals (station type 2), articles on shelves A- and B- with
 -- pack factors and masses on both sides of 10 kg, and orders I9-001 (four lines asked for, one not) and
 -- I9-002 (three lines, in group 'Tura 9'), new (stID 1), with their headers.
 INSERT INTO dbo."Stanice" ("computerName", "nazivStanice", "sttpID", "aktivna") VALUES
@@ -60,7 +60,7 @@ JOIN dbo."PorudzbineSignalling" s ON s."brojPorudzbine" = l.broj
 JOIN dbo."Artikli" a ON a."artikal" = l.art
 JOIN dbo."JediniceMere" j ON j."sifraJM" = 'KOM-I9';
 
--- Issue 10 (counts): two articles with their unit and shelf addresses (POP-100 has a second address), and a
+-- Counts: two articles with their unit and shelf addresses (POP-100 has a second address), and a
 -- terminal station that counts are assigned to.
 WITH jm AS (INSERT INTO dbo."JediniceMere" ("sifraJM") VALUES ('KOM') RETURNING "jmID")
 INSERT INTO dbo."Artikli" ("artikal", "opis", "bjmID", "adrpolice", "adrpolice2")
@@ -69,7 +69,7 @@ SELECT a.artikal, a.opis, jm."jmID", a.adr, a.adr2 FROM jm,
 INSERT INTO dbo."Stanice" ("computerName", "nazivStanice", "IDSTN", "sttpID", "aktivna")
 VALUES ('TERMINAL-P1', 'Terminal popis 1', gen_random_uuid(), 2, true);
 
--- Issue 11 (put-away): two mobile terminals; supplier deliveries ISP-U1 (receipts PR-U1, PR-U2) and ISP-U2
+-- Put-away: two mobile terminals; supplier deliveries ISP-U1 (receipts PR-U1, PR-U2) and ISP-U2
 -- (PR-U3, PR-U4), received (stID 4) and not yet put away (zstID NULL); PR-U1 line 1 put away in two places at Terminal U1,
 -- its line 2 and PR-U3's line at Terminal U2; PR-U1 assigned to Terminal U1.
 INSERT INTO dbo."JediniceMere" ("sifraJM") VALUES ('UL-KOM');
@@ -100,9 +100,9 @@ INSERT INTO dbo."PrijemiStanice" ("prID", "stnID", "vreme")
 SELECT s."prID", st."stnID", '2026-01-10 09:45' FROM dbo."PrijemiSignalling" s, dbo."Stanice" st
 WHERE s."brojPrijema" = 'PR-U1' AND st."nazivStanice" = 'Terminal U1';
 
--- Issue 12 (receipts): delivery I12-ISP-A (pallet I12-L1:I12-P1) with receipts I12-PR-1 and I12-PR-2 (job 19),
+-- Receipts: delivery I12-ISP-A (pallet I12-L1:I12-P1) with receipts I12-PR-1 and I12-PR-2 (scanned),
 -- delivery I12-ISP-B (pallet I12-L2:I12-P2) with receipt I12-PR-3 (refusals), the articles' barcodes and order
--- I12-POR-1 (job 20). Article I12-W has no order factor (faktorp).
+-- I12-POR-1 (barcode lookup). Article I12-W has no order factor (faktorp).
 INSERT INTO dbo."JediniceMere" ("sifraJM") VALUES ('KOM-I12'), ('KUT-I12');
 INSERT INTO dbo."Artikli" ("artikal", "opis", "bjmID", "faktorp")
 SELECT v.a, v.o, j."jmID", v.f FROM (VALUES ('I12-X', 'Vijak', 2.0), ('I12-Y', 'Matica', 1.0), ('I12-Z', 'Podloška', 1.0),
@@ -135,7 +135,7 @@ INSERT INTO dbo."PorudzbineRazmena" ("pID", "brReda", "artID", "jmID", "trazeno"
 SELECT s."pID", 1, a."artID", a."bjmID", 1, 0, 0, 0 FROM dbo."PorudzbineSignalling" s, dbo."Artikli" a
 WHERE s."brojPorudzbine" = 'I12-POR-1' AND a."artikal" = 'I12-W';
 
--- Issue 16 (lookups): two articles of the supplier 'DOB-L' at shelf L-01-01 (one also at L-02-02), each with a
+-- Lookups: two articles of the supplier 'DOB-L' at shelf L-01-01 (one also at L-02-02), each with a
 -- unit, barcodes and an English declaration text for the first; order 'L-P1' with two lines, the first picked 4 of 10
 -- into basket 'KORPA-L1'; receipt 'L-R1' with one line.
 WITH j AS (INSERT INTO dbo."JediniceMere" ("sifraJM") VALUES ('L-KOM') RETURNING "jmID"),
@@ -164,7 +164,7 @@ SELECT pr."prID", 1, a."artID", a."bjmID", 5, 0, 0 FROM pr, a WHERE a."artikal" 
 INSERT INTO dbo."NAV_Item_Ledger_Entry" ("Entry_No_", "Item_No_", "Quantity")
 VALUES (1601, 'L-100', 10), (1602, 'L-100', -3);
 
--- Issue 13 (boards): two articles; order I13-P1 for a checker to check, order I13-P2 picked at terminal I13-T1, receipt
+-- Boards: two articles; order I13-P1 for a checker to check, order I13-P2 picked at terminal I13-T1, receipt
 -- I13-R1 (delivery I13-ISP1) received at desktop I13-K and partly put away at I13-T2, count "I13 popis" at I13-T3. On
 -- 2026-03-10 'magacioner' works in PRIJEM at I13-K and 'pikerka' in ODVAJANJE, ULAGANJE and POPIS at the terminals:
 -- stations, users, modules and documents still open, with their line changes (log kinds of db/02_lookups.sql).
@@ -233,7 +233,7 @@ LEFT JOIN dbo."PorudzbineRazmena" po ON po."pID" = dpd."dokID" AND po."artID" = 
 LEFT JOIN dbo."PrijemiZadaciLinije" pz ON pz."stnID" = n."stnID" AND m."logApModID" = 4
 LEFT JOIN dbo."PopisiLinijeZadaci" pl ON pl."popID" = dpd."dokID" AND pl."artID" = a."artID" AND m."logApModID" = 5;
 
--- Issue 15 (terminal service calls): the terminal TERMINAL-15 (type 2) with its tasks on the orders T15-1 (picks; line 2 not
+-- Terminal service calls: the terminal TERMINAL-15 (type 2) with its tasks on the orders T15-1 (picks; line 2 not
 -- released) and T15-2 (baskets), basket K15-2 held by order T15-3; the delivery ISP-T15 (receipts PR-T15-1 and -2 assigned to
 -- the terminal for put-away) and ISP-T15-X (not assigned); the counts 'Popis T15' (assigned), '... zatvoren' (closed, with its three counted lines) and
 -- '... slobodan' (not assigned). Articles T15-A1..A3 with one barcode each.

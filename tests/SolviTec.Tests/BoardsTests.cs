@@ -9,8 +9,8 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Jobs 21 and 22 (and the pickers' task reports of job 27): the live worker boards and the activity summaries, on the
-    // sessions of the fixture's section "Issue 13" (checker at I13-K, pickers' terminals I13-T1..3 on 2026-03-10) and on
+    // The live worker boards and the activity summaries (and the pickers' task reports), on the
+    // sessions of the fixture's boards section (checker at I13-K, pickers' terminals I13-T1..3 on 2026-03-10) and on
     // sessions opened here.
     [Collection("Settings")]
     public class BoardsTests

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Jobs 15 and 16: stock counts through AktivniPopisi, and changes made elsewhere fed to it by PopisChangePoller.
+    // Stock counts through AktivniPopisi, and changes made elsewhere fed to it by PopisChangePoller.
     [Collection("Settings")]
     public class CountsTests
     {

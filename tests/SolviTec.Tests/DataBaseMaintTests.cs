@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 3: the server check through the SQL Server stand-in (stubs/sqlserver.sh, started by build.sh).
+    // The server check through the SQL Server stand-in (stubs/sqlserver.sh, started by build.sh).
     public class DataBaseMaintTests
     {
         private static string Setting(string name, string dflt) => Environment.GetEnvironmentVariable(name) ?? dflt;

@@ -9,7 +9,7 @@ using static SolviTec.Tests.SelvaroDbTests;
 
 namespace SolviTec.Tests
 {
-    // Job 25: the ERP link's calls of the context, with the ERP's tables of stubs/erp.sql (dbo.NAV_*) as its source.
+    // The ERP link's calls of the context, with the ERP's tables of stubs/erp.sql (dbo.NAV_*) as its source.
     [Collection("Settings")]
     public class ErpTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 24: the next free numbered file name.
+    // The next free numbered file name.
     public class FileUtilsTests
     {
         [Fact]

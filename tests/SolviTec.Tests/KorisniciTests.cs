@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 7: user admin (KorisniciData) against the stand-in, and KorisniciValidation.
+    // User admin (KorisniciData) against the stand-in, and KorisniciValidation.
     [Collection("Settings")]
     public class KorisniciTests
     {

@@ -10,7 +10,7 @@ using static SolviTec.Tests.SelvaroDbTests;
 
 namespace SolviTec.Tests
 {
-    // Job 27: the context's lookups as other programs call them, on the fixture's articles, order and receipt (issue 16 section).
+    // The context's lookups as other programs call them, on the fixture's articles, order and receipt (lookups section).
     [Collection("Settings")]
     public class LookupsTests
     {

@@ -13,7 +13,7 @@ using S = SolviTec.Retdata.Rezultat.statusiRezultata;
 
 namespace SolviTec.Tests
 {
-    // Jobs 9-12 on the fixture's orders 'I8-P1' (closed by job 9) and 'I8-P2' (left in state 3 by every test).
+    // Order separation, picking progress, baskets and order locks on the fixture's orders 'I8-P1' (closed by the separation) and 'I8-P2' (left in state 3 by every test).
     [Collection("Settings")]
     public class OrdersTests
     {

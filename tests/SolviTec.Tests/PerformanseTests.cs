@@ -3,7 +3,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 23: scores computed from the data sets given.
+    // Scores computed from the data sets given.
     public class PerformanseTests
     {
         [Fact]

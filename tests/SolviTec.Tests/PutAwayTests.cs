@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Jobs 17 and 18: put-away batches per supplier delivery (fixture section of issue 11) and their change watching.
+    // Put-away batches per supplier delivery (the fixture's put-away section) and their change watching.
     [Collection("Settings")]
     public class PutAwayTests
     {

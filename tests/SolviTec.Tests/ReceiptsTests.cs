@@ -10,7 +10,7 @@ using static SolviTec.Retdata.Rezultat;
 
 namespace SolviTec.Tests
 {
-    // Jobs 19 and 20: the receipts of a supplier delivery of the fixture scanned by article number and barcode, and the barcode lookup.
+    // The receipts of a supplier delivery of the fixture scanned by article number and barcode, and the barcode lookup.
     [Collection("Settings")]
     public class ReceiptsTests
     {

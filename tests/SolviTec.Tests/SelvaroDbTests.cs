@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 1's model against the SELVARO database of db/ through the SQL Server stand-in.
+    // The EF model (SELVAROEntities) against the SELVARO database of db/ through the SQL Server stand-in.
     [Collection("Settings")]
     public class SelvaroDbTests
     {

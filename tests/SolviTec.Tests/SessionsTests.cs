@@ -32,7 +32,7 @@ namespace SolviTec.Tests
         }
     }
 
-    // Jobs 4, 5, 6 and 8: station, user and module sessions, workstation admin; the document logs and AddUser/UserEdit.
+    // Station, user and module sessions, workstation admin; the document logs and AddUser/UserEdit.
     [Collection("Settings")]
     public class SessionsTests
     {

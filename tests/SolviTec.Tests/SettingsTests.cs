@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 1: the settings file preference.bin (SOAP) in Documents\SELVARO1, its .bak, the station
+    // The settings file preference.bin (SOAP) in Documents\SELVARO1, its .bak, the station
     // GUID in the registry, and the connection strings built from the settings.
     [Collection("Settings")]
     public class SettingsTests

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Jobs 13 and 14: the fixture's orders I9-001 / I9-002 split into tasks for the terminals 'I9 Terminal A' / 'B'.
+    // Task distribution and order change watching: the fixture's orders I9-001 / I9-002 split into tasks for the terminals 'I9 Terminal A' / 'B'.
     [Collection("Settings")]
     public class TasksTests
     {

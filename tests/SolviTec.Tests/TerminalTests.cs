@@ -12,8 +12,8 @@ using Xunit;
 
 namespace SolviTec.Tests
 {
-    // Job 26: a handheld terminal's round through the context's MSWW_P_* calls on the fixture's TERMINAL-15 (issue 15's
-    // section), and what the desktop classes then see of it.
+    // A handheld terminal's round through the context's MSWW_P_* calls on the fixture's TERMINAL-15 (terminal service
+    // calls section), and what the desktop classes then see of it.
     [Collection("Settings")]
     public class TerminalTests
     {
