@@ -59,7 +59,7 @@ namespace SolviTec.DokumentTreking
                 var jlist = from vw in db.SELVARO_VW_PorudzbineLocks
                             join st in db.Statusi
                                 on vw.stID equals st.stID
-                            where !_samoaktivne || (vw.stID < 4 && vw.stID > 0)
+                            where !_samoaktivne || (vw.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren && vw.stID > (byte)StatusiEnum.ESTATPOR.Nepoznat)
                             orderby vw.brojPorudzbine
                             select new DokumentListData()
                             {
@@ -106,7 +106,7 @@ namespace SolviTec.DokumentTreking
                             join pr in db.PorudzbineSignalling
                                 on pl.pID equals pr.pID
                             where pl.stnID == stnID
-                                    && (!_samoaktivne || (pr.stID < 4 && pr.stID > 0))
+                                    && (!_samoaktivne || (pr.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren && pr.stID > (byte)StatusiEnum.ESTATPOR.Nepoznat))
                             select pl;
 
                 if (jlist.Any())

@@ -191,7 +191,7 @@ namespace SolviTec.KorpeTreking
                     // orders whose stID is 1, 2 or 3 count.
                     var jlist = (from vw in db.SELVARO_VW_PorudzbineKorpeLinijeView
                                  where _pIDs.Contains(vw.pID)
-                                     && (!_samoaktivne || (vw.stID < 4 && vw.stID > 0))
+                                     && (!_samoaktivne || (vw.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren && vw.stID > (byte)StatusiEnum.ESTATPOR.Nepoznat))
                                  select vw.kpID).Distinct();
 
                     if (jlist.Any())

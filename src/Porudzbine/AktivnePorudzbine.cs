@@ -305,33 +305,30 @@ namespace SolviTec.Porudzbine
         public Int32? ZavediPromenuStanjaKorpe(Int32? redmodLogID, Int16? korpaID, DnevnikTipoviAktivnosti.TIPAKTIVNOSTI tipAktivnosti,
                                             Int32? paID, Decimal? vrednost, Decimal? deltavrednost)
         {
-            Int32? ret = null;
             ObjectParameter korpaLogID = new ObjectParameter("korpaLogID", typeof(int));
             model.SELVARO_P_ZavediPromenuKorpeKolicine(redmodLogID, paID, korpaID, (Int16)tipAktivnosti,
                                null, vrednost, deltavrednost, korpaLogID);
 
             // The output parameter is never read, so this always returns null.
-            return ret;
+            return null;
         }
         public Int32? ZavediPromenuVrednostiLinije(Int32? dokLogID, DnevnikTipoviAktivnosti.TIPAKTIVNOSTI tipAktivnosti, Int32? paID, Decimal? vrednost,
                                                      Decimal? deltavrednost, DnevnikTipoviGresaka.TIPGRESKE tipgreske)
         {
             ObjectParameter redmodLogID = new ObjectParameter("redmodLogID", typeof(int));
-            Int16? gresk = null;
+            Int16? logFaultID = null;
 
             // NEMAGRESKE is passed to the procedure as a null error code rather than its numeric
             // value.
             if (tipgreske != DnevnikTipoviGresaka.TIPGRESKE.NEMAGRESKE)
             {
-                gresk = (Int16)tipgreske;
+                logFaultID = (Int16)tipgreske;
             }
 
-            model.SELVARO_P_ZavediPromenuVrednostiLinije(dokLogID, (Int16)tipAktivnosti, paID, vrednost, deltavrednost, null, null, gresk, redmodLogID);
+            model.SELVARO_P_ZavediPromenuVrednostiLinije(dokLogID, (Int16)tipAktivnosti, paID, vrednost, deltavrednost, null, null, logFaultID, redmodLogID);
 
             // The procedure may leave the output parameter as DBNull, which becomes null here.
-            Int32? ret = redmodLogID.Value == DBNull.Value ? null : (Int32?)redmodLogID.Value;
-
-            return ret;
+            return redmodLogID.Value == DBNull.Value ? null : (Int32?)redmodLogID.Value;
         }
         public void resetKolicina()
         {
@@ -476,7 +473,7 @@ namespace SolviTec.Porudzbine
                         PorudzbineSignalling ps = porudzbine[listID];
                         // 4 marks the list as closed; the active-list query only returns states 1
                         // to 3.
-                        ps.stID = 4; // 4 - Zatvorena
+                        ps.stID = (byte)StatusiEnum.ESTATPOR.Zatvoren;
 
                         try
                         {
@@ -549,13 +546,13 @@ namespace SolviTec.Porudzbine
         }
         public List<PorudzbineSignalling> pribaviListuAktivnihPorudzbina()
         {
-            List<PorudzbineSignalling> porudzbineData = null; ;
+            List<PorudzbineSignalling> porudzbineData = null;
 
             try
             {
                 // Active means at least one line with trazeno above zero and a state from 1 up to
                 // but not including 4.
-                IQueryable<PorudzbineSignalling> qry = model.PorudzbineSignalling.Where(pr => pr.PorudzbineRazmena.Any(i => i.trazeno > 0)).Where(pr => pr.stID >= 1 && pr.stID < 4).Select(pr => pr);
+                IQueryable<PorudzbineSignalling> qry = model.PorudzbineSignalling.Where(pr => pr.PorudzbineRazmena.Any(i => i.trazeno > 0)).Where(pr => pr.stID >= (byte)StatusiEnum.ESTATPOR.Nov && pr.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren).Select(pr => pr);
 
                 porudzbineData = qry.ToList();
             }
@@ -598,7 +595,7 @@ namespace SolviTec.Porudzbine
                 {
                     // The orders with these numbers in states 1 to 3 are set to 2 and their
                     // activation is logged; a save conflict reloads them and tries again.
-                    List<PorudzbineSignalling> qry = model.PorudzbineSignalling.Where(ord => keys.Contains(ord.brojPorudzbine) && ord.stID >= 1 && ord.stID < 4).ToList();
+                    List<PorudzbineSignalling> qry = model.PorudzbineSignalling.Where(ord => keys.Contains(ord.brojPorudzbine) && ord.stID >= (byte)StatusiEnum.ESTATPOR.Nov && ord.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren).ToList();
                     Boolean retry = false;
                     Int32 tries = 3;
                     do
@@ -607,7 +604,7 @@ namespace SolviTec.Porudzbine
                         foreach (PorudzbineSignalling ps in qry)
                         {
                             ObjectParameter dokLogID = new ObjectParameter("dokLogID", typeof(int));
-                            ps.stID = 2; // 2 - Aktivna
+                            ps.stID = (byte)StatusiEnum.ESTATPOR.Aktivan;
                             model.SELVARO_P_ZavediPristupDokumentuAktivaciju(SolviTec.AAA.Authorization.credentials.stmodLogID, ps.pID, dokLogID);
                             if (dokLogID.Value != DBNull.Value)
                             {
@@ -676,12 +673,12 @@ namespace SolviTec.Porudzbine
                 model.Entry(ps).Reload();
                 // An order still in state 2 is moved to 3 and its suspension is logged; orders in
                 // other states only leave the set.
-                if (ps.stID == 2)
+                if (ps.stID == (byte)StatusiEnum.ESTATPOR.Aktivan)
                 {
                     ObjectParameter logoutOK = new ObjectParameter("logoutOK", typeof(bool));
                     ObjectParameter dokID = new ObjectParameter("dokID", typeof(int));
 
-                    ps.stID = 3;
+                    ps.stID = (byte)StatusiEnum.ESTATPOR.Suspendovan;
 
                     model.SELVARO_P_ZavediPristupDokumentuSuspenziju(ps.dokLogID, logoutOK, dokID);
                 }
@@ -891,8 +888,7 @@ namespace SolviTec.Porudzbine
 
                 if (lista != null)
                 {
-                    var agg = lista.Select(pk => pk.pID);
-                    idArr = agg.Distinct().ToArray();
+                    idArr = lista.Select(pk => pk.pID).Distinct().ToArray();
 
                     var val = model.PorudzbineRazmena.Join(idArr,
                         pr => pr.pID,
@@ -973,7 +969,6 @@ namespace SolviTec.Porudzbine
         public Boolean azurirajStanjePikova()
         {
             Int32[] pIDs = null;
-            Boolean ret = false;
 
             if (porudzbine != null && porudzbine.Count > 0)
             {
@@ -982,21 +977,19 @@ namespace SolviTec.Porudzbine
 
             // With no loaded orders pIDs stays null and the overload does nothing and returns
             // false.
-            ret = azurirajStanjePikova(previousVersion, pIDs);
-
-            return ret;
+            return azurirajStanjePikova(previousVersion, pIDs);
         }
         public Boolean azurirajStanjePikova(Byte[] maxVersion, Int32[] pIDs)
         {
             // The wait is capped at 100 ms, so a poll that finds the lock held returns false
             // instead of blocking the caller; the finally calls Set only when the wait got the lock.
-            Boolean updT = aer.WaitOne(100);
+            Boolean lockTaken = aer.WaitOne(100);
 
             Boolean ret = false;
 
             try
             {
-                if (updT)
+                if (lockTaken)
                 {
                     if (model != null && pIDs != null)
                     {
@@ -1022,19 +1015,19 @@ namespace SolviTec.Porudzbine
                                     kon.Open();
                                     kon2.Open();
                                     // Initialize the command. 
-                                    using (SqlCommand cons = new SqlCommand())
+                                    using (SqlCommand cmd = new SqlCommand())
                                     {
-                                        cons.CommandText = "SELVARO_P_GetPikiraneVrednosti";
-                                        cons.Connection = kon;
-                                        cons.CommandType = CommandType.StoredProcedure;
+                                        cmd.CommandText = "SELVARO_P_GetPikiraneVrednosti";
+                                        cmd.Connection = kon;
+                                        cmd.CommandType = CommandType.StoredProcedure;
 
                                         SqlParameter verParam = new SqlParameter("minV", maxVersion);
                                         SqlParameter pIDsParam = new SqlParameter("pIDs", SqlDbType.Structured);
 
                                         pIDsParam.Value = pIDsDT;
 
-                                        cons.Parameters.Add(verParam);
-                                        cons.Parameters.Add(pIDsParam);
+                                        cmd.Parameters.Add(verParam);
+                                        cmd.Parameters.Add(pIDsParam);
 
                                         // With no previous version minV stays without a value, so
                                         // the first poll asks for all rows.
@@ -1043,17 +1036,17 @@ namespace SolviTec.Porudzbine
                                             verParam.Value = maxVersion;
                                         }
 
-                                        using (SqlDataReader rder = cons.ExecuteReader())
+                                        using (SqlDataReader reader = cmd.ExecuteReader())
                                         {
-                                            if (rder != null && rder.HasRows)
+                                            if (reader != null && reader.HasRows)
                                             {
                                                 // true means the procedure returned at least one
                                                 // row, even if none matched a loaded line.
                                                 ret = true;
 
-                                                Int32 paIDC = rder.GetOrdinal("paID");
-                                                Int32 pikiranoC = rder.GetOrdinal("pikirano");
-                                                Int32 verzijaC = rder.GetOrdinal("verzija");
+                                                Int32 paIDC = reader.GetOrdinal("paID");
+                                                Int32 pikiranoC = reader.GetOrdinal("pikirano");
+                                                Int32 verzijaC = reader.GetOrdinal("verzija");
 
                                                 Int32 paID = 0;
                                                 Decimal pikirano = 0;
@@ -1061,15 +1054,15 @@ namespace SolviTec.Porudzbine
 
                                                 LinijaPorudzbineKomplet pk = null;
                                                 PikiranoStanje stanje = null;
-                                                while (rder.Read())
+                                                while (reader.Read())
                                                 {
-                                                    paID = rder.GetInt32(paIDC);
+                                                    paID = reader.GetInt32(paIDC);
 
                                                     // Rows for lines that are not loaded are skipped.
                                                     if (allLinesDict.TryGetValue(paID, out pk))
                                                     {
-                                                        pikirano = rder.GetDecimal(pikiranoC);
-                                                        verzija = rder.GetSqlBytes(verzijaC);
+                                                        pikirano = reader.GetDecimal(pikiranoC);
+                                                        verzija = reader.GetSqlBytes(verzijaC);
 
                                                         stanje = new PikiranoStanje { paID = paID, kolicina = pikirano, verzija = new Byte[8] };
 
@@ -1109,7 +1102,7 @@ namespace SolviTec.Porudzbine
             }
             finally
             {
-                if (updT) aer.Set();
+                if (lockTaken) aer.Set();
             }
 
             return ret;
@@ -1122,7 +1115,7 @@ namespace SolviTec.Porudzbine
         private void proveriKorpe(LinijaPorudzbineKomplet pkom, SqlConnection kon)
         {
             SQLRowVersion vers = null;
-            SQLRowVersion peparVers = null;
+            SQLRowVersion parVers = null;
             Int32 origKr = 0;
             Int32 parKr = 0;
 
@@ -1145,25 +1138,25 @@ namespace SolviTec.Porudzbine
                     pcom.CommandType = CommandType.StoredProcedure;
                     pcom.CommandText = "SELVARO_P_GetKorpeVersionByPaID";
 
-                    SqlParameter plistID = new SqlParameter("paID", pkom.porudzbinaRed.paID);
+                    SqlParameter paIDParam = new SqlParameter("paID", pkom.porudzbinaRed.paID);
                     SqlParameter kver = new SqlParameter("PKversion", SqlDbType.Timestamp);
                     SqlParameter kcount = new SqlParameter("PLineCount", SqlDbType.Int);
 
                     kver.Direction = ParameterDirection.Output;
                     kcount.Direction = ParameterDirection.Output;
 
-                    pcom.Parameters.Add(plistID);
+                    pcom.Parameters.Add(paIDParam);
                     pcom.Parameters.Add(kver);
                     pcom.Parameters.Add(kcount);
 
                     pcom.ExecuteNonQuery();
 
-                    peparVers = (SQLRowVersion)(kver.Value == DBNull.Value ? null : (Byte[])kver.Value);
+                    parVers = (SQLRowVersion)(kver.Value == DBNull.Value ? null : (Byte[])kver.Value);
                     // A DBNull count would fail the cast here; only a null value falls back to 0.
                     parKr = kcount.Value != null ? (Int32)kcount.Value : 0;
                 }
 
-                if (parKr != origKr || peparVers != vers)
+                if (parKr != origKr || parVers != vers)
                 {
                     using (SqlCommand pcom = new SqlCommand())
                     {
@@ -1171,25 +1164,25 @@ namespace SolviTec.Porudzbine
                         pcom.CommandType = CommandType.StoredProcedure;
                         pcom.CommandText = "SELVARO_P_GetPorudzbineZadatkeLinijeKorpeByPaID";
 
-                        SqlParameter plistID = new SqlParameter("paID", pkom.porudzbinaRed.paID);
+                        SqlParameter paIDParam = new SqlParameter("paID", pkom.porudzbinaRed.paID);
 
-                        pcom.Parameters.Add(plistID);
+                        pcom.Parameters.Add(paIDParam);
 
-                        using (SqlDataReader rder = pcom.ExecuteReader())
+                        using (SqlDataReader reader = pcom.ExecuteReader())
                         {
                             // When the database has no rows, the cache is cleared only if it held
                             // anything, so an unchanged empty basket raises no signal.
-                            if (rder.HasRows)
+                            if (reader.HasRows)
                             {
                                 pkom.PZKorpe.Clear();
 
-                                Int32 cnt0 = rder.GetOrdinal("kpID");
-                                Int32 cnt1 = rder.GetOrdinal("paID");
+                                Int32 kpIDC = reader.GetOrdinal("kpID");
+                                Int32 paIDC = reader.GetOrdinal("paID");
 
-                                while (rder.Read())
+                                while (reader.Read())
                                 {
                                     // The context's own row, read anew, so that a scan or a basket change saves into it.
-                                    PorudzbineZadaciLinijeKorpe pzk = model.PorudzbineZadaciLinijeKorpe.Find(rder.GetInt16(cnt0), rder.GetInt32(cnt1));
+                                    PorudzbineZadaciLinijeKorpe pzk = model.PorudzbineZadaciLinijeKorpe.Find(reader.GetInt16(kpIDC), reader.GetInt32(paIDC));
                                     model.Entry(pzk).Reload();
                                     pkom.PZKorpe.Add(pzk);
 

@@ -35,12 +35,12 @@ namespace SolviTec.Porudzbine
             {
                 if (this.PZKorpe != null)
                 {
-                    string tmpret = "";
+                    string ret = "";
                     short[] ids = this.korpeIDs;
                     // Each id becomes "K" plus at least three digits and a trailing space, so 7
                     // and 12 give "K007 K012 ".
-                    if (ids != null) { foreach (short k in ids) { tmpret += "K" + k.ToString("000") + " "; } }
-                    return tmpret;
+                    if (ids != null) { foreach (short k in ids) { ret += "K" + k.ToString("000") + " "; } }
+                    return ret;
                 }
                 else { return null; }
             }
@@ -65,13 +65,13 @@ namespace SolviTec.Porudzbine
     }
     public class ZadaciStanice
     {
-        private object _stanica = null;
+        private Stanice _stanica = null;
         public int? artikala { get; set; }
         public Decimal? pikova { get; set; }
         public Decimal? netoMasa { get; set; }
         public Stanice stanica 
         { 
-            get      { return (_stanica != null) ? (Stanice)this._stanica : null; }       
+            get      { return _stanica; }       
             set { _stanica = value; }
         }
         public object Parent { get; set; }
