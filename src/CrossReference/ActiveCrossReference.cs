@@ -56,7 +56,7 @@ namespace SolviTec.CrossReference
 
             if (barkod != null && barkod.Trim() != "")
             {
-                bool aerOK = aer.WaitOne();
+                aer.WaitOne();
                 try
                 {
                     if (barkodovi != null && barkodovi.Count > 0)
@@ -92,7 +92,7 @@ namespace SolviTec.CrossReference
 
             if (barkod != null && barkod.Trim() != "")
             {
-                bool aerZaCek = aer.WaitOne();
+                aer.WaitOne();
                 try
                 {
                     if (barkodovi != null && barkodovi.Count > 0)
@@ -285,8 +285,8 @@ namespace SolviTec.CrossReference
                     tempsw.Configuration.AutoDetectChangesEnabled = false;
                     tempsw.Configuration.LazyLoadingEnabled = true;
 
-                    var query = (from por in tempsw.PrijemiRazmena where prIDs.Contains(por.prID)
-                                 join bkod in tempsw.BarKodovi on por.artID equals bkod.artID
+                    var query = (from pra in tempsw.PrijemiRazmena where prIDs.Contains(pra.prID)
+                                 join bkod in tempsw.BarKodovi on pra.artID equals bkod.artID
                                  select bkod);
                     foreach (var bkod in query)
                     {

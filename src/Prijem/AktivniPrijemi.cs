@@ -386,8 +386,7 @@ namespace SolviTec
                 {
                     if (prijemi != null && allLines != null)
                     {
-                        var respk = allLines.Where(pr => pr.art.artID == artID).OrderBy(pr => pr.prijemRed.brReda);
-                        var reslst = respk.ToList();
+                        var reslst = allLines.Where(pr => pr.art.artID == artID).OrderBy(pr => pr.prijemRed.brReda).ToList();
                         if (reslst.Count > 0)
                         {
                             result = null;
@@ -514,7 +513,7 @@ namespace SolviTec
             {
                 var redmodLogID = new System.Data.Entity.Core.Objects.ObjectParameter("redmodLogID", typeof(Int32));
                 short? tgr = null;
-                if ((short)tipgreske != 0)
+                if (tipgreske != DnevnikTipoviGresaka.TIPGRESKE.bezGreske)
                 {
                     tgr = (short)tipgreske;
                 }
@@ -598,14 +597,14 @@ namespace SolviTec
 
                     if (brispdob != null && brispdob.Count > 0)
                     {
-                        var resString = model.SELVARO_VW_PrijemiKomplet.Where(prik
-                                        => prik.stID >= 1 && prik.stID < 4
+                        var nedostajuci = model.SELVARO_VW_PrijemiKomplet.Where(prik
+                                        => prik.stID >= (int)StatusiEnum.ESTATPRI.Nov && prik.stID < (int)PrijemiSignalling.statuses.završeno
                                         && brispdob.Contains(prik.brojIsporukeDob)
                                         && prik.nedostaje > 0);
 
-                        if (resString.Any())
+                        if (nedostajuci.Any())
                         {
-                            ret = resString.ToList();
+                            ret = nedostajuci.ToList();
                         }
                     }
                 }
@@ -691,7 +690,7 @@ namespace SolviTec
                              where
                              hdr.brojIsporukeDob == brojIsporukeDob
                              &&
-                             hdr.PrijemiSignalling.stID >= 1
+                             hdr.PrijemiSignalling.stID >= (int)StatusiEnum.ESTATPRI.Nov
                              &&
                              hdr.PrijemiSignalling.stID < (int)PrijemiSignalling.statuses.završeno
                              orderby hdr.PrijemiSignalling.tzapoceto
@@ -747,10 +746,10 @@ namespace SolviTec
                             {
                                 res2 += string.Format("{0}: ({1})\n\r", item.broj, item.cnt);
                             }
-                            throw new Exception("Postoje duplikati prijema za listu '" + brojIsporukeDobavljaca + "'\n\r Lista spornih dokumenata:\n\r" + res2); ;
+                            throw new Exception("Postoje duplikati prijema za listu '" + brojIsporukeDobavljaca + "'\n\r Lista spornih dokumenata:\n\r" + res2);
                         }
                         var q1 = model.PrijemiSignalling.Where(ord => ord.PrijemiHederi.brojIsporukeDob == brojIsporukeDobavljaca
-                                && ord.stID >= 1
+                                && ord.stID >= (int)StatusiEnum.ESTATPRI.Nov
                                 && ord.stID < (int)PrijemiSignalling.statuses.završeno
                                 );
 
@@ -773,12 +772,12 @@ namespace SolviTec
                             ret.Clear();
                             foreach (var it in q12.ToList())
                             {
-                                ObjectParameter ord = new ObjectParameter("dokLogID", typeof(int));
+                                ObjectParameter dokLogID = new ObjectParameter("dokLogID", typeof(int));
                                 it.stID = (int)PrijemiSignalling.statuses.obrada;
-                                model.SELVARO_P_ZavediPristupDokumentuAktivaciju(Authorization.credentials.stmodLogID, it.prID, ord);
-                                if (ord.Value != DBNull.Value)
+                                model.SELVARO_P_ZavediPristupDokumentuAktivaciju(Authorization.credentials.stmodLogID, it.prID, dokLogID);
+                                if (dokLogID.Value != DBNull.Value)
                                 {
-                                    it.dokLogID = (int)ord.Value;
+                                    it.dokLogID = (int)dokLogID.Value;
                                 }
                                 if (!prijemi.ContainsKey(it.prID))
                                 {

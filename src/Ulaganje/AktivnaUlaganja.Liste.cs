@@ -66,7 +66,7 @@ namespace SolviTec.Ulaganje
                         przaID = pz.przaID,
                         stnID = pz.stnID,
                         adrpoliceUl = pz.adrpolice,
-                        ulozeno = (decimal?)pz.kolicina,
+                        ulozeno = pz.kolicina,
                         vremeUl = pz.vreme,
                         stationName = pz.Stanice.nazivStanice,
                         ZVersion = pz.version

@@ -140,10 +140,9 @@ namespace SolviTec.Ulaganje
                 // before the station list is built.
                 if (_trenutnoUlaganje.zstID == null)
                 {
-                    byte tmpsts = (byte)StanjePrijema.stanjePrijema.NE_POGODAN;
                     foreach (PrijemAgregat pa in _trenutnoUlaganje)
                     {
-                        pa.prijem.zstID = tmpsts;
+                        pa.prijem.zstID = (byte)StanjePrijema.stanjePrijema.NE_POGODAN;
                     }
                     model.SaveChanges();
                 }
@@ -186,8 +185,7 @@ namespace SolviTec.Ulaganje
             {
                 try
                 {
-                    UlaganjeAgregat aktivno_ulaganje = _trenutnoUlaganje;
-                    foreach (PrijemAgregat prijem in aktivno_ulaganje)
+                    foreach (PrijemAgregat prijem in _trenutnoUlaganje)
                     {
                         if (prijem.pridob != null)              model.Entry(prijem.pridob).Reload();
                         if (prijem.heder != null)               model.Entry(prijem.heder).Reload();
@@ -221,7 +219,7 @@ namespace SolviTec.Ulaganje
                         // signalling row. A null or 0 status becomes POGODAN.
                         foreach (var prijem in q)
                         {
-                            if (prijem.ps.zstID == null || prijem.ps.zstID == 0)
+                            if (prijem.ps.zstID == null || prijem.ps.zstID == (byte)StanjePrijema.stanjePrijema.NE_POGODAN)
                             {
                                 prijem.ps.zstID = (byte)StanjePrijema.stanjePrijema.POGODAN;
                             }

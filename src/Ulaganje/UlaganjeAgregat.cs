@@ -101,9 +101,7 @@ namespace SolviTec.Ulaganje
 
         public List<PrijemAgregat> FindByPrID(int prID)
         {
-            List<PrijemAgregat> output = null;
-            output = this.Where(i => i.prijem.prID == prID).ToList();
-            return output;
+            return this.Where(i => i.prijem.prID == prID).ToList();
         }
         
         /// <summary>

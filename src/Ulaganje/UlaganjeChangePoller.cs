@@ -83,7 +83,7 @@ namespace SolviTec.Ulaganje
         private void reloadKonfak()
         {
             if (konfak == null) konfak = new MSWSQLConnectionFactory();
-            else if (cycle_count > 100)
+            else if (cycle_count > maxcycles)
             {
                 cycle_count = 0;
                 konfak.Dispose();
@@ -126,7 +126,7 @@ namespace SolviTec.Ulaganje
                         cmd.CommandTimeout = Preferences.SQLCommandTimeout;
 
                         SqlParameter pollPr = new SqlParameter("pollPrijemi", pollPrijemi);
-                        SqlParameter pollPrHr = new SqlParameter("pollPrijemiStanice", pollPrijemiStanice);
+                        SqlParameter pollPrSt = new SqlParameter("pollPrijemiStanice", pollPrijemiStanice);
                         SqlParameter pollPrLn = new SqlParameter("pollLinijePrijema", pollLinijePrijema);
                         SqlParameter pollStn = new SqlParameter("pollStanice", pollStanice);
 
@@ -155,7 +155,7 @@ namespace SolviTec.Ulaganje
                         PL_linecount.Direction = ParameterDirection.Output;
                         ST_linecount.Direction = ParameterDirection.Output;
 
-                        cmd.Parameters.AddRange(new SqlParameter[]{ pollPr, pollPrHr, pollPrLn, pollStn,
+                        cmd.Parameters.AddRange(new SqlParameter[]{ pollPr, pollPrSt, pollPrLn, pollStn,
                         P_version_out, PH_version_out, PS_version_out, PL_version_out, ST_version_out,
                         P_linecount, PH_linecount, PS_linecount, PL_linecount, ST_linecount});
 
@@ -542,10 +542,10 @@ namespace SolviTec.Ulaganje
         /// </summary>
         bool OnGotChanges(UlaganjeChangeArgs eargs)
         {
-            EventHandler<UlaganjeChangeArgs> eff = gotChanges;
-            if (eff != null)
+            EventHandler<UlaganjeChangeArgs> handler = gotChanges;
+            if (handler != null)
             {
-                eff(this, eargs);
+                handler(this, eargs);
                 return eargs.ChangesProcessed;
             }
             else
