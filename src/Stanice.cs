@@ -11,9 +11,7 @@ namespace SolviTec
         /// </summary>
         public override string ToString()
         {
-            String toRet = "";
-            toRet += (this.nazivStanice != null) ? this.nazivStanice : "-";
-            return toRet;
+            return (this.nazivStanice != null) ? this.nazivStanice : "-";
         }
 
         /// <summary>

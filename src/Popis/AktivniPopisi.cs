@@ -102,7 +102,7 @@ namespace SolviTec.Popis
             using (SELVAROEntities _model = DataFactories.ModelFactory.getSELVAROModel())
             {
                // A new count starts with status 1 and the local time.
-               Popisi p = new Popisi() { naziv = naziv, lokacija = lokacija, stID = 1, tzapoceto = DateTime.Now };
+               Popisi p = new Popisi() { naziv = naziv, lokacija = lokacija, stID = (byte)StatusiEnum.ESTAPOP.Nov, tzapoceto = DateTime.Now };
 
                _model.Popisi.Add(p);
                _model.SaveChanges();
@@ -372,7 +372,7 @@ namespace SolviTec.Popis
 
             // String == is an ordinal, case-sensitive comparison. Two null addresses count as
             // equal, so a line with no address and an article with no standard address is classed
-            // Tipicna.
+            // Primarna.
             if (pl.adresa == pl.stdAdresa)
             {
                pl.adrStatus = (byte)StatusiEnum.ESTATADR.Primarna;
@@ -505,9 +505,9 @@ namespace SolviTec.Popis
                        adresa = pop.adrpolice,
                        stdAdresa = art.adrpolice,
                        stdAdresa2 = art.adrpolice2,
-                       kolicina = (decimal?)pop.kolicina,
+                       kolicina = pop.kolicina,
                        sifraJM = pop.Artikli.JediniceMere.sifraJM,
-                       vreme = (DateTime?)pop.tzapoceto,
+                       vreme = pop.tzapoceto,
                        stnID = pop.stnID,
                        stanica = pop.Stanice.nazivStanice,
                        adrStatus = 0

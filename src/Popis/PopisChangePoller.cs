@@ -103,7 +103,7 @@ namespace SolviTec.Popis
             }
             else
             {
-                if (cycle_count > 100)
+                if (cycle_count > maxcycles)
                 {
                     cycle_count = 0;
                     konfak.Dispose();
@@ -321,7 +321,7 @@ namespace SolviTec.Popis
         {
             // Flags are reset each poll, so they describe only this cycle.
             changeFlags = CHANGED_ENTITY.none ;
-            int llinecount = 0, lpopisi = 0, lpopisilinije = 0, lstanice = 0;
+            int lcPopisi = 0, lcPopisiStanice = 0, lcLinijePopisa = 0, lcStanice = 0;
             // The queries take the thresholds of the last poll; the new ones are read before the queries, so a row
             // changed while the poll runs is reported next poll. The old ones return unless the changes are accepted.
             byte[] pv = Pversion, psv = PSversion, plv = PLversion, stv = STversion;
@@ -338,31 +338,31 @@ namespace SolviTec.Popis
                     {
                         if (pollPopisi)
                         {
-                            popIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Popisi", pv, out llinecount);
+                            popIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Popisi", pv, out lcPopisi);
                             // Comparing int to int? means a null baseline always counts as a
                             // change, e.g. 0 != null.
-                            if (popIDs != null || llinecount != plc) changeFlags |= CHANGED_ENTITY.popisi;
+                            if (popIDs != null || lcPopisi != plc) changeFlags |= CHANGED_ENTITY.popisi;
                         }
                         if (pollPopisiStanice)
                         {
-                            popstIDs = ucitajIDoveIzmenjPS(psv, out lpopisi);
-                            if (popstIDs != null || lpopisi != pslc) changeFlags |= CHANGED_ENTITY.popisistanice;
+                            popstIDs = ucitajIDoveIzmenjPS(psv, out lcPopisiStanice);
+                            if (popstIDs != null || lcPopisiStanice != pslc) changeFlags |= CHANGED_ENTITY.popisistanice;
                         }
                         if (pollLinijePopisa)
                         {
-                            popaIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PopisiLinijeZadaci", plv, out lpopisilinije);
-                            if (popaIDs != null || pllc != lpopisilinije) changeFlags |= CHANGED_ENTITY.popisilinije;
+                            popaIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_PopisiLinijeZadaci", plv, out lcLinijePopisa);
+                            if (popaIDs != null || pllc != lcLinijePopisa) changeFlags |= CHANGED_ENTITY.popisilinije;
                         }
                         if (pollStanice)
                         {
-                            stnIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Stanice", stv, out lstanice);
-                            if (stnIDs != null || stlc != lstanice) changeFlags |= CHANGED_ENTITY.stanice;
+                            stnIDs = ucitajIDoveIzmenjenih("SELVARO_P_S_GetChanged_Stanice", stv, out lcStanice);
+                            if (stnIDs != null || stlc != lcStanice) changeFlags |= CHANGED_ENTITY.stanice;
                         }
                     }
                     // The event is raised once per poll with all flagged entities together.
                     if (changeFlags > 0)
                     {
-                        prihvaceno = OnGotChanges(new PopisChangeArgs() { changeFlags = changeFlags, popIDs = popIDs, popaIDs = popaIDs, stnIDs = stnIDs, popstIDs = popstIDs, Plinecount = llinecount, PLlinecount = lpopisilinije, PSlinecount = lpopisi, STlinecount = lstanice });
+                        prihvaceno = OnGotChanges(new PopisChangeArgs() { changeFlags = changeFlags, popIDs = popIDs, popaIDs = popaIDs, stnIDs = stnIDs, popstIDs = popstIDs, Plinecount = lcPopisi, PLlinecount = lcLinijePopisa, PSlinecount = lcPopisiStanice, STlinecount = lcStanice });
                     }
                 }
             }

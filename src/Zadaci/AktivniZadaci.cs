@@ -61,7 +61,7 @@ namespace SolviTec.Zadaci
                 {
                     List<PorudzbineRazmena> allocatedPR = nonzeroPR.Where(i => i.PorudzbineZadaciLinije != null).ToList();
                     if (allocatedPR != null && allocatedPR.Count > 0)
-                        nRet = (Int32)allocatedPR.Max(i => i.PorudzbineZadaciLinije.zstID);
+                        nRet = allocatedPR.Max(i => i.PorudzbineZadaciLinije.zstID);
                     else
                         nRet = 0;
                 }
@@ -250,7 +250,6 @@ namespace SolviTec.Zadaci
         {
             if (currentP != null && slots!=null && stanice!=null )
             {
-                List<MSlot> servisniRed = slots;
                 List<ZadaciStanice> ktostanice;
                 Decimal brojPikova = 0;
                 Decimal artikliPike = 0;
@@ -334,7 +333,7 @@ namespace SolviTec.Zadaci
                                         // Every task goes to the first station still open. A null
                                         // station gives a null stnID, which marks the line for
                                         // manual picking. New tasks start in status 0.
-                                        PorudzbineZadaciLinije newpl = new PorudzbineZadaciLinije() { paID = pr.paID, pikirano = 0, stnID = ktostanice[0].stanica == null ? null : (Int16?)ktostanice[0].stanica.stnID, tlpromenjena = null, tlzapoceta = DateTime.Now, zstID = 0 };
+                                        PorudzbineZadaciLinije newpl = new PorudzbineZadaciLinije() { paID = pr.paID, pikirano = 0, stnID = ktostanice[0].stanica == null ? null : (Int16?)ktostanice[0].stanica.stnID, tlpromenjena = null, tlzapoceta = DateTime.Now, zstID = (byte)StatusiEnum.ESTATZAD.Nov };
                                         model.PorudzbineZadaciLinije.Add(newpl);
                                         Debug.WriteLine(slot.Naziv + " || " +  (newpl.stnID.HasValue ? newpl.stnID.ToString() : "RUCNO") + " : " + newpl.PorudzbineRazmena.Artikli.adrpolice);
                                         // Picks for a line are the requested quantity divided by
@@ -422,7 +421,7 @@ namespace SolviTec.Zadaci
                     from pr in model.PorudzbineRazmena
                     where
                         pr.trazeno > 0
-                        && (pr.PorudzbineSignalling.stID < 4)
+                        && (pr.PorudzbineSignalling.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren)
                         && pr.PorudzbineSignalling.pID == pID
                     group pr by pr.pID into grpp
                     select new PorudzbineZadaciAgregat()
@@ -466,7 +465,7 @@ namespace SolviTec.Zadaci
                     from pr in model.PorudzbineRazmena
                     where
                         pr.trazeno > 0
-                        && (pr.PorudzbineSignalling.stID < 4)
+                        && (pr.PorudzbineSignalling.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren)
                     group pr by pr.pID into grpp
                     orderby grpp.Key
                     select new PorudzbineZadaciAgregat()
@@ -508,7 +507,7 @@ namespace SolviTec.Zadaci
                 {
                     throw new Exception("Nisu raspodeljene sve linije.");
                 }
-                if (this.currentP.PorudzbineRazmena.Any(i => i.PorudzbineZadaciLinije!=null && i.PorudzbineZadaciLinije.zstID > 1))
+                if (this.currentP.PorudzbineRazmena.Any(i => i.PorudzbineZadaciLinije!=null && i.PorudzbineZadaciLinije.zstID > (byte)StatusiEnum.ESTATZAD.ZaObradu))
                 {
                     throw new Exception("Neke ili sve linije porudžbine su već na izvršenju.");
                 }
@@ -516,7 +515,7 @@ namespace SolviTec.Zadaci
                 List<PorudzbineRazmena> allZadaciLinije = this.currentP.PorudzbineRazmena.Where(i => i.PorudzbineZadaciLinije != null).ToList();
                 foreach (PorudzbineRazmena pr in allZadaciLinije)
                 {
-                    pr.PorudzbineZadaciLinije.zstID = 1;
+                    pr.PorudzbineZadaciLinije.zstID = (byte)StatusiEnum.ESTATZAD.ZaObradu;
                 }
                 model.SaveChanges();
             }
@@ -528,7 +527,6 @@ namespace SolviTec.Zadaci
 
         public List<SELVARO_VW_ZadaciKomplet> pregledKomplet(bool samoRucno)
         {
-            List<PorudzbineZadaciLinije> plZ = new List<PorudzbineZadaciLinije>();
             List<SELVARO_VW_ZadaciKomplet> plKomp = null;
 
             // currentP must be set, because its pID is read when the query is built. The rows are
@@ -552,10 +550,8 @@ namespace SolviTec.Zadaci
             {
                 if (ms.Tip == MSlot.MSLOTTIP.magacin)
                 {
-                    plZ = ms.Zadaci;
-
                     var x =
-                    (from sl in plZ
+                    (from sl in ms.Zadaci
                      join rzp in plKomp on sl.paID equals rzp.paID
                      orderby rzp.adrpolice
                      select new { rzp, sl }).Select(i => new { vw = i.rzp, pi = i.sl });
@@ -622,7 +618,7 @@ namespace SolviTec.Zadaci
             {
                 // Only stations with sttpID 2 are loaded, sorted by name. The same list object is
                 // handed to every slot, and it is null when there is no context.
-                IOrderedQueryable<Stanice> query = model.Stanice.Where(st => st.sttpID == 2).OrderBy(st => st.nazivStanice);
+                IOrderedQueryable<Stanice> query = model.Stanice.Where(st => st.sttpID == (int)StaniceData.TIPOVISTANICA.MTERMINAL).OrderBy(st => st.nazivStanice);
                 tstanice = query.ToList();
             }
             _svestanice = tstanice;
@@ -717,7 +713,7 @@ namespace SolviTec.Zadaci
                             // Orders that reached stID 4 or more leave the list. Active orders not
                             // yet listed are queried and appended at the end, with no sorting.
                             // Orders already listed and still active are only reloaded here.
-                            if (postoji != null && postoji.porudzbina.stID >= 4)
+                            if (postoji != null && postoji.porudzbina.stID >= (byte)StatusiEnum.ESTATPOR.Zatvoren)
                             {
                                 currentList.Remove(postoji);
                             }
@@ -908,7 +904,7 @@ namespace SolviTec.Zadaci
                         from pr in model.PorudzbineRazmena
                         where
                             pr.trazeno > 0
-                            && (pr.PorudzbineSignalling.stID < 4)
+                            && (pr.PorudzbineSignalling.stID < (byte)StatusiEnum.ESTATPOR.Zatvoren)
                             && pr.pID == pID
                         group pr by pr.pID into grpp
                         select new PorudzbineZadaciAgregat()

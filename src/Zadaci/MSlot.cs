@@ -457,7 +457,7 @@ namespace SolviTec.Zadaci
                     // Holds stations that already got a row with picks. Every other listed station
                     // gets an empty row below, so each listed station appears once.
                     HashSet<int> zsids = new HashSet<int>();
-                    bool prazancununa = false; // dodatna stavka za zadatke u proizvodnji i neraspodeljene 
+                    bool imaStavkuBezStanice = false; // dodatna stavka za zadatke u proizvodnji i neraspodeljene 
 
                     if (zl != null)
                     {
@@ -477,7 +477,7 @@ namespace SolviTec.Zadaci
                             {
                                 if (i.stanica == null)
                                 {
-                                    prazancununa = true;
+                                    imaStavkuBezStanice = true;
                                 }
                                 else
                                 {
@@ -505,7 +505,7 @@ namespace SolviTec.Zadaci
 
                     // Ensures exactly one row without a station, for unassigned or remaining work,
                     // even when no such tasks exist.
-                    if (!prazancununa) _zsta.Add(new ZadaciStanice()); // za Nerasporedjeno / Preostalo uvek
+                    if (!imaStavkuBezStanice) _zsta.Add(new ZadaciStanice()); // za Nerasporedjeno / Preostalo uvek
                 }
             }
         }

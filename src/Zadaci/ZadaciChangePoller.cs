@@ -113,7 +113,7 @@ namespace SolviTec.Zadaci
             {
                 // After more than 100 cycles the connection factory is disposed and rebuilt, and
                 // the counter restarts at 0.
-                if (this.cycle_count > 100)
+                if (this.cycle_count > maxcycles)
                 {
                     cycle_count = 0;
                     konfak.Dispose();
@@ -166,11 +166,11 @@ namespace SolviTec.Zadaci
                         SqlParameter outparamCountPorudzbine = new SqlParameter("lcPorudzbine", SqlDbType.Int); outparamCountPorudzbine.Direction = ParameterDirection.Output;
                         SqlParameter outparamCountHederi = new SqlParameter("lcHederi", SqlDbType.Int); outparamCountHederi.Direction = ParameterDirection.Output;
                         SqlParameter outparamCountRazmena = new SqlParameter("lcRazmena", SqlDbType.Int); outparamCountRazmena.Direction = ParameterDirection.Output;
-                        SqlParameter outparamCountPorudzbineLinije = new SqlParameter("lcZadaciLinije", SqlDbType.Int); outparamCountPorudzbineLinije.Direction = ParameterDirection.Output;
+                        SqlParameter outparamCountZadaciLinije = new SqlParameter("lcZadaciLinije", SqlDbType.Int); outparamCountZadaciLinije.Direction = ParameterDirection.Output;
 
                         komanda.Parameters.AddRange(new SqlParameter[]{ inparamPollPorudzbine, inparamPollHederi, inparamPollRazmena, inparamPollZadaciLinije,
                                                                         outparamPorudzbine, outparamHederi, outparamRazmena, outparamZadaciLinije, 
-                                                                        outparamCountPorudzbine, outparamCountHederi,outparamCountRazmena, outparamCountPorudzbineLinije});
+                                                                        outparamCountPorudzbine, outparamCountHederi,outparamCountRazmena, outparamCountZadaciLinije});
 
                         // Output parameters hold values only after the procedure has run.
                         komanda.ExecuteNonQuery();
@@ -195,7 +195,7 @@ namespace SolviTec.Zadaci
                         if (pollLinijeZadataka)
                         {
                             PZversion = (byte[])outparamZadaciLinije.Value;
-                            PZlinecount = (Int32)outparamCountPorudzbineLinije.Value;
+                            PZlinecount = (Int32)outparamCountZadaciLinije.Value;
                         }
                     }
                     konekcija.Close();
@@ -233,8 +233,8 @@ namespace SolviTec.Zadaci
                         komanda.Connection = konekcija;
                         komanda.CommandTimeout = Preferences.SQLCommandTimeout;
 
-                        SqlParameter inphresholdparam = new SqlParameter("vthreshold", pragVerzije);
-                        komanda.Parameters.Add(inphresholdparam);
+                        SqlParameter inparamThreshold = new SqlParameter("vthreshold", pragVerzije);
+                        komanda.Parameters.Add(inparamThreshold);
 
                         using (SqlDataReader rdr = komanda.ExecuteReader())
                         {
@@ -243,15 +243,15 @@ namespace SolviTec.Zadaci
                             // array. Callers test for null.
                             if (rdr.HasRows)
                             {
-                                List<int> tmpallprIDs = new List<int>();
+                                List<int> tmpIDs = new List<int>();
 
                                 while (rdr.Read())
                                 {
-                                    tmpallprIDs.Add(rdr.GetInt32(0));
+                                    tmpIDs.Add(rdr.GetInt32(0));
                                 }
 
-                                novi_ids = tmpallprIDs.ToArray();
-                                tmpallprIDs.Clear();
+                                novi_ids = tmpIDs.ToArray();
+                                tmpIDs.Clear();
                             }
                             // The second result set holds a single count. NULL becomes 0, and if
                             // the set is missing the count stays 0.
