@@ -28,7 +28,7 @@ namespace SolviTec.LogStateReports
         }
         #endregion
 
-        #region OFRIDE METHODS
+        #region OVERRIDE METHODS
         /// <summary>
         /// With refreshOnly the existing rows are kept and matched by stnID, so only the parts
         /// whose row versions changed are rewritten; otherwise the list is rebuilt from scratch.
@@ -44,67 +44,67 @@ namespace SolviTec.LogStateReports
             {
                 // Each returned row is one station, carrying the version of its station, user and
                 // module records.
-                var podaci = model.SELVARO_REP_StaniceStanjeSummary((short)1, (short)1).ToList();
+                var podaci = model.SELVARO_REP_StaniceStanjeSummary((short)StaniceData.TIPOVISTANICA.RACUNAR, (short)1).ToList();
 
                 foreach (var podatak in podaci)
                 {
-                    RadnikData radniciLista = null;
+                    RadnikData radnik = null;
 
                     // ako je refresh pretrazuje samo one koji su izabrani
                     if (refreshOnly)
                     {
-                        radniciLista = _listaRadnika.Where(i => (int?)i.stnID == podatak.stnID).FirstOrDefault();
+                        radnik = _listaRadnika.Where(i => i.stnID == podatak.stnID).FirstOrDefault();
                     }
                     // A station not found in the list, or any station on a full load, gets a new
                     // entry.
-                    if (radniciLista == null) {
-                        radniciLista = new RadnikData();
-                        _listaRadnika.Add(radniciLista);
+                    if (radnik == null) {
+                        radnik = new RadnikData();
+                        _listaRadnika.Add(radnik);
                     }
 
                     // stanica
-                    if (radniciLista.DasV != (SQLRowVersion)podatak.das_version)
+                    if (radnik.DasV != podatak.das_version)
                     {
-                        radniciLista.NazivStanice = podatak.nazivStanice;
-                        radniciLista.stnID = podatak.stnID;
-                        radniciLista.stnACTlogID = podatak.stnACTlogID;
-                        radniciLista.DasV = (SQLRowVersion)podatak.das_version;
+                        radnik.NazivStanice = podatak.nazivStanice;
+                        radnik.stnID = podatak.stnID;
+                        radnik.stnACTlogID = podatak.stnACTlogID;
+                        radnik.DasV = podatak.das_version;
                     }
 
                     // korisnik na stanici
-                    if (podatak.stkLogID != null && radniciLista.DpsV != (SQLRowVersion)podatak.dps_version)
+                    if (podatak.stkLogID != null && radnik.DpsV != podatak.dps_version)
                     {
-                        radniciLista.stkLogID = podatak.stkLogID;
-                        radniciLista.Korisnik = podatak.uName;
-                        radniciLista.UID = podatak.uID;
-                        radniciLista.DpsV = (SQLRowVersion)podatak.dps_version;
+                        radnik.stkLogID = podatak.stkLogID;
+                        radnik.Korisnik = podatak.uName;
+                        radnik.UID = podatak.uID;
+                        radnik.DpsV = podatak.dps_version;
                     }
                     else if (podatak.dps_version == null)
                     {
-                        radniciLista.stkLogID = null;
-                        radniciLista.Korisnik = null;
-                        radniciLista.UID = null;
-                        radniciLista.DpsV = null;
+                        radnik.stkLogID = null;
+                        radnik.Korisnik = null;
+                        radnik.UID = null;
+                        radnik.DpsV = null;
                     }
 
                     // modul
-                    if (podatak.stmodLogID != null && radniciLista.DpmV != (SQLRowVersion)podatak.dpm_version)
+                    if (podatak.stmodLogID != null && radnik.DpmV != podatak.dpm_version)
                     {
-                        radniciLista.stmodLogID = podatak.stmodLogID;
-                        radniciLista.logApModID = podatak.logApModID;
-                        radniciLista.NazivModula = podatak.nazivModula;
-                        radniciLista.DpmV = (SQLRowVersion)podatak.dpm_version;
+                        radnik.stmodLogID = podatak.stmodLogID;
+                        radnik.logApModID = podatak.logApModID;
+                        radnik.NazivModula = podatak.nazivModula;
+                        radnik.DpmV = podatak.dpm_version;
                     }
                     else if (podatak.stmodLogID == null)
                     {
-                        radniciLista.stmodLogID = null;
-                        radniciLista.logApModID = null;
-                        radniciLista.NazivModula = null;
-                        radniciLista.DpmV = null;
+                        radnik.stmodLogID = null;
+                        radnik.logApModID = null;
+                        radnik.NazivModula = null;
+                        radnik.DpmV = null;
                     }
 
                     // dok
-                    processDokChanges(radniciLista, model, refreshOnly);
+                    processDokChanges(radnik, model, refreshOnly);
                 }
 
                 // Line states are loaded in bulk only on a full load; refreshes rely on the line
@@ -144,7 +144,7 @@ namespace SolviTec.LogStateReports
                         PikerPristupDokumentu PikerPrD = new PikerPristupDokumentu() {
                             DokLogID = row.dokLogID,
                             DokID = row.dokID,
-                            DpdV = (SQLRowVersion)row.version,
+                            DpdV = row.version,
                             vreme = row.vreme,
                             stModLogID = row.stmodLogID,
                             parentID = row.parentID,
@@ -165,14 +165,14 @@ namespace SolviTec.LogStateReports
                 {
                     ObjectResult<SELVARO_REP_DPD_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DPD_Cekeri_SUM_Prijem((short)DnevnikTipoviAktivnosti.TIPAKTIVNOSTI.OTVOREN, pd.stmodLogID);
 
-                    BindingList<PikerPristupDokumentu> PikerPrD = new BindingList<PikerPristupDokumentu>();
+                    BindingList<PikerPristupDokumentu> PikerPristupDokumenti = new BindingList<PikerPristupDokumentu>();
                     foreach (var row in queryResult)
                     {
-                        PikerPristupDokumentu PConz = new PikerPristupDokumentu()
+                        PikerPristupDokumentu PikerPrD = new PikerPristupDokumentu()
                         {
                             DokLogID = row.dokLogID,
                             DokID = row.dokID,
-                            DpdV = (SQLRowVersion)row.version,
+                            DpdV = row.version,
                             vreme = row.vreme,
                             stModLogID = row.stmodLogID,
                             parentID = row.parentID,
@@ -180,13 +180,13 @@ namespace SolviTec.LogStateReports
                             BrojGrupeDokumenata = row.brojGrupeDokumenata,
                             IdGrupeDokumenata = row.priDobID
                         };
-                        PikerPrD.Add(PConz);
-                        pd.Dokumenti = PikerPrD;
+                        PikerPristupDokumenti.Add(PikerPrD);
+                        pd.Dokumenti = PikerPristupDokumenti;
                         // For receipt, the title lists distinct document group numbers, not
                         // individual document numbers.
                         pd.DokTitle = String.Join(",", (from PikerPrD2 in pd.Dokumenti select PikerPrD2.BrojGrupeDokumenata).Distinct().ToArray());
                     }
-                    if (PikerPrD.Count == 0) { PikerPrD = null; pd.Dokumenti = null; pd.DokTitle = null; }
+                    if (PikerPristupDokumenti.Count == 0) { PikerPristupDokumenti = null; pd.Dokumenti = null; pd.DokTitle = null; }
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace SolviTec.LogStateReports
         {
             // Progress is stored as a percentage; for example, 30 separated of 120 requested gives
             // 0.25 * 100 = 25.
-            int vw = 100;
+            int wtmax = 100;
 
             bool changed = false;
 
@@ -214,7 +214,7 @@ namespace SolviTec.LogStateReports
                 // izdavanje
                 if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.IZDAVANJE)
                 {
-                    ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Izdavanje((String)CSV);
+                    ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Izdavanje(CSV);
                     SELVARO_REP_DML_Cekeri_SUM_Izdavanje_Result firstRow = queryResult.FirstOrDefault();
                     // The progress fields are updated only when the summary row has both a
                     // separated quantity and a first-change time. A trazeno of zero gives 0, and a
@@ -223,8 +223,8 @@ namespace SolviTec.LogStateReports
                     {
                         pd.PoslednjaPromenaLinija = firstRow.maxvr;
                         pd.PrvaPromenaLinija = firstRow.minvr;
-                        pd.Preostalo = firstRow.trazeno != 0 ? ((firstRow.odvojeno / firstRow.trazeno) * vw) : 0;
-                        pd.LinijeV = (SQLRowVersion)firstRow.verzija;
+                        pd.Preostalo = firstRow.trazeno != 0 ? ((firstRow.odvojeno / firstRow.trazeno) * wtmax) : 0;
+                        pd.LinijeV = firstRow.verzija;
                         pd.LinijeCount = firstRow.broj;
                         changed = true;
                     }
@@ -233,7 +233,7 @@ namespace SolviTec.LogStateReports
                 // prijem
                 if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.PRIJEM)
                 {
-                    ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Prijem((String)CSV, pd.stnID);
+                    ObjectResult<SELVARO_REP_DML_Cekeri_SUM_Prijem_Result> queryResult = model.SELVARO_REP_DML_Cekeri_SUM_Prijem(CSV, pd.stnID);
                     // The TOTAL query gives overall received against needed for the documents; the
                     // SUM query is scoped to this station, so SubPreostalo is this station's share
                     // against the largest received amount.
@@ -242,14 +242,14 @@ namespace SolviTec.LogStateReports
                     if (firstRow != null)
                     {
                         SELVARO_REP_DML_Cekeri_TOTAL_Prijem_Result total = queryResult2.FirstOrDefault();
-                        decimal? odvojeno = total.primljeno, maxp = total.maxpr, potrebno = total.potrebno;
+                        decimal? primljeno = total.primljeno, maxp = total.maxpr, potrebno = total.potrebno;
 
                         pd.PoslednjaPromenaLinija = firstRow.maxvreme;
                         pd.PrvaPromenaLinija = firstRow.minvreme;
                         // Zero or missing quantities give 0% rather than dividing by zero.
-                        if (odvojeno != null && potrebno != null && odvojeno > 0 && potrebno > 0) pd.Preostalo = ((odvojeno / potrebno) * vw); else pd.Preostalo = 0;
-                        if (firstRow.primljeno != null && maxp != null && firstRow.primljeno > 0 && maxp > 0) pd.SubPreostalo = ((firstRow.primljeno / maxp) * vw); else pd.SubPreostalo = 0;
-                        pd.LinijeV = (SQLRowVersion)firstRow.version;
+                        if (primljeno != null && potrebno != null && primljeno > 0 && potrebno > 0) pd.Preostalo = ((primljeno / potrebno) * wtmax); else pd.Preostalo = 0;
+                        if (firstRow.primljeno != null && maxp != null && firstRow.primljeno > 0 && maxp > 0) pd.SubPreostalo = ((firstRow.primljeno / maxp) * wtmax); else pd.SubPreostalo = 0;
+                        pd.LinijeV = firstRow.version;
                         changed = true;
                     }
                 }
@@ -279,13 +279,12 @@ namespace SolviTec.LogStateReports
             ObjectResult<SELVARO_REP_PromeneListeStanica_Result> queryResult = model.SELVARO_REP_PromeneListeStanica();
             SELVARO_REP_PromeneListeStanica_Result row0 = queryResult.FirstOrDefault();
             if (row0 != null) {
-                SQLRowVersion dasVm = (SQLRowVersion)row0.dasV;
-                SQLRowVersion dpsVm = (SQLRowVersion)row0.dpsV;
-                SQLRowVersion dpmVm = (SQLRowVersion)row0.dpmV;
+                SQLRowVersion dasVm = row0.dasV;
+                SQLRowVersion dpsVm = row0.dpsV;
+                SQLRowVersion dpmVm = row0.dpmV;
                 // The count is read before LoadData, so newly added stations differ on the next
                 // check and trigger a further refresh.
-                Int32? badd = _listaRadnika.Count();
-                Int32? count_model = badd;
+                Int32? count_model = _listaRadnika.Count();
                 if (!((count_model == countp) &&
                     (dasVm == dasVp) &&
                     (dpsVm == dpsVp) &&
@@ -300,7 +299,7 @@ namespace SolviTec.LogStateReports
                     dasVp = dasVm;
                     dpsVp = dpsVm;
                     dpmVp = dpmVm;
-                    countp = badd;
+                    countp = count_model;
                 }
             }
 

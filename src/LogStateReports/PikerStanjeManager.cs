@@ -27,18 +27,15 @@ namespace SolviTec.LogStateReports
         /// loaded. With true, existing entries are updated in place and new stations are appended.
         /// </summary>
         public override void LoadData(SELVAROEntities model, bool refreshOnly) {
-            List<RadnikData> lista = null;
             if (!refreshOnly)
                 _listaRadnika.Clear();
-            else
-                lista = new List<RadnikData>();
             try {
-                var m1 = model.SELVARO_REP_StaniceStanjeSummary((short)2, (short)2).ToList();
+                var podaci = model.SELVARO_REP_StaniceStanjeSummary((short)StaniceData.TIPOVISTANICA.MTERMINAL, (short)2).ToList();
 
-                foreach (var podatak in m1) {
+                foreach (var podatak in podaci) {
                     RadnikData p = null;
                     if (refreshOnly)
-                        p = _listaRadnika.Where(i => ((int?)i.stnID) == podatak.stnID).FirstOrDefault();
+                        p = _listaRadnika.Where(i => i.stnID == podatak.stnID).FirstOrDefault();
 
                     if (p == null) {
                         p = new RadnikData();
@@ -97,24 +94,24 @@ namespace SolviTec.LogStateReports
         /// differs from the highest one held.
         /// </summary>
         protected override void processDokChanges(RadnikData pd, SELVAROEntities model, bool refreshOnly) {
-            bool brojDokChanged = true;
+            bool dokChanged = true;
             if (refreshOnly) {
                 var dpdMax = model.SELVARO_REP_DPD_version_by_stmodlogID(pd.stmodLogID).FirstOrDefault();
                 var rowMax = (SQLRowVersion)dpdMax;
                 // With no documents held, maxver is null, so any non-null database version forces
                 // a reload.
                 var maxver = pd.Dokumenti != null ? pd.Dokumenti.Where(i => i.DpdV != null).Max(i => i.DpdV) : null;
-                brojDokChanged = (rowMax != maxver);
+                dokChanged = (rowMax != maxver);
             }
-            if (brojDokChanged) {
-                if (pd.logApModID == 3) {
-                    var dpdRes = model.SELVARO_REP_DPD_Pikeri_SUM_Odvajanje((short)4, pd.stmodLogID);
+            if (dokChanged) {
+                if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.ODVAJANJE) {
+                    var dpdRes = model.SELVARO_REP_DPD_Pikeri_SUM_Odvajanje((short)DnevnikTipoviAktivnosti.TIPAKTIVNOSTI.OTVOREN, pd.stmodLogID);
                     var dpdList = new BindingList<PikerPristupDokumentu>();
                     foreach (var d in dpdRes) {
                         var dpd1 = new PikerPristupDokumentu {
                             DokLogID = d.dokLogID,
                             DokID = d.dokID,
-                            DpdV = d.version?.ToArray() != null && d.version.Length > 0 ? d.version : null,
+                            DpdV = d.version != null && d.version.Length > 0 ? d.version : null,
                             vreme = d.vreme,
                             stModLogID = d.stmodLogID,
                             parentID = d.parentID,
@@ -133,14 +130,14 @@ namespace SolviTec.LogStateReports
                         pd.Dokumenti = null;
                         pd.DokTitle = null;
                     }
-                } else if (pd.logApModID == 4) {
-                    var dpdRes = model.SELVARO_REP_DPD_Pikeri_SUM_Ulaganje((short)4, pd.stmodLogID);
+                } else if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE) {
+                    var dpdRes = model.SELVARO_REP_DPD_Pikeri_SUM_Ulaganje((short)DnevnikTipoviAktivnosti.TIPAKTIVNOSTI.OTVOREN, pd.stmodLogID);
                     var dpdList = new BindingList<PikerPristupDokumentu>();
                     foreach (var d in dpdRes) {
                         PikerPristupDokumentu dpd1 = new PikerPristupDokumentu {
                             DokLogID = d.dokLogID,
                             DokID = d.dokID,
-                            DpdV = d.version?.ToArray() != null && d.version.Length > 0 ? d.version : null,
+                            DpdV = d.version != null && d.version.Length > 0 ? d.version : null,
                             vreme = d.vreme,
                             stModLogID = d.stmodLogID,
                             parentID = d.parentID,
@@ -159,14 +156,14 @@ namespace SolviTec.LogStateReports
                         pd.Dokumenti = null;
                         pd.DokTitle = null;
                     }
-                } else if (pd.logApModID == 5) {
-                    var dpdRes = model.SELVARO_REP_DPD_Pikeri_SUM_Popis((short)4, pd.stmodLogID);
+                } else if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.POPIS) {
+                    var dpdRes = model.SELVARO_REP_DPD_Pikeri_SUM_Popis((short)DnevnikTipoviAktivnosti.TIPAKTIVNOSTI.OTVOREN, pd.stmodLogID);
                     var dpdList = new BindingList<PikerPristupDokumentu>();
                     foreach (var d in dpdRes) {
                         PikerPristupDokumentu dpd1 = new PikerPristupDokumentu {
                             DokLogID = d.dokLogID,
                             DokID = d.dokID,
-                            DpdV = d.version?.ToArray() != null && d.version.Length > 0 ? d.version : null,
+                            DpdV = d.version != null && d.version.Length > 0 ? d.version : null,
                             vreme = d.vreme,
                             stModLogID = d.stmodLogID,
                             parentID = d.parentID,
@@ -202,29 +199,29 @@ namespace SolviTec.LogStateReports
 
                 var dokLogIDs = pd.Dokumenti.Where(i => i.DokLogID != null).Select(i => i.DokLogID.Value).ToArray();
                 string dokLogIDsList = dokLogIDs != null ? string.Join(",", dokLogIDs) : null;
-                if (pd.logApModID == 3) {
-                    var srcRes = model.SELVARO_REP_DML_Pikeri_SUM_Odvajanje(dokLogIDsList);
-                    var linRes = srcRes.FirstOrDefault();
+                if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.ODVAJANJE) {
+                    var odvRes = model.SELVARO_REP_DML_Pikeri_SUM_Odvajanje(dokLogIDsList);
+                    var linRes = odvRes.FirstOrDefault();
                     if (linRes != null) {
                         pd.PoslednjaPromenaLinija = linRes.maxvr;
                         pd.PrvaPromenaLinija = linRes.minvr;
                         // The picked-to-requested ratio is scaled to 100; nothing requested gives 0.
                         pd.Preostalo = linRes.trazeno != 0 ? linRes.pikirano / linRes.trazeno * wtmax : 0;
-                        pd.LinijeV = linRes.verzija?.ToArray() != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
+                        pd.LinijeV = linRes.verzija != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
                         pd.LinijeCount = linRes.broj;
                         retVal = true;
                     }
-                } else if (pd.logApModID == 4) {
+                } else if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE) {
                     var ulagRes = model.SELVARO_REP_DML_Pikeri_SUM_Ulaganje(dokLogIDsList, pd.stnID);
                     var linRes = ulagRes.FirstOrDefault();
                     var totRes = model.SELVARO_REP_DML_Pikeri_TOTAL_Prijem(dokLogIDsList);
                     if (linRes != null) {
-                        decimal? pickirano = null;
-                        decimal? trazeno = null;
+                        decimal? ulozeno = null;
+                        decimal? maxul = null;
                         var totLin = totRes.FirstOrDefault();
                         if (totLin != null) {
-                            pickirano = totLin.ulozeno;
-                            trazeno = totLin.maxul;
+                            ulozeno = totLin.ulozeno;
+                            maxul = totLin.maxul;
                         }
 
                         pd.PoslednjaPromenaLinija = linRes.maxvreme;
@@ -232,33 +229,33 @@ namespace SolviTec.LogStateReports
 
                         // Both totals must be positive, otherwise progress is 0. Example: 40
                         // placed in total against 50 at this station gives 80.
-                        if (pickirano != null && linRes.ulozeno != null && pickirano > 0 && linRes.ulozeno > 0)
-                            pd.Preostalo = pickirano / linRes.ulozeno * wtmax;
+                        if (ulozeno != null && linRes.ulozeno != null && ulozeno > 0 && linRes.ulozeno > 0)
+                            pd.Preostalo = ulozeno / linRes.ulozeno * wtmax;
                         else
                             pd.Preostalo = 0;
 
                         // Sub-progress is this station's placed quantity against the maximum.
                         // Example: 50 of 200 gives 25.
-                        if (trazeno != null && linRes.ulozeno != null && trazeno > 0 && linRes.ulozeno > 0)
-                            pd.SubPreostalo = linRes.ulozeno / trazeno * wtmax;
+                        if (maxul != null && linRes.ulozeno != null && maxul > 0 && linRes.ulozeno > 0)
+                            pd.SubPreostalo = linRes.ulozeno / maxul * wtmax;
                         else
                             pd.SubPreostalo = 0;
 
-                        pd.LinijeV = linRes.verzija?.ToArray() != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
+                        pd.LinijeV = linRes.verzija != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
                         pd.LinijeCount = linRes.broj;
                         retVal = true;
                     }
-                } else if (pd.logApModID == 5) {
+                } else if (pd.logApModID == (int)DnevnikTipoviModula.TIPOVIMODULA.POPIS) {
                     var popRes = model.SELVARO_REP_DML_Pikeri_SUM_Popis(dokLogIDsList, pd.stnID);
                     var linRes = popRes.FirstOrDefault();
                     var totRes = model.SELVARO_REP_DML_Pikeri_TOTAL_Popis(dokLogIDsList);
                     if (linRes != null) {
-                        decimal? pickirano = null;
-                        decimal? trazeno = null;
+                        decimal? maxpopisano = null;
+                        decimal? popisano = null;
                         var totLin = totRes.FirstOrDefault();
                         if (totLin != null) {
-                            pickirano = totLin.maxpopisano;
-                            trazeno = totLin.popisano;
+                            maxpopisano = totLin.maxpopisano;
+                            popisano = totLin.popisano;
                             pd.LinijeCount = linRes.broj;
                         } else {
                             pd.LinijeCount = 0;
@@ -268,12 +265,12 @@ namespace SolviTec.LogStateReports
 
                         // Without a positive total, stock-count progress becomes null instead of
                         // 0, and sub-progress is never used here.
-                        if (pickirano != null && pickirano > 0 && linRes.popisano != null && linRes.popisano > 0)
-                            pd.Preostalo = linRes.popisano / pickirano * wtmax;
+                        if (maxpopisano != null && maxpopisano > 0 && linRes.popisano != null && linRes.popisano > 0)
+                            pd.Preostalo = linRes.popisano / maxpopisano * wtmax;
                         else
                             pd.Preostalo = null;
                         pd.SubPreostalo = null;
-                        pd.LinijeV = linRes.verzija?.ToArray() != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
+                        pd.LinijeV = linRes.verzija != null && linRes.verzija.Length > 0 ? linRes.verzija : null;
                         retVal = true;
                     }
                 }
@@ -298,8 +295,8 @@ namespace SolviTec.LogStateReports
         protected override bool processRadnikListChanges(SELVAROEntities model) {
             bool retVal = false;
 
-            var dvum = model.SELVARO_REP_PromeneListeStanica();
-            var row = dvum.FirstOrDefault();
+            var promeneRes = model.SELVARO_REP_PromeneListeStanica();
+            var row = promeneRes.FirstOrDefault();
             if (row != null) {
                 SQLRowVersion tempDasV = row.dasV;
                 SQLRowVersion tempDpsV = row.dpsV;
@@ -345,13 +342,13 @@ namespace SolviTec.LogStateReports
                         // recomputation.
                         if ( maxver != null  && maxver > item.LinijeV) {
                             plista.Add(item);
-                            if (item.logApModID != null && item.logApModID.Value == 4) {
+                            if (item.logApModID != null && item.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE) {
                                 // Put-away and stock-count progress depends on shared totals, so a
                                 // change at one such station recomputes every station in the same
                                 // module.
-                                plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == 4));
-                            } else if (item.logApModID != null && item.logApModID.Value == 5) {
-                                plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == 5));
+                                plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE));
+                            } else if (item.logApModID != null && item.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.POPIS) {
+                                plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.POPIS));
                             }
                         }
                     }
@@ -360,10 +357,10 @@ namespace SolviTec.LogStateReports
                     // line fields get cleared.
                     if (item.LinijeCount != null && item.LinijeCount > 0) {
                         plista.Add(item);
-                        if (item.logApModID != null && item.logApModID.Value == 4) {
-                            plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == 4));
-                        } else if (item.logApModID != null && item.logApModID.Value == 5) {
-                            plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == 5));
+                        if (item.logApModID != null && item.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE) {
+                            plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.ULAGANJE));
+                        } else if (item.logApModID != null && item.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.POPIS) {
+                            plista.AddRange(_listaRadnika.Where(i => i.logApModID != null && i.logApModID.Value == (int)DnevnikTipoviModula.TIPOVIMODULA.POPIS));
                         }
                     }
                 }

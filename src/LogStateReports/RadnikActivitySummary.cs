@@ -48,7 +48,7 @@ namespace SolviTec.LogStateReports
         /// Built fresh on every read from the module IDs of the current rows, with SVI inserted at
         /// index 0 as the "all modules" choice.
         /// </summary>
-        public BindingList<DnevnikTipoviModula.TIPOVIMODULA?> OdaberiviModuli { get { var odaberiviModulis = new BindingList<DnevnikTipoviModula.TIPOVIMODULA?>(this.Select(i => (DnevnikTipoviModula.TIPOVIMODULA?)i.LogApModID).Distinct().ToList()); odaberiviModulis.Insert(0, (DnevnikTipoviModula.TIPOVIMODULA?)(short)DnevnikTipoviModula.TIPOVIMODULA.SVI); return odaberiviModulis; } }
+        public BindingList<DnevnikTipoviModula.TIPOVIMODULA?> OdaberiviModuli { get { var odaberiviModuli = new BindingList<DnevnikTipoviModula.TIPOVIMODULA?>(this.Select(i => (DnevnikTipoviModula.TIPOVIMODULA?)i.LogApModID).Distinct().ToList()); odaberiviModuli.Insert(0, DnevnikTipoviModula.TIPOVIMODULA.SVI); return odaberiviModuli; } }
 
         /// <summary>
         /// String.Join throws on a null array, so this must not be read before Korisnici has been
