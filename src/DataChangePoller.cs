@@ -77,7 +77,7 @@ namespace SolviTec
             }
 
         /// <summary>
-        /// timer callback daunction
+        /// timer callback function
         /// </summary>
         /// <param name="state"></param>
         private void timertick(object state)

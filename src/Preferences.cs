@@ -67,18 +67,18 @@ namespace SolviTec
         public static bool Validate(string indBaddr, string indBname, string indBuser, string indBpass, string indocumentPrinter, string inlabelPrinter, string indataPath, string inSURL, string inSuser, string inSpass, string inNethost, string inNetpath, string inNetuser, string inNetpass, out string validationErrors)
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member 'Preferences.validationErrors'
         {
-            string vere = "";
+            string greske = "";
             bool rslt = false;
 
             if (indBname != null)
             {
-                using (DataBaseMaint ddr = new DataBaseMaint())
+                using (DataBaseMaint dbMaint = new DataBaseMaint())
                 {
-                    rslt = ddr.CheckDatabaseConnection(indBaddr, indBuser, indBpass, indBname);
+                    rslt = dbMaint.CheckDatabaseConnection(indBaddr, indBuser, indBpass, indBname);
                 }
                 if (!rslt)
                 {
-                    vere += "Povezivanje na bazu podataka nije moguće, verovatno zbog neispravnosti parametara.\n\r";
+                    greske += "Povezivanje na bazu podataka nije moguće, verovatno zbog neispravnosti parametara.\n\r";
                 }
                 else
                 {
@@ -87,13 +87,13 @@ namespace SolviTec
                     rslt &= PrinterUtils.verifyPrinterName(inlabelPrinter);
                     if (!rslt)
                     {
-                        vere += "Nazivi štampača nisu validni ili nisu postavljeni.\n\r";
+                        greske += "Nazivi štampača nisu validni ili nisu postavljeni.\n\r";
                     }
                     else
                     {
                         if ((indataPath == null) || !FileSystemUtils.checkDirectory(indataPath))
                         {
-                            vere += "Putanja za skladištenje podataka nije validna ili nije postavljena.\n\r";
+                            greske += "Putanja za skladištenje podataka nije validna ili nije postavljena.\n\r";
                             rslt = false;
                         }
                         else if (inNethost != null || inNetpass != null || inNetpath != null || inNetuser != null)
@@ -106,18 +106,18 @@ namespace SolviTec
                                     rslt = NetShareTools.verifyLogin(inNetuser, inNetpass, inNethost, inNetpath, ref msg);
                                     if (!rslt)
                                     {
-                                        vere += msg;
+                                        greske += msg;
                                     }
                                 }
                                 catch (Exception exc)
                                 {
-                                    vere += "Nije uspela provera pristupnih podataka.\n\r" + exc.Message;
+                                    greske += "Nije uspela provera pristupnih podataka.\n\r" + exc.Message;
                                     rslt = false;
                                 }
                             }
                             else
                             {
-                                vere += "Pristupni podaci za mrežno čuvanje kopija podataka nisu potpuni.\n\r";
+                                greske += "Pristupni podaci za mrežno čuvanje kopija podataka nisu potpuni.\n\r";
                                 rslt = false;
                             }
                         }
@@ -131,7 +131,7 @@ namespace SolviTec
                                 if (inSURL.EndsWith("/"))
                                 {
                                     rslt = false;
-                                    vere += "SSRS URL ne sme da se završava sa \"/\".";
+                                    greske += "SSRS URL ne sme da se završava sa \"/\".";
                                 }
                                 else
                                 {
@@ -147,24 +147,24 @@ namespace SolviTec
                             else
                             {
                                 rslt = false;
-                                vere += "Nisu uneti potpuni podaci za pristup SSRS.";
+                                greske += "Nisu uneti potpuni podaci za pristup SSRS.";
                             }
                         }
                     }
                     catch (Exception exc)
                     {
                         rslt = false;
-                        vere += "Nije uspela provera SSRS pristupa.\n\r" + exc.Message;
+                        greske += "Nije uspela provera SSRS pristupa.\n\r" + exc.Message;
                     }
                 }
             }
             else
             {
-                vere += "Nije naveden naziv baze podataka.\n\r";
+                greske += "Nije naveden naziv baze podataka.\n\r";
                 rslt = false;
             }
 
-            validationErrors = vere;
+            validationErrors = greske;
             return rslt;
         }
 
@@ -247,22 +247,14 @@ namespace SolviTec
 
         protected static string getGUID()
         {
-            string guidStr = null;
-
-            guidStr = SELVAROWreg.getStaionID();
-
-            return guidStr;
+            return SELVAROWreg.getStationID();
         }
 
         public static string generateAndSaveNewGUID()
         {
-            string guidStr = null;
-
             SELVAROWreg.setNewStationID();
 
-            guidStr = SELVAROWreg.getStaionID();
-
-            return guidStr;
+            return SELVAROWreg.getStationID();
         }
 
         public const String _appName = "SELVARO1";
@@ -308,20 +300,20 @@ namespace SolviTec
                 i++;
             }
 
-            foreach (PropertyInfo propname in props)
+            foreach (PropertyInfo pi in props)
             {
-                if (loadedDict.ContainsKey(propname.Name))
+                if (loadedDict.ContainsKey(pi.Name))
                 {
-                    if (propname.GetCustomAttribute<Preskoci>() == null)
+                    if (pi.GetCustomAttribute<Preskoci>() == null)
                     {
-                        object value = loadedDict[propname.Name];
+                        object value = loadedDict[pi.Name];
                         if (value != null)
                         {
-                            propname.SetValue(null, value);
+                            pi.SetValue(null, value);
                         }
                         else
                         {
-                            propname.SetValue(null, null);
+                            pi.SetValue(null, null);
                         }
                     }
                 }

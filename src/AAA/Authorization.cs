@@ -58,7 +58,7 @@ namespace SolviTec.AAA
 
                 if (AppCredentials.stationID != null && AppCredentials.stnACTlogID != null)
                 {
-                    selvaroEntities.DeauthStanicu(AppCredentials.stationID, (int)AppCredentials.stnACTlogID, stnParamOdjavljen);
+                    selvaroEntities.DeauthStanicu(AppCredentials.stationID, AppCredentials.stnACTlogID, stnParamOdjavljen);
 
                     if (stnParamOdjavljen.Value != DBNull.Value)
                     {
@@ -168,10 +168,9 @@ namespace SolviTec.AAA
                 {
                     using (SELVAROEntities selvaroEntities = SolviTec.DataFactories.ModelFactory.getSELVAROModel())
                     {
-                        var stnParamActLogID = AppCredentials.stnACTlogID;
                         var stnParamLogOffOK = new ObjectParameter("logoutOK", typeof(bool));
                         user = credentials;
-                        selvaroEntities.DeauthUser(user.uID, (int)AppCredentials.stkLogId, (int)AppCredentials.stnACTlogID, stnParamLogOffOK);
+                        selvaroEntities.DeauthUser(user.uID, AppCredentials.stkLogId, AppCredentials.stnACTlogID, stnParamLogOffOK);
 
                         if (stnParamLogOffOK.Value != DBNull.Value)
                         {
@@ -202,7 +201,6 @@ namespace SolviTec.AAA
         {
             bool lOK = false;
 
-            AppCredentials user = credentials;
 
             if (credentials != null)
             {
@@ -245,7 +243,6 @@ namespace SolviTec.AAA
         public static bool TryDeAuthModule()
         {
             bool lOK = false;
-            AppCredentials user = credentials;
 
             if (credentials != null)
             {
@@ -255,7 +252,7 @@ namespace SolviTec.AAA
                 }
                 else
                 {
-                    int? stMModLogID = credentials.stmodLogID;
+                    int? stModLogID = credentials.stmodLogID;
                     short? stTipModulaId = credentials.logApModID;
                     int? stLogID = AppCredentials.stkLogId;
 
@@ -264,7 +261,7 @@ namespace SolviTec.AAA
                         var p_logoutOK = new ObjectParameter("logoutOK", typeof(bool));
                         try
                         {
-                            selvaroEntities.DeauthModul(stMModLogID, stLogID, stTipModulaId, p_logoutOK);
+                            selvaroEntities.DeauthModul(stModLogID, stLogID, stTipModulaId, p_logoutOK);
                             if (p_logoutOK.Value != null && p_logoutOK.Value != DBNull.Value && (bool)p_logoutOK.Value == true)
                             {
                                 credentials.stmodLogID = null;

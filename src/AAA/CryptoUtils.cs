@@ -7,11 +7,9 @@ namespace SolviTec.AAA
     {
         public static string Hash(string input)
         {
-            string hashStr = null;
             System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
             md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(input));
-            hashStr = System.BitConverter.ToString(md5.Hash).Replace("-", "");
-            return hashStr;
+            return System.BitConverter.ToString(md5.Hash).Replace("-", "");
         }
     }
 }

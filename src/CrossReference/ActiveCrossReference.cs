@@ -280,13 +280,13 @@ namespace SolviTec.CrossReference
             {
                 aer.WaitOne();
                 barkodovi.Clear();
-                using (SELVAROEntities tempsw = SolviTec.DataFactories.ModelFactory.getSELVAROModel())
+                using (SELVAROEntities model = SolviTec.DataFactories.ModelFactory.getSELVAROModel())
                 {
-                    tempsw.Configuration.AutoDetectChangesEnabled = false;
-                    tempsw.Configuration.LazyLoadingEnabled = true;
+                    model.Configuration.AutoDetectChangesEnabled = false;
+                    model.Configuration.LazyLoadingEnabled = true;
 
-                    var query = (from pra in tempsw.PrijemiRazmena where prIDs.Contains(pra.prID)
-                                 join bkod in tempsw.BarKodovi on pra.artID equals bkod.artID
+                    var query = (from pra in model.PrijemiRazmena where prIDs.Contains(pra.prID)
+                                 join bkod in model.BarKodovi on pra.artID equals bkod.artID
                                  select bkod);
                     foreach (var bkod in query)
                     {
@@ -326,14 +326,14 @@ namespace SolviTec.CrossReference
             {
                 aer.WaitOne();
                 barkodovi.Clear();
-                using (SELVAROEntities tempsw = SolviTec.DataFactories.ModelFactory.getSELVAROModel())
+                using (SELVAROEntities model = SolviTec.DataFactories.ModelFactory.getSELVAROModel())
                 {
-                    tempsw.Configuration.AutoDetectChangesEnabled = false;
-                    tempsw.Configuration.LazyLoadingEnabled = true;
+                    model.Configuration.AutoDetectChangesEnabled = false;
+                    model.Configuration.LazyLoadingEnabled = true;
 
-                    var query = (from por in tempsw.PorudzbineRazmena 
+                    var query = (from por in model.PorudzbineRazmena 
                                  join prid in pIDs on por.pID equals prid
-                                 join bkod in tempsw.BarKodovi on por.artID equals bkod.artID
+                                 join bkod in model.BarKodovi on por.artID equals bkod.artID
                                  select bkod);
                     foreach (var bkod in query)
                     {

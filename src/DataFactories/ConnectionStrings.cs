@@ -127,7 +127,7 @@ namespace SolviTec.DataFactories
 
             try
             {
-                sqlConstring = ConnectionStrings.composeSQLconSTR(dbaddr, null, user, pass, Preferences.ConnectionTimeout, "SELVARO1");
+                sqlConstring = ConnectionStrings.composeSQLconSTR(dbaddr, null, user, pass, Preferences.ConnectionTimeout, Preferences._appName);
                 if (sqlConstring != null)
                 {
                     sqlCon = new SqlConnection(sqlConstring);
@@ -148,7 +148,7 @@ namespace SolviTec.DataFactories
 
             try
             {
-                sqlConstring = ConnectionStrings.composeSQLconSTR(dbaddr, dbname, user, pass, Preferences.ConnectionTimeout, "SELVARO1");
+                sqlConstring = ConnectionStrings.composeSQLconSTR(dbaddr, dbname, user, pass, Preferences.ConnectionTimeout, Preferences._appName);
                 if (sqlConstring != null)
                 {
                     sqlCon = new SqlConnection(sqlConstring);
@@ -169,7 +169,7 @@ namespace SolviTec.DataFactories
 
             try
             {
-                sqlConstring = ConnectionStrings.composeSQLconSTR(dbaddr, dbname, user, pass, timeout, "SELVARO1");
+                sqlConstring = ConnectionStrings.composeSQLconSTR(dbaddr, dbname, user, pass, timeout, Preferences._appName);
                 if (sqlConstring != null)
                 {
                     sqlCon = new SqlConnection(sqlConstring);

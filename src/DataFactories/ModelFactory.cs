@@ -6,18 +6,18 @@ namespace SolviTec.DataFactories
     {
         public static SELVAROEntities getSELVAROModel()
         {
-            SELVAROEntities temsw = null;
+            SELVAROEntities model = null;
             try
             {
-                temsw = new SELVAROEntities(Preferences.connectionString);
-                temsw.Database.CommandTimeout = 1000;
+                model = new SELVAROEntities(Preferences.connectionString);
+                model.Database.CommandTimeout = 1000;
             }
             catch (Exception ex)
             {
                 throw new Exception("Nije moguće otvoriti vezu sa bazom podataka na serveru.", ex);
             }
 
-            return temsw;
+            return model;
         }
     }
 }

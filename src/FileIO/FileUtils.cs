@@ -21,12 +21,11 @@ namespace SolviTec.FileIO {
         public static string incrementFileName(string path, string filename, DateTime date) {
             int index = 0;
             int i = 0;
-            string path1 = null;
+            string ret = null;
             string ext = "";
             string name = "";
             string newFileName;
 
-            AppCredentials mc = Authorization.credentials;
             try {
                 //sprecavanje greski kod pravljenja putanje
                 if (path.Substring(path.Length - 1) != "\\") {
@@ -56,11 +55,11 @@ namespace SolviTec.FileIO {
                         newFileName = name + "(" + i++ + ")" + ext;
                     }
                 } // else: slobodno je ovo ime
-                path1 = newFileName;
+                ret = newFileName;
             } catch (Exception) {
-                path1 = null;
+                ret = null;
             }
-            return path1;
+            return ret;
         }
         #endregion
     }

@@ -50,10 +50,10 @@ namespace SolviTec.StaniceData
             {
                 // The dependent rows are repointed before the source station is removed. When the
                 // save runs, nothing still refers to the deleted row.
-                var pLockLit = context.PrijemiLocks.Where(i => i.stnID == fromStanica.stnID).ToList();
-                if (pLockLit != null && pLockLit.Any())
+                var prijLockList = context.PrijemiLocks.Where(i => i.stnID == fromStanica.stnID).ToList();
+                if (prijLockList != null && prijLockList.Any())
                 {
-                    pLockLit.ForEach(el => el.stnID = toStanica.stnID);
+                    prijLockList.ForEach(el => el.stnID = toStanica.stnID);
                 }
 
                 var porLockList = context.PorudzbineLocks.Where(i => i.stnID == fromStanica.stnID).ToList();

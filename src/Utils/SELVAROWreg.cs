@@ -23,7 +23,7 @@ namespace SolviTec.Utils
         /// get guid of current station
         /// </summary>
         /// <returns></returns>
-        internal static string getStaionID()
+        internal static string getStationID()
             {
             // The station ID is stored at the shared level, not under the app subkey.
             object v = getValueFromRegistry(_reg_guidKeyName, true);
@@ -41,7 +41,7 @@ namespace SolviTec.Utils
             // identity changes.
             Guid id = Guid.NewGuid();
             string idstr = id.ToString();
-            setVauleInRegistry(_reg_guidKeyName, idstr, true);
+            setValueInRegistry(_reg_guidKeyName, idstr, true);
             }
 
 
@@ -99,7 +99,7 @@ namespace SolviTec.Utils
         /// <param name="key"></param>
         /// <param name="value"></param>
         /// <param name="globalDomain">set to true if we wanto to read/store attributes GLOBALY for all applications, false to set only for the current one</param>
-        private static void setVauleInRegistry(string key, object value, bool globalDomain)
+        private static void setValueInRegistry(string key, object value, bool globalDomain)
             {
             // Opening HKLM\SOFTWARE for writing usually needs administrator rights; this line is
             // outside the try, so a SecurityException here is not wrapped in the messages below.
@@ -133,7 +133,7 @@ namespace SolviTec.Utils
                         }
                     else
                         {
-                        // Writes at the shared level, the same level getStaionID reads from with
+                        // Writes at the shared level, the same level getStationID reads from with
                         // globalLevel true.
                         HPkey.SetValue(key, value);
                         }
